@@ -1,0 +1,129 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Plays the crack sequence: broken sprite, then hidden with particles, then a regrow unless the
+/// owner is defeated.
+/// </summary>
+public class HeartCrack : MonoBehaviour
+{
+	[SerializeField]
+	private float crackTime = 0.3f;
+
+	[SerializeField]
+	private float noHeartTime = 0.4f;
+
+	[SerializeField]
+	private float heartRespawnTime = 0.3f;
+
+	[SerializeField]
+	private tk2dSprite[] heartSprites;
+
+	[SerializeField]
+	private GameObject heartParticlePrefab;
+
+	private Color _HeartColor;
+
+	private Player player;
+
+	public void SetHeartColor(Color heartColor)
+	{
+		_HeartColor = heartColor;
+	}
+
+	/// <summary>
+	/// Coroutines cannot start on an inactive object, so an inactive heart skips the whole
+	/// sequence.
+	/// </summary>
+	public void PlayHeartCrack()
+	{
+		if (base.gameObject.activeSelf)
+		{
+			StartCoroutine(CRHeartParticles());
+		}
+	}
+
+	/// <summary>
+	/// Timings chain: 0.3 s broken + 0.4 s hidden = 0.7 s before respawn with defaults, then
+	/// heartRespawnTime to grow back.
+	/// </summary>
+	private IEnumerator CRHeartParticles()
+	{
+		SetHeartSprites("narwhal_heart_broken");
+		yield return new WaitForSeconds(crackTime);
+		HideHeartSprites();
+		SpawnCrackParticles();
+		yield return new WaitForSeconds(noHeartTime);
+		// Checked after the wait so a player defeated during the crack keeps no heart.
+		if (!player.IsDefeated)
+		{
+			RespawnHeart();
+		}
+	}
+
+	private void HideHeartSprites()
+	{
+		tk2dSprite[] array = heartSprites;
+		foreach (tk2dSprite tk2dSprite in array)
+		{
+			tk2dSprite.transform.localScale = Vector3.zero;
+		}
+	}
+
+	private void RespawnHeart()
+	{
+		tk2dSprite[] array = heartSprites;
+		foreach (tk2dSprite tk2dSprite in array)
+		{
+			SetHeartSprite(tk2dSprite, "narwhal_heart");
+			SingletonBase<SFXManager>.Instance.PlaySound("SFX_Heart_Reappear");
+			// Stops a respawn tween still running from an earlier crack so two scale tweens never
+			// fight.
+			iTween.StopByName(tk2dSprite.gameObject, "HeartScale");
+			StartCoroutine(CRRespawnHeart(tk2dSprite));
+		}
+	}
+
+	private IEnumerator CRRespawnHeart(tk2dSprite heartSprite)
+	{
+		// Waits a frame so the scale reset and new tween land after the stop takes effect.
+		yield return new WaitForEndOfFrame();
+		heartSprite.transform.localScale = Vector3.zero;
+		Hashtable args = iTween.Hash("scale", Vector3.one, "time", heartRespawnTime, "easetype", iTween.EaseType.easeOutBack, "name", "HeartScale");
+		iTween.ScaleTo(heartSprite.gameObject, args);
+	}
+
+	private void Start()
+	{
+		player = base.transform.root.GetComponent<Player>();
+	}
+
+	private void SpawnCrackParticles()
+	{
+		// The particle spawn is pushed 5 units along z, toward or away depending on facing.
+		Vector3 vector = (!player.IsFacingLeft) ? new Vector3(0f, 0f, -5f) : new Vector3(0f, 0f, 5f);
+		GameObject gameObject = UnityEngine.Object.Instantiate(heartParticlePrefab, base.transform.position + vector, Quaternion.identity) as GameObject;
+		gameObject.transform.rotation = base.transform.rotation;
+		ParticleSystem[] componentsInChildren = gameObject.GetComponentsInChildren<ParticleSystem>();
+		ParticleSystem[] array = componentsInChildren;
+		foreach (ParticleSystem particleSystem in array)
+		{
+			particleSystem.startColor = _HeartColor;
+		}
+	}
+
+	private void SetHeartSprites(string newSpriteName)
+	{
+		tk2dSprite[] array = heartSprites;
+		foreach (tk2dSprite heartSprite in array)
+		{
+			SetHeartSprite(heartSprite, newSpriteName);
+		}
+	}
+
+	private static void SetHeartSprite(tk2dSprite heartSprite, string newSpriteName)
+	{
+		heartSprite.SetSprite(heartSprite.GetSpriteIdByName(newSpriteName));
+	}
+}

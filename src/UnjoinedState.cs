@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UnjoinedState : BaseReadyUpState
+{
+    public override void Enter ()
+    {
+        base.Enter ();
+    }
+}
