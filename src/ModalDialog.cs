@@ -58,7 +58,7 @@ public class ModalDialog : BaseOverlayScreen
 
 public enum ModalDialogType
 {
-    OK,
+    Ok,
     YesNo
 }
 

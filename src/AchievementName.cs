@@ -1,0 +1,9 @@
+/// <summary>
+/// The game's achievements.
+/// </summary>
+public enum AchievementName
+{
+	ClearingTheBacklog,
+	ComeAtMeBro,
+	MineAllMine
+}

@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The settings of every player slot (index 0 to PlayerManager.MaxPlayers - 1) and whether the
+/// match is played in teams.
+/// </summary>
+public static class PlayerSettingsContainer
+{
+	private static PlayerSettings[] _PlayerSettings = CreateSettings();
+
+	private static bool _IsInTeamMode;
+
+	public static bool IsInTeamMode
+	{
+		get { return _IsInTeamMode; }
+		set { _IsInTeamMode = value; }
+	}
+
+	public static PlayerSettings GetPlayerSettings(int playerIndex)
+	{
+		return _PlayerSettings[playerIndex];
+	}
+
+	/// <summary>
+	/// Both slots are on the same team.
+	/// </summary>
+	public static bool AreSameTeam(int playerIndexA, int playerIndexB)
+	{
+		return _PlayerSettings[playerIndexA]._Team == _PlayerSettings[playerIndexB]._Team;
+	}
+
+	public static void SetTeam(int playerIndex, TeamColor team)
+	{
+		_PlayerSettings[playerIndex]._Team = team;
+	}
+
+	public static void SetCostume(int playerIndex, CostumeData costume, CostumePartType costumeType)
+	{
+		if (costumeType == CostumePartType.Head)
+		{
+			_PlayerSettings[playerIndex]._HeadCostume = costume;
+		}
+		else
+		{
+			_PlayerSettings[playerIndex]._BodyCostume = costume;
+		}
+	}
+
+	/// <summary>
+	/// Takes the slot's costume off (no head or body piece chosen).
+	/// </summary>
+	public static void ResetPlayerCostumes(int playerIndex)
+	{
+		_PlayerSettings[playerIndex]._HeadCostume = default(CostumeData);
+		_PlayerSettings[playerIndex]._BodyCostume = default(CostumeData);
+	}
+
+	public static void ResetAllPlayerCostumes()
+	{
+		for (int playerIndex = 0; playerIndex < _PlayerSettings.Length; playerIndex++)
+		{
+			ResetPlayerCostumes(playerIndex);
+		}
+	}
+
+	/// <summary>
+	/// Takes every costume off unless the kiosk demo is running.
+	/// </summary>
+	public static void ResetCostumesIfNotInDemo()
+	{
+		if (DemoManager.GameVersionType != VersionType.Kiosk)
+		{
+			ResetAllPlayerCostumes();
+		}
+	}
+
+	/// <summary>
+	/// Every slot back to nothing chosen. The settings objects stay the same, so references held
+	/// elsewhere see the reset.
+	/// </summary>
+	public static void ResetAllSettings()
+	{
+		foreach (PlayerSettings settings in _PlayerSettings)
+		{
+			settings._Color = null;
+			settings._Team = default(TeamColor);
+			settings._HeadCostume = default(CostumeData);
+			settings._BodyCostume = default(CostumeData);
+			settings._PlayerType = default(PlayerType);
+		}
+	}
+
+	private static PlayerSettings[] CreateSettings()
+	{
+		PlayerSettings[] settings = new PlayerSettings[PlayerManager.MaxPlayers];
+		for (int playerIndex = 0; playerIndex < settings.Length; playerIndex++)
+		{
+			settings[playerIndex] = new PlayerSettings();
+		}
+		return settings;
+	}
+}

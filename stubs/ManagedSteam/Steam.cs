@@ -1,0 +1,24 @@
+// Stand-in for ManagedSteam's Steam interface: the local user, friends (overlay, names) and stats (leaderboards).
+using System;
+
+namespace ManagedSteam
+{
+	public class Steam
+	{
+		public Steam()
+		{
+			string id = Environment.GetEnvironmentVariable("STEAM_USER_ID");
+			string name = Environment.GetEnvironmentVariable("STEAM_USER_NAME");
+			User = new User(new SteamTypes.SteamID(string.IsNullOrEmpty(id) ? 76561197960265729UL : ulong.Parse(id)),
+			                string.IsNullOrEmpty(name) ? "Player" : name);
+			Friends = new Friends(User);
+			Stats = new Stats(User);
+		}
+
+		public User User { get; private set; }
+
+		public Friends Friends { get; private set; }
+
+		public Stats Stats { get; private set; }
+	}
+}
