@@ -29,7 +29,15 @@ public static class MainScene
 		Add<MeshRenderer>(titleCard);
 		Add<TalbelixLogoController>(logoScreen, "TitleCard", titleCard);
 
-		BuildTitleScreen(screens);
+		var title = BuildTitleScreen(screens);
+		BackTo(options.gameObject, title);
+	}
+
+	/// <summary>The back button leaves the screen for the target.</summary>
+	private static void BackTo(GameObject screen, BaseState target)
+	{
+		var to = Add<AnimatedChangeItemState>(Obj("BackTo" + target.GetType().Name, screen), "_TargetState", target);
+		Add<ScreenStateChanger>(screen, "_StateChangeTrigger", StateChangeTrigger.OnBackButton, "_ToAnimatedState", to);
 	}
 
 	/// <summary>The objects that SingletonBase finds, the overlay controller, the services and the dialogs.</summary>
@@ -66,7 +74,8 @@ public static class MainScene
 	{
 		var go = Obj("OptionsScreen", screens, false);
 		var panel = Obj("GamePanel", go);
-		var optionsPanel = Add<OptionsPanel>(panel, "_DefaultSelectedItem", MenuItem(panel, "AllowPauseItem", "Allow pause", null));
+		var firstItem = MenuItem(panel, "AllowPauseItem", "Allow pause", null);
+		var optionsPanel = Add<OptionsPanel>(panel, "_DefaultSelectedItem", firstItem);
 		return Add<OptionsScreen>(go,
 			"_OptionPanels", new[] { optionsPanel },
 			"_AllowPauseToggle", Toggle(panel, "AllowPause"),
@@ -79,7 +88,7 @@ public static class MainScene
 			"_LanguageSelector", Add<LanguageSelector>(Obj("Language", panel)),
 			"_GUISelector", Add<GuiLayoutSelector>(Obj("GuiLayout", panel)),
 			"_InputManager", inControl,
-			"listMenuItems", new MenuItemBase[0]);
+			"listMenuItems", new MenuItemBase[0], "selectedMenuItem", firstItem, "forceOriginalSelectedItem", true);
 	}
 
 	/// <summary>A menu item: its label, and a ScreenStateChanger that goes to the target screen when it is triggered.</summary>
@@ -106,7 +115,7 @@ public static class MainScene
 		}
 	}
 
-	private static void BuildTitleScreen(GameObject screens)
+	private static TitleScreen BuildTitleScreen(GameObject screens)
 	{
 		var go = Obj("TitleScreen", screens, false);
 		var logo = Obj("TalbelixLogo", go, false);
@@ -121,7 +130,7 @@ public static class MainScene
 			MenuItem(container, "Credits", "Credits", null),
 		};
 		Link(items);
-		Add<TitleScreen>(go, "talbelixLogo", logo, "MenuBackground", background, "MainMenuContainerObject", container,
+		return Add<TitleScreen>(go, "talbelixLogo", logo, "MenuBackground", background, "MainMenuContainerObject", container,
 			"listMenuItems", new MenuItemBase[0], "selectedMenuItem", items[0]);
 	}
 }

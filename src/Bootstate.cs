@@ -54,6 +54,7 @@ public class Bootstate : BaseScreen
         GameOptions.Initialize();
         Localization.Initialize();
         _OptionsScreen.Initialize();
+        PlayerControlManager.SetupPossiblePlayerControls();
         PostEffectController.SetEffectEnabled(GameOptions.AllowScreenEffects);
 
         SingletonBase<ChallengeScoreController>.Instance.Initialize();
