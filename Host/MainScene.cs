@@ -29,8 +29,15 @@ public static class MainScene
 		Add<MeshRenderer>(titleCard);
 		Add<TalbelixLogoController>(logoScreen, "TitleCard", titleCard);
 
+		var creditsScreen = Obj("CreditsScreen", screens, false);
+		var creditsPanel = Obj("CreditsPanel", creditsScreen);
+		Add<UILabel>(Obj("Label", creditsPanel)).text = "Credits";
+		var credits = Add<CreditsScreen>(creditsScreen, "creditsPanel", creditsPanel, "moveSpeed", 400f, "maxPosition", 1400f, "listMenuItems", new MenuItemBase[0]);
+
 		var title = BuildTitleScreen(screens);
 		BackTo(options.gameObject, title);
+		BackTo(creditsScreen, title);
+		BuildDialogs();
 	}
 
 	/// <summary>The back button leaves the screen for the target.</summary>
@@ -65,30 +72,54 @@ public static class MainScene
 		Add<ServiceLoader>(Obj("ServiceLoader"), "StandaloneServices", new GameObject[0]);
 	}
 
-	private static UIToggle Toggle(GameObject parent, string name)
+	/// <summary>An options item: a UIToggle whose change calls the options screen's handler.</summary>
+	private static MenuItemBase Toggle(GameObject panel, string name, string text, string handler)
 	{
-		return Add<UIToggle>(Obj(name, parent));
+		var item = MenuItem(panel, name, text, null);
+		Add<UIToggle>(item.gameObject).onChange.Add(new EventDelegate(null, handler));
+		return item;
 	}
 
+	private static T Selector<T>(GameObject panel, string name, string text, string labelField) where T : HorizontalSelector
+	{
+		var go = Obj(name, panel);
+		Add<UILabel>(Obj("Label", go)).text = text;
+		var value = Add<UILabel>(Obj("Value", go));
+		return Add<T>(go, labelField, value);
+	}
+
+	/// <summary>Two panels of options, each a column of items; Tab moves to the next panel.</summary>
 	private static OptionsScreen BuildOptionsScreen(GameObject screens, InControl.InControlManager inControl)
 	{
 		var go = Obj("OptionsScreen", screens, false);
-		var panel = Obj("GamePanel", go);
-		var firstItem = MenuItem(panel, "AllowPauseItem", "Allow pause", null);
-		var optionsPanel = Add<OptionsPanel>(panel, "_DefaultSelectedItem", firstItem);
-		return Add<OptionsScreen>(go,
-			"_OptionPanels", new[] { optionsPanel },
-			"_AllowPauseToggle", Toggle(panel, "AllowPause"),
-			"_AllowSlowmoToggle", Toggle(panel, "AllowSlowmo"),
-			"_AllowCameraShakeToggle", Toggle(panel, "AllowCameraShake"),
-			"_FullScreenToggle", Toggle(panel, "FullScreen"),
-			"_EffectEnabledToggle", Toggle(panel, "EffectsEnabled"),
-			"_XInputEnabledToggle", Toggle(panel, "XInputEnabled"),
-			"_GhostTransparency", Add<GhostTransparencySelector>(Obj("GhostTransparency", panel)),
-			"_LanguageSelector", Add<LanguageSelector>(Obj("Language", panel)),
-			"_GUISelector", Add<GuiLayoutSelector>(Obj("GuiLayout", panel)),
+		var game = Obj("GamePanel", go);
+		var display = Obj("DisplayPanel", go, false);
+		MenuItemBase pause = Toggle(game, "AllowPause", "Allow pause", "AllowPauseToggled"),
+			slowmo = Toggle(game, "AllowSlowmo", "Slow motion", "AllowSlowmoToggled"),
+			shake = Toggle(game, "AllowCameraShake", "Camera shake", "AllowCameraShakeToggled"),
+			full = Toggle(display, "FullScreen", "Full screen", "FullScreenToggled"),
+			effects = Toggle(display, "EffectsEnabled", "Screen effects", "EffectsEnabledToggled"),
+			xinput = Toggle(display, "XInputEnabled", "XInput", "EnableXInputToggled");
+		var ghost = Selector<GhostTransparencySelector>(game, "GhostTransparency", "Ghost transparency", "_ValueLabel");
+		var layout = Selector<GuiLayoutSelector>(game, "GuiLayout", "GUI layout", "_LayoutLabel");
+		var language = Selector<LanguageSelector>(display, "Language", "Language", "_LanguageLabel");
+		Link(pause, slowmo, shake, ghost, layout);
+		Link(full, effects, xinput, language);
+		var screen = Add<OptionsScreen>(go,
+			"_OptionPanels", new[] { Add<OptionsPanel>(game, "_DefaultSelectedItem", pause), Add<OptionsPanel>(display, "_DefaultSelectedItem", full) },
+			"_AllowPauseToggle", pause.GetComponent<UIToggle>(),
+			"_AllowSlowmoToggle", slowmo.GetComponent<UIToggle>(),
+			"_AllowCameraShakeToggle", shake.GetComponent<UIToggle>(),
+			"_FullScreenToggle", full.GetComponent<UIToggle>(),
+			"_EffectEnabledToggle", effects.GetComponent<UIToggle>(),
+			"_XInputEnabledToggle", xinput.GetComponent<UIToggle>(),
+			"_GhostTransparency", ghost,
+			"_LanguageSelector", language,
+			"_GUISelector", layout,
 			"_InputManager", inControl,
-			"listMenuItems", new MenuItemBase[0], "selectedMenuItem", firstItem, "forceOriginalSelectedItem", true);
+			"listMenuItems", new MenuItemBase[0], "selectedMenuItem", pause, "forceOriginalSelectedItem", true);
+		foreach (var toggle in go.GetComponentsInChildren<UIToggle>(true)) toggle.onChange[0].target = screen;
+		return screen;
 	}
 
 	/// <summary>A menu item: its label, and a ScreenStateChanger that goes to the target screen when it is triggered.</summary>
@@ -127,10 +158,42 @@ public static class MainScene
 			MenuItem(container, "Versus", "Versus", null),
 			MenuItem(container, "Challenge", "Challenge", null),
 			MenuItem(container, "Options", "Options", options),
-			MenuItem(container, "Credits", "Credits", null),
+			MenuItem(container, "Credits", "Credits", screens.GetComponentInChildren<CreditsScreen>(true)),
 		};
 		Link(items);
 		return Add<TitleScreen>(go, "talbelixLogo", logo, "MenuBackground", background, "MainMenuContainerObject", container,
 			"listMenuItems", new MenuItemBase[0], "selectedMenuItem", items[0]);
+	}
+
+	/// <summary>The dialog controller with its yes/no and OK dialogs; their buttons pass the selection along with a MenuItemChanger.</summary>
+	private static void BuildDialogs()
+	{
+		var go = Obj("Dialogs");
+		var yesNo = Dialog(go, "YesNoDialog", "Yes", "No");
+		var ok = Dialog(go, "OkDialog", "OK");
+		Add<YesNoDialog>(yesNo.gameObject, "_YesButton", yesNo[0], "_NoButton", yesNo[1], "_DefaultItem", yesNo[0], "_Title", yesNo.Title, "_ConfirmationText", yesNo.Text);
+		Add<OkDialog>(ok.gameObject, "_OkButton", ok[0], "_DefaultItem", ok[0], "_Title", ok.Title, "_ConfirmationText", ok.Text);
+		Add<DialogController>(go, "_YesNoDialog", yesNo.gameObject.GetComponent<YesNoDialog>(), "_OkDialog", ok.gameObject.GetComponent<OkDialog>());
+	}
+
+	private class DialogParts : System.Collections.Generic.List<MenuItemBase> { public GameObject gameObject; public UILabel Title, Text; }
+
+	private static DialogParts Dialog(GameObject parent, string name, params string[] buttons)
+	{
+		var go = Obj(name, parent, false);
+		Add<UIPanel>(go);
+		var parts = new DialogParts { gameObject = go, Title = Add<UILabel>(Obj("Title", go)), Text = Add<UILabel>(Obj("Text", go)) };
+		foreach (var text in buttons)
+		{
+			var item = MenuItem(go, text, text, null);
+			Add<MenuItemChanger>(item.gameObject);
+			parts.Add(item);
+		}
+		for (int i = 0; i < parts.Count; i++)
+		{
+			parts[i].RightItem = parts[(i + 1) % parts.Count];
+			parts[i].LeftItem = parts[(i + parts.Count - 1) % parts.Count];
+		}
+		return parts;
 	}
 }

@@ -51,15 +51,17 @@ public static class Program
 		_LastScreen = current;
 	}
 
-	/// <summary>The current screen, then the text of every active label in scene order; a highlighted menu item's label is marked with *.</summary>
+	/// <summary>The current screen, then the text of every visible label in scene order; a toggle's label shows its value, and a highlighted menu item's label is marked with *.</summary>
 	private static void Show()
 	{
 		Console.WriteLine("show: " + (_LastScreen ?? "(none)"));
 		foreach (var label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 		{
+			if (label.GetComponentsInParent<UIPanel>().Any(panel => panel.alpha == 0f)) continue;
 			var item = label.GetComponentInParent<MenuItemBase>();
 			bool highlighted = item != null && item.IsHighlighted;
-			Console.WriteLine("label: " + label.text + (highlighted ? " *" : ""));
+			var toggle = label.GetComponentInParent<UIToggle>();
+			Console.WriteLine("label: " + label.text + (toggle != null ? (toggle.value ? " [on]" : " [off]") : "") + (highlighted ? " *" : ""));
 		}
 	}
 }

@@ -136,7 +136,8 @@ public class MenuItemBase : MonoBehaviour
 
     /// <summary>
     /// Raises ItemTriggeredEvent and sends "OnItemTriggered" to the item's scripts, so a
-    /// ScreenStateChanger on the item changes the screen.
+    /// ScreenStateChanger on the item changes the screen, and "OnClick", as NGUI's widgets (a
+    /// UIToggle on the item) take a click.
     /// </summary>
     protected void TriggerItem()
     {
@@ -156,6 +157,7 @@ public class MenuItemBase : MonoBehaviour
         }
 
         SendMessage("OnItemTriggered", SendMessageOptions.DontRequireReceiver);
+        SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
     }
 
     /// <summary>
