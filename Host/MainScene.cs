@@ -166,7 +166,7 @@ public static class MainScene
 	}
 
 	/// <summary>The dialog controller with its yes/no and OK dialogs; their buttons pass the selection along with a MenuItemChanger.</summary>
-	private static void BuildDialogs()
+	public static void BuildDialogs()
 	{
 		var go = Obj("Dialogs");
 		var yesNo = Dialog(go, "YesNoDialog", "Yes", "No");
