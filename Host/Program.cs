@@ -6,12 +6,15 @@ using UnityEngine;
 
 /// <summary>
 /// The start: does Unity's part. It loads the loading scene (whose LoadingScreen asks for MainScene), then runs
-/// frames as the script says. Script lines: "N KEY ..." holds the named KeyCodes for N frames, "N" holds nothing for
-/// N frames, "show" prints the current screen and every active label, "quit" ends the run.
+/// frames as the script says. Script lines: "N KEY ..." holds the named KeyCodes (Mouse0 is the left mouse button)
+/// and gamepad controls ("pad1.Action1", "pad1.LeftStickX=-1") for N frames, "N" holds nothing for N frames,
+/// "attach pad1" and "detach pad1" plug a gamepad in and out, "mouse X Y" moves the mouse, "overlay on|off" opens
+/// and closes the Steam overlay, "show" prints the current screen and every visible label, "quit" ends the run.
 /// </summary>
 public static class Program
 {
 	private static string _LastScreen;
+	private static readonly Dictionary<string, InControl.InputDevice> _Pads = new Dictionary<string, InControl.InputDevice>();
 
 	public static int Main(string[] args)
 	{
@@ -28,12 +31,17 @@ public static class Program
 			if (words.Length == 0 || words[0].StartsWith("#")) continue;
 			if (words[0] == "quit") break;
 			if (words[0] == "show") { Show(); continue; }
+			if (words[0] == "attach") { _Pads[words[1]] = new InControl.XInputDevice(words[1]); InControl.InputManager.AttachDevice(_Pads[words[1]]); continue; }
+			if (words[0] == "detach") { InControl.InputManager.DetachDevice(_Pads[words[1]]); _Pads.Remove(words[1]); continue; }
+			if (words[0] == "mouse") { Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0); continue; }
+			if (words[0] == "overlay") { Steamworks.SteamInterface.Friends.RaiseGameOverlayActivated(words[1] == "on"); continue; }
 			if (!int.TryParse(words[0], out int frames))
 			{
 				Console.WriteLine("Unknown script line: " + line);
 				return 2;
 			}
-			var keys = words.Skip(1).Select(w => (KeyCode)Enum.Parse(typeof(KeyCode), w, true)).ToList();
+			var keys = words.Skip(1).Where(w => !w.Contains('.')).Select(w => (KeyCode)Enum.Parse(typeof(KeyCode), w, true)).ToList();
+			HoldPadControls(words.Skip(1).Where(w => w.Contains('.')));
 			for (int i = 0; i < frames; i++)
 			{
 				Input.SetHeld(keys);
@@ -41,6 +49,20 @@ public static class Program
 			}
 		}
 		return 0;
+	}
+
+	/// <summary>Every control of every attached pad is let go, then the named ones are held (1, or the value given).</summary>
+	private static void HoldPadControls(IEnumerable<string> tokens)
+	{
+		foreach (var pad in _Pads.Values)
+			foreach (InControl.InputControlType type in Enum.GetValues(typeof(InControl.InputControlType)))
+				pad.Set(type, 0f);
+		foreach (var token in tokens)
+		{
+			var parts = token.Split('.', '=');
+			float value = parts.Length > 2 ? float.Parse(parts[2], System.Globalization.CultureInfo.InvariantCulture) : 1f;
+			_Pads[parts[0]].Set((InControl.InputControlType)Enum.Parse(typeof(InControl.InputControlType), parts[1]), value);
+		}
 	}
 
 	private static void ReportScreenChange()

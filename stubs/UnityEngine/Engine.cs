@@ -164,6 +164,7 @@ namespace UnityEngine
 			c.IsDestroyed = true;
 		}
 
+		/// <summary>In scene order, except that a script with an earlier DefaultExecutionOrder goes first, as the project settings order them in Unity.</summary>
 		private static List<MonoBehaviour> ActiveBehaviours()
 		{
 			var list = new List<MonoBehaviour>();
@@ -171,7 +172,19 @@ namespace UnityEngine
 				if (!go.IsDestroyed && go.activeInHierarchy)
 					foreach (var mb in Behaviours(go))
 						if (mb.enabled && mb.HasAwoken) list.Add(mb);
-			return list;
+			return list.OrderBy(ExecutionOrder).ToList();
+		}
+
+		private static readonly Dictionary<Type, int> _ExecutionOrders = new Dictionary<Type, int>();
+
+		private static int ExecutionOrder(MonoBehaviour mb)
+		{
+			if (!_ExecutionOrders.TryGetValue(mb.GetType(), out int value))
+			{
+				var order = (DefaultExecutionOrder)Attribute.GetCustomAttribute(mb.GetType(), typeof(DefaultExecutionOrder), true);
+				_ExecutionOrders[mb.GetType()] = value = order == null ? 0 : order.order;
+			}
+			return value;
 		}
 
 		private static void RunStarts()
