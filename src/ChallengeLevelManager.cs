@@ -23,6 +23,11 @@ public static class ChallengeLevelManager
 	/// </summary>
 	public static ChallengeLevelStoredData CurrentLevelInformation { get; set; }
 
+	/// <summary>
+	/// The loaded challenge level in the scene, or null.
+	/// </summary>
+	public static ChallengeLevel CurrentLevel { get; private set; }
+
 	private static ChallengeLevelCollection LevelCollection
 	{
 		get
@@ -82,6 +87,21 @@ public static class ChallengeLevelManager
 		return GetAllLevels().FirstOrDefault(level => level.id == levelID);
 	}
 
+	/// <summary>
+	/// The levels of one challenge type (the type whose id is the ChallengeModeType's value), from
+	/// the groups enabled in the game, in their list order.
+	/// </summary>
+	public static List<ChallengeLevelStoredData> GetLevels(ChallengeModeType challengeType)
+	{
+		return LevelCollection.ChallengeTypes
+			.Where(type => type.id == (int)challengeType)
+			.SelectMany(type => type.groups)
+			.Where(group => group.enabledInGame)
+			.SelectMany(group => group.levels)
+			.OrderBy(level => level.order)
+			.ToList();
+	}
+
 	public static int GetCurrentLevelID()
 	{
 		return CurrentLevelInformation.id;
@@ -93,5 +113,25 @@ public static class ChallengeLevelManager
 	public static string GetCurrentLevelNameKey()
 	{
 		return CurrentLevelInformation.title;
+	}
+
+	/// <summary>
+	/// Records the level that has just been loaded into the scene.
+	/// </summary>
+	public static void SetCurrentLevel(ChallengeLevel level)
+	{
+		CurrentLevel = level;
+	}
+
+	/// <summary>
+	/// Destroys the loaded level's object (at the end of the frame), if there is one.
+	/// </summary>
+	public static void DestroyCurrentLevel()
+	{
+		if (CurrentLevel != null)
+		{
+			Object.Destroy(CurrentLevel.gameObject);
+			CurrentLevel = null;
+		}
 	}
 }

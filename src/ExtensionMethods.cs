@@ -21,6 +21,14 @@ public static class GameExtensions
 	}
 
 	/// <summary>
+	/// The object is part of a player: its root object carries a Player component.
+	/// </summary>
+	public static bool IsPlayer(this GameObject gameObject)
+	{
+		return gameObject.transform.root.GetComponent<Player>() != null;
+	}
+
+	/// <summary>
 	/// The object is part of a player by tag: its root object is tagged "Player", or "AIPlayer"
 	/// for a computer player.
 	/// </summary>

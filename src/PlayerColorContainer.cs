@@ -41,6 +41,26 @@ public static class PlayerColorContainer
 	}
 
 	/// <summary>
+	/// True when no other slot's settings hold this colour; false for no colour.
+	/// </summary>
+	public static bool IsOnlySlotWithColor(PlayerReadyUp slot, PlayerColors color)
+	{
+		if (color == null)
+		{
+			return false;
+		}
+
+		for (int playerIndex = 0; playerIndex < PlayerManager.MaxPlayers; playerIndex++)
+		{
+			if (playerIndex != slot.PlayerIndex && PlayerSettingsContainer.GetPlayerSettings(playerIndex)._Color == color)
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+
+	/// <summary>
 	/// Takes the next free palette colour after the current one in the given direction (wrapping
 	/// around; None counts as Right) and gives the current one back. With no current colour, Right
 	/// starts at the first colour and Left at the last. Null when every other colour is taken.

@@ -24,11 +24,27 @@ public static class PlayerSettingsContainer
 	}
 
 	/// <summary>
+	/// Both players are on the same team; players are found by their number (1-based).
+	/// </summary>
+	public static bool AreSameTeam(Player playerA, Player playerB)
+	{
+		return AreSameTeam(playerA.PlayerNumber - 1, playerB.PlayerNumber - 1);
+	}
+
+	/// <summary>
 	/// Both slots are on the same team.
 	/// </summary>
 	public static bool AreSameTeam(int playerIndexA, int playerIndexB)
 	{
 		return _PlayerSettings[playerIndexA]._Team == _PlayerSettings[playerIndexB]._Team;
+	}
+
+	/// <summary>
+	/// The players of the match on the player's team, the player included.
+	/// </summary>
+	public static List<Player> GetTeamMates(Player player)
+	{
+		return PlayerManager.ActiveAndDefeatedPlayers.Where(teamMate => AreSameTeam(player, teamMate)).ToList();
 	}
 
 	public static void SetTeam(int playerIndex, TeamColor team)

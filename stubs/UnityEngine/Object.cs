@@ -109,7 +109,8 @@ namespace UnityEngine
 			foreach (var c in source.ComponentList)
 			{
 				if (c is Transform) continue;
-				var cc = copy.AddComponentUnawakened(c.GetType());
+				// A component that a RequireComponent of an earlier one has already added is that copy.
+				var cc = copy.ComponentList.FirstOrDefault(x => x.GetType() == c.GetType() && !map.ContainsValue(x)) ?? copy.AddComponentUnawakened(c.GetType());
 				map[c] = cc;
 			}
 			foreach (Transform child in source.transform)

@@ -240,7 +240,7 @@ namespace UnityEngine
 		internal static void Register(Collider c) { _Colliders.Add(c); }
 		internal static void Unregister(Collider c) { _Colliders.Remove(c); }
 
-		private static bool IsLive(Collider c) { return c != null && c.gameObject != null && c.enabled && c.gameObject.activeInHierarchy; }
+		private static bool IsLive(Collider c) { return c != null && c.gameObject != null && !c.gameObject.IsPrefab && c.enabled && c.gameObject.activeInHierarchy; }
 
 		private static IEnumerable<Collider> LiveColliders(int layerMask)
 		{

@@ -47,6 +47,7 @@ namespace UnityEngine
 		public void SetTexture(string name, Texture value) { _Properties[name] = value; }
 		public Texture GetTexture(string name) { return _Properties.TryGetValue(name, out var v) ? v as Texture : null; }
 		public void SetVector(string name, Vector4 value) { _Properties[name] = value; }
+		public void SetTextureOffset(string name, Vector2 offset) { _Properties[name + "_Offset"] = offset; }
 		public bool HasProperty(string name) { return _Properties.ContainsKey(name); }
 	}
 
@@ -152,6 +153,7 @@ namespace UnityEngine
 		public float startSize { get; set; } = 1f;
 		public float startSpeed { get; set; }
 		public float startLifetime { get; set; } = 1f;
+		public float startRotation { get; set; }
 		public float emissionRate { get; set; }
 		public bool loop { get; set; }
 		public float duration { get; set; } = 1f;

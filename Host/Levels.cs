@@ -1,0 +1,233 @@
+using System;
+using System.Linq;
+using System.Xml.Linq;
+using UnityEngine;
+using static Scene;
+
+/// <summary>
+/// The level scenes that LevelLoader adds to MainScene, in their plainest working form: a closed arena (floor, ceiling
+/// and walls as BoxColliders) under the Level or ChallengeLevel object, with spawn points, a point of interest, the
+/// camera boundary markers and AI nodes; challenge levels add their start point and a finish line or targets. Art is
+/// left out. Everything of a level sits under its Level object, so destroying that removes the level.
+/// </summary>
+public static class Levels
+{
+	// The arena: x from -Width/2 to Width/2, y from -Height/2 to Height/2.
+	private const float Width = 40f;
+	private const float Height = 24f;
+	private const float WallThickness = 2f;
+
+	/// <summary>The versus levels, one for each world, titled as the text table names them ("Level_VS_" + title without spaces).</summary>
+	public static LevelMetaInformation[] VersusLevels()
+	{
+		MatchType everyMatchType = Enum.GetValues(typeof(MatchType)).Cast<MatchType>().Aggregate((a, b) => a | b);
+		return new[] { "Asteroids", "Magnus", "Spacetopus", "Neo Floptican", "Forsaken" }
+			.Select((title, i) => Set(new LevelMetaInformation(),
+				"_Title", title,
+				"_SceneName", "Versus_" + title.Replace(" ", ""),
+				"_WorldCategory", i + 1,
+				"_MatchType", everyMatchType,
+				"_AllowedGameVersions", VersionType.Full,
+				"_Platforms", CustomRuntimePlatforms.Standalone))
+			.ToArray();
+	}
+
+	/// <summary>MainScene's LevelManager (with the versus levels) and LevelLoader (which moves the screens on to PreGameState).</summary>
+	public static void AddManagers(BaseStateManager screens)
+	{
+		Add<LevelManager>(Obj("LevelManager"), "_LevelInformation", VersusLevels());
+		Add<LevelLoader>(Obj("LevelLoader"), "_StateManager", screens);
+	}
+
+	/// <summary>
+	/// The level select screen below the screens: a carousel with an icon for each world and one for a random level;
+	/// triggering a world opens its list of levels (generated from the versus levels of that world and the current match
+	/// type), where continue loads the highlighted level. Holding back returns to the given screen.
+	/// </summary>
+	public static LevelSelect BuildLevelSelect(GameObject screens, BaseState back)
+	{
+		var go = Obj("LevelSelect", screens, false);
+		var icons = Obj("Icons", go);
+		Add<UIPanel>(icons);
+		var carousel = Obj("Carousel", icons);
+		var path = Obj("Path", carousel);
+		var nodes = new[] { Marker(path, "Left", -12f, -2f), Marker(path, "Middle", 0f, 0f), Marker(path, "Right", 12f, -2f) };
+		var selector = Add<CarouselSelector>(carousel, "_Path", Add<PathRoot>(path, "_PathNodes", nodes));
+
+		string[] worlds = VersusLevels().Select(level => level.Title).ToArray();
+		for (int i = 0; i < worlds.Length; i++)
+		{
+			var icon = CarouselIcon(carousel, "World" + (i + 1), worlds[i]);
+			Add<LevelSelectWorldObject>(icon, "worldNumber", i + 1, "_OptionsContainer", LevelList(icons, "Levels" + (i + 1)));
+		}
+		Add<RandomLevelCarouselItem>(CarouselIcon(carousel, "Random", "Random"));
+
+		var levelSelect = Add<LevelSelect>(go, "_Selector", selector, "_IconsParent", icons, "listMenuItems", new MenuItemBase[0]);
+		var to = Add<AnimatedChangeItemState>(Obj("BackTo" + back.GetType().Name, go), "_TargetState", back);
+		Add<ScreenStateChanger>(go, "_StateChangeTrigger", StateChangeTrigger.OnDelayExitPress, "_ToAnimatedState", to);
+		return levelSelect;
+	}
+
+	private static GameObject CarouselIcon(GameObject carousel, string name, string title)
+	{
+		var icon = Obj(name, carousel);
+		Add<UISprite>(icon);
+		var titleObject = Obj("Title", icon);
+		Add<UILabel>(Obj("Label", titleObject)).text = title;
+		Add<CarouselTitle>(titleObject);
+		return icon;
+	}
+
+	/// <summary>The options of a world: its levels, one generated row each (a copy of the hidden row), in a scrolling list.</summary>
+	private static LevelCarouselOptions LevelList(GameObject parent, string name)
+	{
+		var go = Obj(name, parent, false);
+		go.transform.localPosition = new Vector3(4f, 0f, 0f);
+		var list = Obj("List", go);
+		var row = Obj("LevelRow", list, false);
+		Add<UILabel>(Obj("Label", row));
+		Add<MenuItemBase>(row);
+		Add<DemoMenuItem>(row);
+		Add<LevelSelectMenuItem>(row);
+		var linker = Add<MenuItemLinker>(go);
+		var generator = Add<MenuGenerator>(go, "menuItemObject", row, "_MenuLinker", linker);
+		return Add<LevelCarouselOptions>(go, "_MenuLinker", linker, "_ScrollableList", Add<ScrollableList>(list), "_MenuGenerator", generator);
+	}
+
+	/// <summary>Registers a scene for each versus level and for each challenge level of the challenge level list.</summary>
+	public static void Register()
+	{
+		foreach (LevelMetaInformation info in VersusLevels())
+		{
+			LevelMetaInformation level = info;
+			Engine.RegisterScene(level.SceneName, () => BuildVersusLevel(level));
+		}
+
+		var levelList = XDocument.Parse(Resources.Load<TextAsset>("ChallengeMode/SerializedLevelsDB").text);
+		foreach (XElement challengeType in levelList.Descendants("ChallengeTypeStoredData"))
+		{
+			bool isTargetLevel = (string)challengeType.Attribute("name") == ChallengeModeType.Target.ToString();
+			foreach (XElement level in challengeType.Descendants("levels"))
+			{
+				string systemName = (string)level.Element("systemName");
+				int worldCategory = (int)level.Element("worldCategory");
+				Engine.RegisterScene(systemName, () => BuildChallengeLevel(systemName, worldCategory, isTargetLevel));
+			}
+		}
+	}
+
+	private static void BuildVersusLevel(LevelMetaInformation info)
+	{
+		var root = Obj(info.SceneName);
+		Add<Level>(root, LevelFields(root, info.WorldCategory));
+	}
+
+	/// <summary>An obstacle level starts at the left and ends at a finish line at the right; a target level has targets to break.</summary>
+	private static void BuildChallengeLevel(string systemName, int worldCategory, bool isTargetLevel)
+	{
+		var root = Obj(systemName);
+		var startPoint = Marker(root, "StartPoint", -14f, 0f);
+		var level = Add<ChallengeLevel>(root, LevelFields(root, worldCategory));
+		level.StartPoint = startPoint;
+
+		if (isTargetLevel)
+		{
+			Target(root, -4f, 6f);
+			Target(root, 6f, -4f);
+			Target(root, 14f, 6f);
+		}
+		else
+		{
+			FinishLine(root, 14f, 0f);
+		}
+	}
+
+	/// <summary>The arena, spawn points, point of interest, camera boundary and AI nodes, as the Level's fields.</summary>
+	private static object[] LevelFields(GameObject root, int worldCategory)
+	{
+		float left = -Width / 2f, right = Width / 2f, bottom = -Height / 2f, top = Height / 2f;
+		Wall(root, "Floor", 0f, bottom - WallThickness / 2f, Width + 2f * WallThickness, WallThickness);
+		Wall(root, "Ceiling", 0f, top + WallThickness / 2f, Width + 2f * WallThickness, WallThickness);
+		Wall(root, "LeftWall", left - WallThickness / 2f, 0f, WallThickness, Height);
+		Wall(root, "RightWall", right + WallThickness / 2f, 0f, WallThickness, Height);
+
+		var spawnPoints = Obj("SpawnPoints", root);
+		var spawns = new[] { Marker(spawnPoints, "Spawn1", -12f, -6f), Marker(spawnPoints, "Spawn2", 12f, -6f), Marker(spawnPoints, "Spawn3", -12f, 6f), Marker(spawnPoints, "Spawn4", 12f, 6f) };
+
+		var boundary = Obj("CameraBoundary", root);
+		var cameraBoundary = new Level.CameraBoundary
+		{
+			PositionLeft = Marker(boundary, "Left", left, 0f),
+			PositionRight = Marker(boundary, "Right", right, 0f),
+			PositionTop = Marker(boundary, "Top", 0f, top),
+			PositionBottom = Marker(boundary, "Bottom", 0f, bottom),
+		};
+
+		var aiNodes = Obj("AINodes", root);
+		Add<PathFinder>(aiNodes);
+		for (int x = -1; x <= 1; x++)
+			for (int y = -1; y <= 1; y += 2)
+				Marker(aiNodes, "AINode", x * 12f, y * 6f);
+
+		return new object[]
+		{
+			"cameraBoundary", cameraBoundary,
+			"_WorldCategory", worldCategory,
+			"_SpawnPoints", spawns,
+			"_PointsOfInterest", new[] { Marker(root, "Centre", 0f, 0f).gameObject },
+			"_AINodeParent", aiNodes,
+		};
+	}
+
+	/// <summary>
+	/// Adds the game's component of this name and sets its fields, when the game's build has it: a file that does not
+	/// compile yet is left out of the build, and the level is then built without that part.
+	/// </summary>
+	private static void AddIfBuilt(GameObject go, string typeName, params object[] fields)
+	{
+		Type type = typeof(Level).Assembly.GetType(typeName);
+		if (type != null)
+		{
+			Set(go.AddComponent(type), fields);
+		}
+	}
+
+	private static Transform Marker(GameObject parent, string name, float x, float y)
+	{
+		var go = Obj(name, parent);
+		go.transform.localPosition = new Vector3(x, y, 0f);
+		return go.transform;
+	}
+
+	private static void Wall(GameObject parent, string name, float x, float y, float width, float height)
+	{
+		var wall = Marker(parent, name, x, y).gameObject;
+		Add<BoxCollider>(wall).size = new Vector3(width, height, 10f);
+	}
+
+	/// <summary>A trigger that ends the level when the player reaches it, with the cube that scales away, the shine and the spawner of the orbiting cubes.</summary>
+	private static void FinishLine(GameObject parent, float x, float y)
+	{
+		var go = Marker(parent, "FinishLine", x, y).gameObject;
+		var trigger = Add<BoxCollider>(go);
+		trigger.isTrigger = true;
+		trigger.size = new Vector3(2f, Height, 10f);
+		var cube = Obj("Cube", go);
+		var shine = Add<ParticleSystem>(Obj("Shine", go));
+		var orbitCube = Obj("OrbitCube", go, false);
+		var spawner = Add<FinishLineObjectSpawner>(Obj("ObjectSpawner", go), "_CubeObject", orbitCube, "_ObjectCount", 8);
+		AddIfBuilt(go, "ChallengeFinishLine", "CubeObject", cube, "ShineParticles", shine, "ObjectSpawner", spawner);
+	}
+
+	/// <summary>A target that breaks when the player flies through it, with its glow particles and the hit particles it leaves.</summary>
+	private static void Target(GameObject parent, float x, float y)
+	{
+		var go = Marker(parent, "Target", x, y).gameObject;
+		var trigger = Add<SphereCollider>(go);
+		trigger.isTrigger = true;
+		trigger.radius = 1f;
+		Add<ParticleSystem>(Obj("Glow", go));
+		var hitParticles = Engine.BuildPrefab("HitParticles", prefab => Add<ParticleSystem>(prefab));
+		Add<ChallengeTargets>(go, "hitParticles", hitParticles, "expandTime", 0.3f);
+	}
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+/// <summary>
+/// Puts the game back for the next round, for the menus, or for the next challenge run.
+/// </summary>
+public class GameResetter : SingletonBase<GameResetter>
+{
+	/// <summary>
+	/// Between rounds and before a rematch or restart: normal speed, the level back in its starting
+	/// state, no camera targets of the old players, and the match type stopped.
+	/// </summary>
+	public void Reset()
+	{
+		SingletonBase<TimeController>.Instance.SetTimeScale(1f);
+		SingletonBase<WorldManager>.Instance.Reset();
+		CameraController.Reset();
+
+		if (MatchTypeController.CurrentMatchType != null)
+		{
+			MatchTypeController.CurrentMatchType.Reset();
+		}
+	}
+
+	/// <summary>
+	/// Leaving the match for the menus: also the rounds played and the players are cleared.
+	/// </summary>
+	public void ResetFullGame()
+	{
+		// The match type stops first, so clearing the players counts as no defeat.
+		Reset();
+		RoundWinController.Reset();
+		PlayerManager.ClearPlayers();
+		SingletonBase<PlayerOptions>.Instance.IsInLocalPlay = false;
+	}
+
+	/// <summary>
+	/// Before a challenge run and after its results: normal speed, the level back in its starting
+	/// state, and the run's player and camera targets cleared.
+	/// </summary>
+	public void ResetChallengeGame()
+	{
+		SingletonBase<TimeController>.Instance.SetTimeScale(1f);
+		SingletonBase<WorldManager>.Instance.Reset();
+		CameraController.Reset();
+		PlayerManager.ClearPlayers();
+	}
+}
