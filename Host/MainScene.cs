@@ -5,7 +5,7 @@ using static Scene;
 /// MainScene as the editor's scene holds it: the ScreenManager with every screen below it, the scene's
 /// single-instance managers beside it, the camera and the input manager. Art is left out.
 /// </summary>
-public static class MainScene
+public static partial class MainScene
 {
 	public static void Build()
 	{
@@ -19,7 +19,9 @@ public static class MainScene
 		BuildManagers();
 
 		var screens = Obj("ScreenManager");
-		Add<ScreenManager>(screens);
+		var screenManager = Add<ScreenManager>(screens);
+		Levels.AddManagers(screenManager);
+		Players.AddManagers(camera);
 
 		var options = BuildOptionsScreen(screens, inControl);
 		Add<Bootstate>(Obj("Bootstate", screens), "_OptionsScreen", options, "_HideOnInitialize", false);
@@ -35,9 +37,27 @@ public static class MainScene
 		var credits = Add<CreditsScreen>(creditsScreen, "creditsPanel", creditsPanel, "moveSpeed", 400f, "maxPosition", 1400f, "listMenuItems", new MenuItemBase[0]);
 
 		var title = BuildTitleScreen(screens);
+		var modeSelect = VersusMenus.BuildModeSelect(screens, title);
+		var playerSelect = VersusMenus.BuildPlayerSelect(screens, modeSelect);
+		Levels.BuildLevelSelect(screens, playerSelect);
+		MatchScreens.Build(screens, title);
+		var challenge = ChallengeScreens.Build(screens, title);
+
+		SetTarget(title, "Versus", modeSelect);
+		SetTarget(title, "Challenge", challenge);
+		SetTarget(title, "Options", options);
+		SetTarget(title, "Credits", credits);
 		BackTo(options.gameObject, title);
 		BackTo(creditsScreen, title);
 		BuildDialogs();
+	}
+
+	/// <summary>The title item of that name goes to the target screen when triggered.</summary>
+	private static void SetTarget(TitleScreen title, string item, BaseState target)
+	{
+		var go = title.transform.Find("MainMenuContainer/" + item).gameObject;
+		var to = Add<AnimatedChangeItemState>(Obj("To" + target.GetType().Name, go), "_TargetState", target);
+		Add<ScreenStateChanger>(go, "_ToAnimatedState", to);
 	}
 
 	/// <summary>The back button leaves the screen for the target.</summary>
@@ -69,7 +89,7 @@ public static class MainScene
 		Add<ControllerDisconnectController>(overlay);
 		Add<PlatformOverlayController>(overlay);
 
-		Add<ServiceLoader>(Obj("ServiceLoader"), "StandaloneServices", new GameObject[0]);
+		Add<ServiceLoader>(Obj("ServiceLoader"), "StandaloneServices", new[] { ChallengeScreens.LeaderboardService() });
 	}
 
 	/// <summary>An options item: a UIToggle whose change calls the options screen's handler.</summary>
@@ -152,13 +172,12 @@ public static class MainScene
 		var logo = Obj("TalbelixLogo", go, false);
 		var background = Obj("MenuBackground", go);
 		var container = Obj("MainMenuContainer", go);
-		var options = screens.GetComponentInChildren<OptionsScreen>(true);
 		var items = new[]
 		{
 			MenuItem(container, "Versus", "Versus", null),
 			MenuItem(container, "Challenge", "Challenge", null),
-			MenuItem(container, "Options", "Options", options),
-			MenuItem(container, "Credits", "Credits", screens.GetComponentInChildren<CreditsScreen>(true)),
+			MenuItem(container, "Options", "Options", null),
+			MenuItem(container, "Credits", "Credits", null),
 		};
 		Link(items);
 		return Add<TitleScreen>(go, "talbelixLogo", logo, "MenuBackground", background, "MainMenuContainerObject", container,

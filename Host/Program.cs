@@ -21,6 +21,7 @@ public static class Program
 		TextReader script = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
 		Engine.RegisterScene("LoadingScene", () => new GameObject("LoadingScreen").AddComponent<LoadingScreen>());
 		Engine.RegisterScene("MainScene", MainScene.Build);
+		Levels.Register();
 		Engine.FrameEnded += ReportScreenChange;
 		Engine.LoadScene("LoadingScene", false);
 
@@ -79,7 +80,7 @@ public static class Program
 		Console.WriteLine("show: " + (_LastScreen ?? "(none)"));
 		foreach (var label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 		{
-			if (label.GetComponentsInParent<UIPanel>().Any(panel => panel.alpha == 0f)) continue;
+			if (label.GetComponentsInParent<UIPanel>().Any(panel => panel.alpha == 0f) || label.GetComponentsInParent<UIWidget>().Any(widget => widget.alpha == 0f)) continue;
 			var item = label.GetComponentInParent<MenuItemBase>();
 			bool highlighted = item != null && item.IsHighlighted;
 			var toggle = label.GetComponentInParent<UIToggle>();
