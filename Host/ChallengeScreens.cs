@@ -6,7 +6,8 @@ using static Scene;
 /// (a carousel of the two challenge types, a carousel of the three difficulties whose options are the level list,
 /// the highlighted level's details and its leaderboard), the pre-game with its countdown, the play screen with the
 /// clock, the next medal and the penalty labels, the results and the menu after them; beside them the ghost
-/// manager. The leaderboard service is a prefab that the ServiceLoader makes.
+/// manager, and under the main camera the camera that draws the ghosts. The leaderboard service is a prefab that
+/// the ServiceLoader makes.
 /// </summary>
 public static class ChallengeScreens
 {
@@ -22,6 +23,7 @@ public static class ChallengeScreens
 		var hud = Obj("ChallengeHUD", screens);
 		var timer = BuildTimer(hud);
 		var ghosts = BuildGhostPlayerManager(timer);
+		BuildGhostCamera(Camera.main.gameObject);
 
 		var levelSelect = BuildLevelSelect(screens, back);
 		BuildPreGame(screens, levelSelect, ghosts);
@@ -56,6 +58,15 @@ public static class ChallengeScreens
 		});
 		return Add<GhostPlayerManager>(Obj("GhostPlayerManager"), "_GhostPlayerPrefab", ghost.GetComponent<GhostPlayer>(),
 			"_GhostLabelContainer", labelContainer, "_GameTimer", timer);
+	}
+
+	/// <summary>The camera under the main camera that draws the ghosts, at the main camera's zoom and the chosen ghost transparency.</summary>
+	private static void BuildGhostCamera(GameObject mainCamera)
+	{
+		var go = Obj("GhostCamera", mainCamera);
+		Add<Camera>(go);
+		Add<tk2dCamera>(go);
+		Add<CameraGhost>(go);
 	}
 
 	private static ChallengeLevelSelect BuildLevelSelect(GameObject screens, BaseState back)
@@ -114,7 +125,7 @@ public static class ChallengeScreens
 		return levelSelect;
 	}
 
-	/// <summary>The leaderboard of the highlighted level: the three views to pick from and a generated row for each score.</summary>
+	/// <summary>The leaderboard of the highlighted level: the three views to pick from, a generated row for each score and the loading graphic shown while they are asked for.</summary>
 	private static LevelLeaderboardMenu BuildLeaderboard(GameObject parent)
 	{
 		var go = Obj("Leaderboard", parent);
@@ -136,6 +147,7 @@ public static class ChallengeScreens
 		var generator = Add<MenuGenerator>(go, "menuItemObject", row);
 
 		var loading = Obj("Loading", go, false);
+		Add<UILabel>(Obj("Label", loading)).text = "Loading";
 		var offline = Obj("Offline", go, false);
 		Add<UILabel>(Obj("Label", offline)).text = "Offline";
 

@@ -17,15 +17,21 @@ public static class Levels
 	private const float Height = 24f;
 	private const float WallThickness = 2f;
 
-	/// <summary>The versus levels, one for each world, titled as the text table names them ("Level_VS_" + title without spaces).</summary>
+	/// <summary>The level that holds one of each hazard; it is the second level of the first world.</summary>
+	public const string HazardsScene = "Versus_Hazards";
+
+	/// <summary>
+	/// The versus levels, one for each world and the hazard level in the first world, titled as the text table names
+	/// them ("Level_VS_" + title without spaces).
+	/// </summary>
 	public static LevelMetaInformation[] VersusLevels()
 	{
 		MatchType everyMatchType = Enum.GetValues(typeof(MatchType)).Cast<MatchType>().Aggregate((a, b) => a | b);
-		return new[] { "Asteroids", "Magnus", "Spacetopus", "Neo Floptican", "Forsaken" }
-			.Select((title, i) => Set(new LevelMetaInformation(),
-				"_Title", title,
-				"_SceneName", "Versus_" + title.Replace(" ", ""),
-				"_WorldCategory", i + 1,
+		return new[] { ("Asteroids", 1), ("Hazards", 1), ("Magnus", 2), ("Spacetopus", 3), ("Neo Floptican", 4), ("Forsaken", 5) }
+			.Select(level => Set(new LevelMetaInformation(),
+				"_Title", level.Item1,
+				"_SceneName", "Versus_" + level.Item1.Replace(" ", ""),
+				"_WorldCategory", level.Item2,
 				"_MatchType", everyMatchType,
 				"_AllowedGameVersions", VersionType.Full,
 				"_Platforms", CustomRuntimePlatforms.Standalone))
@@ -54,7 +60,8 @@ public static class Levels
 		var nodes = new[] { Marker(path, "Left", -12f, -2f), Marker(path, "Middle", 0f, 0f), Marker(path, "Right", 12f, -2f) };
 		var selector = Add<CarouselSelector>(carousel, "_Path", Add<PathRoot>(path, "_PathNodes", nodes));
 
-		string[] worlds = VersusLevels().Select(level => level.Title).ToArray();
+		// Each world's icon is named after its first level.
+		string[] worlds = VersusLevels().GroupBy(level => level.WorldCategory).Select(world => world.First().Title).ToArray();
 		for (int i = 0; i < worlds.Length; i++)
 		{
 			var icon = CarouselIcon(carousel, "World" + (i + 1), worlds[i]);
@@ -120,21 +127,129 @@ public static class Levels
 	{
 		var root = Obj(info.SceneName);
 		Add<Level>(root, LevelFields(root, info.WorldCategory));
+		if (info.SceneName == HazardsScene)
+		{
+			AddHazards(root);
+		}
+	}
+
+	/// <summary>
+	/// One of each hazard, placed away from the spawn points (at x ±12, y ±6): a bumper, a bouncing laser, the giant
+	/// death laser firing across the right half, an electric beam hanging from the ceiling, a turret, a force area, a
+	/// damping area, gravity and anti-gravity zones (a crate that goes back to its place on a reset floats in the
+	/// latter), a platform that travels to and fro, a piece that moves up and down, the challenge penalty labels, a
+	/// capture zone with its tag spot and the heart throb gauntlet.
+	/// </summary>
+	private static void AddHazards(GameObject root)
+	{
+		var bumper = Marker(root, "Bumper", 0f, 4f).gameObject;
+		Add<SphereCollider>(bumper).radius = 1f;
+		var pulse = Add<ParticleSystem>(Obj("PulseParticle", bumper));
+		Add<Bumper>(bumper, "pulseParticle", pulse.gameObject);
+
+		var laser = Marker(root, "Laser", -19f, 10f).gameObject;
+		laser.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+		var laserBeam = Engine.BuildPrefab("LaserBeam", prefab => prefab.transform.localScale = new Vector3(0.2f, 1f, 0.2f));
+		Add<Laser>(laser, "laserAsset", laserBeam, "numBeams", 3);
+
+		var deathLaser = Marker(root, "GiantDeathLaser", 19f, 0f).gameObject;
+		deathLaser.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
+		var deathBeam = Marker(deathLaser, "Beam", 9f, 0f).gameObject;
+		Hazard(deathBeam, 18f, 1.5f);
+		deathBeam.SetActive(false);
+		Add<ParticleSystem>(Obj("HeatUpParticles", deathLaser));
+		Add<GiantDeathLaser>(deathLaser, "myCenterPoint", Marker(deathLaser, "Center", 0f, 0f), "myLaser", deathBeam,
+			"rechargeTime", 4f, "heatingUpTime", 1.5f, "firingTime", 1f, "particleHeatUpSpeed", 2f);
+
+		var electricity = Marker(root, "ElectricityBeamHazard", 0f, 12f).gameObject;
+		var electricBeam = Marker(electricity, "DamageBeam", 0f, -2.5f).gameObject;
+		Hazard(electricBeam, 0.5f, 5f);
+		Add<ElectricityBeamHazard>(electricity, "InitialDelay", 1f, "TimeOn", 1f, "Interval", 3f, "WarmUpTime", 1f, "DamageBeam", electricBeam,
+			"Particle1", Add<ParticleSystem>(Obj("Particle1", electricity)), "Particle2", Add<ParticleSystem>(Obj("Particle2", electricity)));
+
+		var turret = Marker(root, "BulletSpawner", 19f, -3f).gameObject;
+		turret.transform.rotation = Quaternion.Euler(0f, -90f, 0f);
+		var bullet = Engine.BuildPrefab("Bullet", prefab =>
+		{
+			Add<SphereCollider>(prefab, "isTrigger", true, "radius", 0.3f);
+			Add<DamagePlayer>(prefab, "KnockBack", true);
+			Add<Bullet>(prefab);
+		});
+		Add<BulletSpawner>(turret, "bulletReference", bullet.GetComponent<Bullet>(), "bulletPoolSize", 3, "shotDelay", 2f, "bulletVelocity", 10f);
+
+		Add<ForceArea>(Trigger(root, "ForceArea", -17f, -2f, 4f, 8f), "ForceAmount", 40f);
+		var bubbles = Engine.BuildPrefab("BubbleParticles", prefab => Add<ParticleSystem>(prefab));
+		Add<DampingArea>(Trigger(root, "DampingArea", -6f, -4f, 4f, 4f), "BubbleParticlePrefab", bubbles);
+		Add<GravityZone>(Trigger(root, "GravityZone", 6f, -4f, 4f, 4f), "gravityForce", new Vector3(0f, -30f, 0f));
+
+		var antiGravity = Marker(root, "AntiGravityZone", 6f, 7f).gameObject;
+		Add<SphereCollider>(antiGravity, "isTrigger", true, "radius", 2f);
+		Add<AntiGravityZone>(antiGravity, "scrollSpeed", new Vector2(0.1f, 0.1f));
+		var crate = Marker(root, "Crate", 6f, 7f).gameObject;
+		Add<BoxCollider>(crate);
+		Add<Rigidbody>(crate);
+		Add<SceneResetPosition>(crate);
+
+		var platform = Marker(root, "TravellingPlatform", -4f, -9f).gameObject;
+		Add<BoxCollider>(platform).size = new Vector3(3f, 1f, 10f);
+		Add<MoveablePiece>(platform, "positions", new[] { new Vector3(-4f, -9f, 0f), new Vector3(4f, -9f, 0f) }, "_TimeBetweenPositions", 2f);
+		Add<ReverseMoveablePiece>(platform);
+
+		var lift = Marker(root, "MovingPiece", 17f, -11f).gameObject;
+		Add<BoxCollider>(lift).size = new Vector3(2f, 1f, 10f);
+		Add<MovingPiece>(lift, "_Movement", new Vector3(0f, 4f, 0f), "_TravelTime", 2f);
+
+		var penaltyLabel = Engine.BuildPrefab("PenaltyTime", prefab =>
+		{
+			Add<UILabel>(prefab);
+			Add<WorldSpaceLabel>(prefab);
+			Add<PenaltyTime>(prefab);
+		});
+		Add<PenaltyController>(Obj("Penalties", root), "_PenaltyTimePrefab", penaltyLabel);
+
+		var captureZone = Marker(root, "KingOfTheHillCaptureZone", -6f, 7f).gameObject;
+		captureZone.transform.localScale = new Vector3(4f, 4f, 1f);
+		var tagSpot = Obj("TagSpot", captureZone);
+		Add<SphereCollider>(tagSpot, "isTrigger", true, "radius", 0.15f);
+		Add<KingOfTheHillTagSpot>(tagSpot, "_SpotSprite", Add<tk2dSprite>(tagSpot));
+		Add<KingOfTheHillCaptureZone>(captureZone, "tickTime", 1f, "pointsAwardedPerTick", 1, "PushAmt", 100f);
+
+		var gauntlet = Marker(root, "HeartThrobGauntlet", 0f, -6f).gameObject;
+		Add<SphereCollider>(gauntlet, "isTrigger", true, "radius", 1f);
+		var sparkles = Add<ParticleSystem>(Obj("GauntletSparkles", root)).gameObject;
+		Add<HeartThrobGauntlet>(gauntlet, "tickTime", 1f, "pointsAwardedPerTick", 1, "gauntletSparkles", sparkles);
+	}
+
+	/// <summary>A trigger box of the given size.</summary>
+	private static GameObject Trigger(GameObject parent, string name, float x, float y, float width, float height)
+	{
+		var go = Marker(parent, name, x, y).gameObject;
+		Add<BoxCollider>(go, "isTrigger", true, "size", new Vector3(width, height, 10f));
+		return go;
+	}
+
+	/// <summary>A trigger box that hurts and knocks back the players who touch it.</summary>
+	private static void Hazard(GameObject go, float width, float height)
+	{
+		Add<BoxCollider>(go, "isTrigger", true, "size", new Vector3(width, height, 10f));
+		Add<DamagePlayer>(go, "KnockBack", true);
 	}
 
 	/// <summary>An obstacle level starts at the left and ends at a finish line at the right; a target level has targets to break.</summary>
 	private static void BuildChallengeLevel(string systemName, int worldCategory, bool isTargetLevel)
 	{
 		var root = Obj(systemName);
-		var startPoint = Marker(root, "StartPoint", -14f, 0f);
+		// Just above the floor (its top at y -12), so the player, pulled down, propels along it.
+		var startPoint = Marker(root, "StartPoint", -14f, -11f);
 		var level = Add<ChallengeLevel>(root, LevelFields(root, worldCategory));
 		level.StartPoint = startPoint;
 
 		if (isTargetLevel)
 		{
-			Target(root, -4f, 6f);
-			Target(root, 6f, -4f);
-			Target(root, 14f, 6f);
+			// On the start point's line, so a straight propel breaks them in turn.
+			Target(root, -6f, -11f);
+			Target(root, 2f, -11f);
+			Target(root, 10f, -11f);
 		}
 		else
 		{

@@ -8,7 +8,7 @@ using UnityEngine;
 /// The start: does Unity's part. It loads the loading scene (whose LoadingScreen asks for MainScene), then runs
 /// frames as the script says. Script lines: "N KEY ..." holds the named KeyCodes (Mouse0 is the left mouse button)
 /// and gamepad controls ("pad1.Action1", "pad1.LeftStickX=-1") for N frames, "N" holds nothing for N frames,
-/// "attach pad1" and "detach pad1" plug a gamepad in and out, "mouse X Y" moves the mouse, "overlay on|off" opens
+/// "attach pad1" and "detach pad1" plug a gamepad in and out (the same pad when it comes back), "mouse X Y" moves the mouse, "overlay on|off" opens
 /// and closes the Steam overlay, "show" prints the current screen and every visible label, "quit" ends the run.
 /// </summary>
 public static class Program
@@ -32,8 +32,8 @@ public static class Program
 			if (words.Length == 0 || words[0].StartsWith("#")) continue;
 			if (words[0] == "quit") break;
 			if (words[0] == "show") { Show(); continue; }
-			if (words[0] == "attach") { _Pads[words[1]] = new InControl.XInputDevice(words[1]); InControl.InputManager.AttachDevice(_Pads[words[1]]); continue; }
-			if (words[0] == "detach") { InControl.InputManager.DetachDevice(_Pads[words[1]]); _Pads.Remove(words[1]); continue; }
+			if (words[0] == "attach") { if (!_Pads.ContainsKey(words[1])) _Pads[words[1]] = new InControl.XInputDevice(words[1]); InControl.InputManager.AttachDevice(_Pads[words[1]]); continue; }
+			if (words[0] == "detach") { InControl.InputManager.DetachDevice(_Pads[words[1]]); continue; }
 			if (words[0] == "mouse") { Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0); continue; }
 			if (words[0] == "overlay") { Steamworks.SteamInterface.Friends.RaiseGameOverlayActivated(words[1] == "on"); continue; }
 			if (!int.TryParse(words[0], out int frames))
@@ -74,15 +74,17 @@ public static class Program
 		_LastScreen = current;
 	}
 
-	/// <summary>The current screen, then the text of every visible label in scene order; a toggle's label shows its value, and a highlighted menu item's label is marked with *.</summary>
+	/// <summary>The current screen, then the text of every visible label in scene order; a toggle's label shows its value, and a highlighted menu item's label (and a highlighted leaderboard row's) is marked with *.</summary>
 	private static void Show()
 	{
 		Console.WriteLine("show: " + (_LastScreen ?? "(none)"));
 		foreach (var label in UnityEngine.Object.FindObjectsOfType<UILabel>())
 		{
-			if (label.GetComponentsInParent<UIPanel>().Any(panel => panel.alpha == 0f) || label.GetComponentsInParent<UIWidget>().Any(widget => widget.alpha == 0f)) continue;
+			if (label.GetComponentsInParent<UIPanel>().Any(panel => panel.alpha == 0f) || label.GetComponentsInParent<UIWidget>().Any(widget => widget.alpha == 0f) || label.transform.lossyScale.x == 0f) continue;
 			var item = label.GetComponentInParent<MenuItemBase>();
 			bool highlighted = item != null && item.IsHighlighted;
+			// A leaderboard row is highlighted by its labels' colour (the local user's row).
+			highlighted |= label.GetComponentInParent<LeaderboardMenuItem>() != null && label.color != Color.white;
 			var toggle = label.GetComponentInParent<UIToggle>();
 			Console.WriteLine("label: " + label.text + (toggle != null ? (toggle.value ? " [on]" : " [off]") : "") + (highlighted ? " *" : ""));
 		}

@@ -17,7 +17,8 @@ namespace Tests
 			return path;
 		}
 
-		public static HostRun Start(string script, string dataPath = null)
+		/// <summary>The environment's pairs (name, value) are set for the Host besides GAME_DATA_PATH.</summary>
+		public static HostRun Start(string script, string dataPath = null, params (string Name, string Value)[] environment)
 		{
 			var run = new HostRun { DataPath = dataPath ?? NewDataFolder() };
 			var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
@@ -28,6 +29,7 @@ namespace Tests
 				WorkingDirectory = AppContext.BaseDirectory,
 			};
 			info.Environment["GAME_DATA_PATH"] = run.DataPath;
+			foreach (var variable in environment) info.Environment[variable.Name] = variable.Value;
 			using (var process = Process.Start(info))
 			{
 				process.StandardInput.Write(script);

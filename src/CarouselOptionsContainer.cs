@@ -91,12 +91,15 @@ public class CarouselOptionsContainer : MonoBehaviour
 
     /// <summary>
     /// Closes the options at once, without touching the screen's selection (the carousel is being
-    /// reset).
+    /// reset). Hidden options stay active at no size, so that their items are found (a
+    /// MenuItemLinker links only active ones) by a subclass's Show that builds them before it
+    /// passes on to this one.
     /// </summary>
     public void ForceHide()
     {
         StopScaleTween();
-        gameObject.SetActive(false);
+        gameObject.SetActive(true);
+        transform.localScale = Vector3.zero;
     }
 
     /// <summary>
@@ -116,10 +119,12 @@ public class CarouselOptionsContainer : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The shrink ends at no size, where the options stay (active) until they are shown again.
+    /// </summary>
     private void HideCompleted()
     {
-        gameObject.SetActive(false);
-        transform.localScale = _OriginalScale;
+        transform.localScale = Vector3.zero;
     }
 
     /// <summary>

@@ -35,7 +35,7 @@ public class GameResetter : SingletonBase<GameResetter>
 
 	/// <summary>
 	/// Before a challenge run and after its results: normal speed, the level back in its starting
-	/// state, and the run's player and camera targets cleared.
+	/// state, and the run's player, camera targets and time cleared.
 	/// </summary>
 	public void ResetChallengeGame()
 	{
@@ -43,5 +43,6 @@ public class GameResetter : SingletonBase<GameResetter>
 		SingletonBase<WorldManager>.Instance.Reset();
 		CameraController.Reset();
 		PlayerManager.ClearPlayers();
+		SingletonBase<ChallengeScoreController>.Instance.ClearThisChallengeRun();
 	}
 }

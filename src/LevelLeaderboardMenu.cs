@@ -186,9 +186,12 @@ public class LevelLeaderboardMenu : MonoBehaviour
 		{
 			if(controller.CheckLeaderboardRight() )
 			{
-				// Only the right input is read, so views always cycle GlobalPersonalRank,
-				// GlobalTop, Friends.
 				ChangeLeaderboardView( KeyCode.RightArrow );
+				break;
+			}
+			if(controller.CheckLeaderboardLeft() )
+			{
+				ChangeLeaderboardView( KeyCode.LeftArrow );
 				break;
 			}
 		}

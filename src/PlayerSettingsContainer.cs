@@ -82,11 +82,13 @@ public static class PlayerSettingsContainer
 	}
 
 	/// <summary>
-	/// Takes every costume off unless the kiosk demo is running.
+	/// Called just before players spawn (a versus match, a challenge level): takes off the costumes
+	/// that are not in the running version. The kiosk demo has none, so there every slot is undressed
+	/// (a computer still gets its head at spawn); the full game keeps what player select chose.
 	/// </summary>
 	public static void ResetCostumesIfNotInDemo()
 	{
-		if (DemoManager.GameVersionType != VersionType.Kiosk)
+		if (DemoManager.GameVersionType == VersionType.Kiosk)
 		{
 			ResetAllPlayerCostumes();
 		}

@@ -1,4 +1,5 @@
-// Stand-in for ManagedSteam's stats interface: leaderboards kept in a file under persistentDataPath, answered through callbacks.
+// Stand-in for ManagedSteam's stats interface: leaderboards kept in a file under persistentDataPath, answered through callbacks
+// a frame later, as Steam answers them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,12 +14,16 @@ namespace ManagedSteam
 		/// <summary>Downloaded entries; an entries handle is its index plus one.</summary>
 		private readonly List<SteamTypes.LeaderboardEntry[]> downloads = new List<SteamTypes.LeaderboardEntry[]>();
 
+		/// <summary>Answers not yet given, with the frame in which they were asked for.</summary>
+		private readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
+
 		public Stats(User user)
 		{
 			this.user = user;
+			UnityEngine.Engine.FrameEnded += AnswerPending;
 		}
 
-		/// <summary>Raised with the board and whether I/O failed. Callbacks are answered before the call returns.</summary>
+		/// <summary>Raised with the board and whether I/O failed, at the end of the frame after the one that asked.</summary>
 		public event Action<CallbackStructures.LeaderboardFindResult, bool> LeaderboardFindResult;
 
 		public event Action<CallbackStructures.LeaderboardScoresDownloaded, bool> LeaderboardScoresDownloaded;
@@ -31,10 +36,13 @@ namespace ManagedSteam
 				boards.Add(name);
 			}
 			var handle = new SteamTypes.LeaderboardHandle((ulong)(boards.IndexOf(name) + 1));
-			if (LeaderboardFindResult != null)
+			Answer(() =>
 			{
-				LeaderboardFindResult(new CallbackStructures.LeaderboardFindResult(handle), false);
-			}
+				if (LeaderboardFindResult != null)
+				{
+					LeaderboardFindResult(new CallbackStructures.LeaderboardFindResult(handle), false);
+				}
+			});
 		}
 
 		/// <summary>
@@ -63,10 +71,13 @@ namespace ManagedSteam
 			}
 			downloads.Add(result);
 			var entries = new SteamTypes.LeaderboardEntriesHandle((ulong)downloads.Count);
-			if (LeaderboardScoresDownloaded != null)
+			Answer(() =>
 			{
-				LeaderboardScoresDownloaded(new CallbackStructures.LeaderboardScoresDownloaded(entries, result.Length), false);
-			}
+				if (LeaderboardScoresDownloaded != null)
+				{
+					LeaderboardScoresDownloaded(new CallbackStructures.LeaderboardScoresDownloaded(entries, result.Length), false);
+				}
+			});
 		}
 
 		/// <summary>Details are not kept: the array passed is left as it is.</summary>
@@ -91,6 +102,21 @@ namespace ManagedSteam
 			all.Remove(old);
 			all.Add(new LeaderboardFile.Entry { Board = board, User = id, Score = score, Name = user.Name });
 			LeaderboardFile.Save(all);
+		}
+
+		private void Answer(Action callback)
+		{
+			pending.Add(new KeyValuePair<int, Action>(UnityEngine.Time.frameCount, callback));
+		}
+
+		/// <summary>Gives the answers asked for before the frame that has just ended, in the order asked.</summary>
+		private void AnswerPending()
+		{
+			foreach (KeyValuePair<int, Action> answer in pending.Where(p => p.Key < UnityEngine.Time.frameCount - 1).ToList())
+			{
+				pending.Remove(answer);
+				answer.Value();
+			}
 		}
 
 		/// <summary>The board's scores, lowest first, ranked from 1; equal scores rank in the order they were stored.</summary>

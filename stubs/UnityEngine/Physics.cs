@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's physics: bodies integrate forces, impulses, gravity and drag; colliders raise the trigger and collision calls on overlap; joints hold bodies together. No solver beyond that.
+// Stand-in for the Unity engine's physics: bodies integrate forces, impulses, gravity and drag; colliders raise the trigger and collision calls on overlap; joints hold bodies together; fixed colliders (no body) push bodies out. No solver beyond that.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -220,6 +220,7 @@ namespace UnityEngine
 		public float breakTorque { get; set; } = float.PositiveInfinity;
 		public bool enableCollision { get; set; }
 		internal Vector3? RestOffset;
+		internal Quaternion RestRotation;
 	}
 
 	public class CharacterJoint : Joint { }
@@ -272,9 +273,20 @@ namespace UnityEngine
 			var own = joint.GetComponent<Rigidbody>();
 			if (joint.connectedBody == null || own == null) return;
 			Vector3 offset = joint.connectedBody.transform.position - joint.transform.position;
-			if (!joint.RestOffset.HasValue) joint.RestOffset = Quaternion.Inverse(joint.transform.rotation) * offset;
+			if (!joint.RestOffset.HasValue)
+			{
+				joint.RestOffset = Quaternion.Inverse(joint.transform.rotation) * offset;
+				joint.RestRotation = Quaternion.Inverse(joint.transform.rotation) * joint.connectedBody.transform.rotation;
+			}
 			Vector3 target = joint.transform.position + joint.transform.rotation * joint.RestOffset.Value;
-			if (!joint.connectedBody.isKinematic) joint.connectedBody.transform.position = target;
+			if (!joint.connectedBody.isKinematic)
+			{
+				// The connected body moves and turns with its owner, as one piece.
+				joint.connectedBody.transform.position = target;
+				joint.connectedBody.transform.rotation = joint.transform.rotation * joint.RestRotation;
+				joint.connectedBody.velocity = own.velocity;
+				joint.connectedBody.angularVelocity = own.angularVelocity;
+			}
 			else if (!own.isKinematic) joint.transform.position = joint.connectedBody.transform.position - joint.transform.rotation * joint.RestOffset.Value;
 		}
 
@@ -293,10 +305,27 @@ namespace UnityEngine
 					now[(a, b)] = a.isTrigger || b.isTrigger;
 					bool was = _Touching.ContainsKey((a, b));
 					Raise(a, b, pa, pb, was ? "Stay" : "Enter");
+					if (!a.isTrigger && !b.isTrigger && (ra == null || rb == null)) PushOut(ra ?? rb, ra == null ? b : a, ra == null ? a : b);
 				}
 			foreach (var pair in _Touching.Keys.Where(k => !now.ContainsKey(k)).ToList())
 				if (pair.Item1 != null && pair.Item2 != null) Raise(pair.Item1, pair.Item2, pair.Item1.Center, pair.Item2.Center, "Exit");
 			_Touching = now;
+		}
+
+		/// <summary>
+		/// Fixed colliders (no body) stop bodies: the moving collider's body (or the body leading it through joints) is
+		/// moved out of the fixed one and loses its speed into it.
+		/// </summary>
+		private static void PushOut(Rigidbody body, Collider moving, Collider fixedCollider)
+		{
+			for (Joint lead; (lead = Object.FindObjectsOfType<Joint>().FirstOrDefault(j => j.connectedBody == body && j.GetComponent<Rigidbody>() != null)) != null;)
+				body = lead.GetComponent<Rigidbody>();
+			if (body.isKinematic) return;
+			float depth = -Separation(moving, fixedCollider, out var pm, out var pf);
+			Vector3 normal = (pm - pf).sqrMagnitude > 1e-8f ? (pm - pf).normalized : (moving.transform.position - fixedCollider.transform.position).normalized;
+			body.transform.position += normal * depth;
+			float into = Vector3.Dot(body.velocity, normal);
+			if (into < 0f) body.velocity -= normal * into;
 		}
 
 		private static void Raise(Collider a, Collider b, Vector3 pa, Vector3 pb, string phase)
