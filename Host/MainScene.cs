@@ -93,17 +93,17 @@ public static partial class MainScene
 	}
 
 	/// <summary>An options item: a UIToggle whose change calls the options screen's handler.</summary>
-	private static MenuItemBase Toggle(GameObject panel, string name, string text, string handler)
+	private static MenuItemBase Toggle(GameObject panel, string name, string key, string handler)
 	{
-		var item = MenuItem(panel, name, text, null);
+		var item = MenuItem(panel, name, key, null);
 		Add<UIToggle>(item.gameObject).onChange.Add(new EventDelegate(null, handler));
 		return item;
 	}
 
-	private static T Selector<T>(GameObject panel, string name, string text, string labelField) where T : HorizontalSelector
+	private static T Selector<T>(GameObject panel, string name, string key, string labelField) where T : HorizontalSelector
 	{
 		var go = Obj(name, panel);
-		Add<UILabel>(Obj("Label", go)).text = text;
+		Localized(go, key);
 		var value = Add<UILabel>(Obj("Value", go));
 		return Add<T>(go, labelField, value);
 	}
@@ -114,15 +114,15 @@ public static partial class MainScene
 		var go = Obj("OptionsScreen", screens, false);
 		var game = Obj("GamePanel", go);
 		var display = Obj("DisplayPanel", go, false);
-		MenuItemBase pause = Toggle(game, "AllowPause", "Allow pause", "AllowPauseToggled"),
-			slowmo = Toggle(game, "AllowSlowmo", "Slow motion", "AllowSlowmoToggled"),
-			shake = Toggle(game, "AllowCameraShake", "Camera shake", "AllowCameraShakeToggled"),
-			full = Toggle(display, "FullScreen", "Full screen", "FullScreenToggled"),
-			effects = Toggle(display, "EffectsEnabled", "Screen effects", "EffectsEnabledToggled"),
-			xinput = Toggle(display, "XInputEnabled", "XInput", "EnableXInputToggled");
-		var ghost = Selector<GhostTransparencySelector>(game, "GhostTransparency", "Ghost transparency", "_ValueLabel");
-		var layout = Selector<GuiLayoutSelector>(game, "GuiLayout", "GUI layout", "_LayoutLabel");
-		var language = Selector<LanguageSelector>(display, "Language", "Language", "_LanguageLabel");
+		MenuItemBase pause = Toggle(game, "AllowPause", "Options_AllowPause", "AllowPauseToggled"),
+			slowmo = Toggle(game, "AllowSlowmo", "Options_SlowMotion", "AllowSlowmoToggled"),
+			shake = Toggle(game, "AllowCameraShake", "Options_CameraShake", "AllowCameraShakeToggled"),
+			full = Toggle(display, "FullScreen", "Options_FullScreen", "FullScreenToggled"),
+			effects = Toggle(display, "EffectsEnabled", "Options_ScreenEffects", "EffectsEnabledToggled"),
+			xinput = Toggle(display, "XInputEnabled", "Options_XInput", "EnableXInputToggled");
+		var ghost = Selector<GhostTransparencySelector>(game, "GhostTransparency", "Options_GhostTransparency", "_ValueLabel");
+		var layout = Selector<GuiLayoutSelector>(game, "GuiLayout", "Options_GUILayout", "_LayoutLabel");
+		var language = Selector<LanguageSelector>(display, "Language", "Options_Language", "_LanguageLabel");
 		Link(pause, slowmo, shake, ghost, layout);
 		Link(full, effects, xinput, language);
 		var screen = Add<OptionsScreen>(go,
@@ -142,12 +142,19 @@ public static partial class MainScene
 		return screen;
 	}
 
-	/// <summary>A menu item: its label, and a ScreenStateChanger that goes to the target screen when it is triggered.</summary>
-	private static MenuItemBase MenuItem(GameObject parent, string name, string text, BaseState target)
+	/// <summary>A label whose text is the text table's for the key, in the language in use.</summary>
+	private static UILabel Localized(GameObject parent, string key)
+	{
+		var label = Add<UILabel>(Obj("Label", parent));
+		Add<UILocalize>(label.gameObject, "key", key);
+		return label;
+	}
+
+	/// <summary>A menu item: its localized label, and a ScreenStateChanger that goes to the target screen when it is triggered.</summary>
+	private static MenuItemBase MenuItem(GameObject parent, string name, string key, BaseState target)
 	{
 		var go = Obj(name, parent);
-		var label = Add<UILabel>(Obj("Label", go));
-		label.text = text;
+		Localized(go, key);
 		var item = Add<MenuItemBase>(go);
 		if (target != null)
 		{
@@ -174,10 +181,10 @@ public static partial class MainScene
 		var container = Obj("MainMenuContainer", go);
 		var items = new[]
 		{
-			MenuItem(container, "Versus", "Versus", null),
-			MenuItem(container, "Challenge", "Challenge", null),
-			MenuItem(container, "Options", "Options", null),
-			MenuItem(container, "Credits", "Credits", null),
+			MenuItem(container, "Versus", "Menu_Versus", null),
+			MenuItem(container, "Challenge", "Menu_Challenge", null),
+			MenuItem(container, "Options", "Menu_Options", null),
+			MenuItem(container, "Credits", "Menu_Credits", null),
 		};
 		Link(items);
 		return Add<TitleScreen>(go, "talbelixLogo", logo, "MenuBackground", background, "MainMenuContainerObject", container,
@@ -204,7 +211,7 @@ public static partial class MainScene
 		var parts = new DialogParts { gameObject = go, Title = Add<UILabel>(Obj("Title", go)), Text = Add<UILabel>(Obj("Text", go)) };
 		foreach (var text in buttons)
 		{
-			var item = MenuItem(go, text, text, null);
+			var item = MenuItem(go, text, "Menu_" + text, null);
 			Add<MenuItemChanger>(item.gameObject);
 			parts.Add(item);
 		}

@@ -13,26 +13,19 @@ namespace Tests
 		}
 
 		[Fact]
-		public void OptionsChangeThroughTheMenuAreSavedAndShownOnTheNextStart()
+		public void OptionsChangedInTheMenuAreSavedAndTheNextStartShowsThemInTheChosenLanguage()
 		{
-			// Down twice to Options, in; flip "Allow pause", step the ghost transparency, next panel, step the language, back out.
-			var run = HostRun.Start("600\n1 S\n1\n1 DownArrow\n1\n1 Return\n30\n1 Return\n1\n1 S\n1\n1 S\n1\n1 S\n1\n1 D\n1\nshow\n" +
-				"1 Tab\n1\n1 S\n1\n1 S\n1\n1 S\n1\n1 RightArrow\n1\nshow\n1 Escape\n30\nshow\nquit\n");
-			Assert.Contains("screen: OptionsScreen", run.Output);
-			var game = Shown(run.Output, 0);
-			Assert.Contains("Allow pause [off]", game);
-			Assert.Contains("60% *", game);
-			Assert.DoesNotContain("Language", game);
-			var display = Shown(run.Output, 1);
-			Assert.Contains("French *", display);
-			Assert.DoesNotContain("Allow pause [off]", display);
-			Assert.Contains("Options *", Shown(run.Output, 2));
-			Assert.Contains("<AllowPause>false</AllowPause>", File.ReadAllText(Path.Combine(run.DataPath, "save.xml")));
+			// Down twice to Options, in; next panel; screen effects off, down to the language and step it; back out.
+			var run = HostRun.Start("600\n1 S\n1\n1 DownArrow\n1\n1 Return\n30\n1 Tab\n1\n1 S\n1\n1 Return\n1\n" +
+				"1 S\n1\n1 S\n1\n1 RightArrow\n1\nshow\n1 Escape\n30\nshow\nquit\n");
+			Assert.Contains("Effets d'écran [off]", Shown(run.Output, 0));
+			Assert.Contains("French *", Shown(run.Output, 0));
+			Assert.Contains("Options *", Shown(run.Output, 1));
+			Assert.Contains("<AllowScreenEffects>false</AllowScreenEffects>", File.ReadAllText(Path.Combine(run.DataPath, "save.xml")));
 
 			var next = HostRun.Start("600\n1 S\n1\n1 S\n1\n1 Return\n30\nshow\n1 Tab\n1\nshow\nquit\n", run.DataPath);
-			Assert.Contains("Allow pause [off] *", Shown(next.Output, 0));
-			Assert.Contains("60%", Shown(next.Output, 0));
-			Assert.Contains("French", Shown(next.Output, 1));
+			Assert.Contains("Pause autorisée [on] *", Shown(next.Output, 0));
+			Assert.Equal(new[] { "Plein écran [on] *", "Effets d'écran [off]", "XInput [on]", "Langue", "French" }, Shown(next.Output, 1));
 		}
 
 		[Fact]

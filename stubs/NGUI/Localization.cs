@@ -21,7 +21,8 @@ public static class Localization
 		}
 	}
 
-	// The name of the language in use (a column name of the table's first line); unknown names are ignored.
+	// The name of the language in use (a column name of the table's first line); unknown names are ignored. Setting
+	// it tells every localized label.
 	public static string language
 	{
 		get
@@ -36,6 +37,11 @@ public static class Localization
 			if (index >= 0)
 			{
 				_Column = index;
+				// Localized labels take the new language at once.
+				foreach (UILocalize localize in Object.FindObjectsOfType<UILocalize>())
+				{
+					localize.SendMessage("OnLocalize", SendMessageOptions.DontRequireReceiver);
+				}
 			}
 		}
 	}
