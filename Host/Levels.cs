@@ -20,19 +20,22 @@ public static class Levels
 	/// <summary>The level that holds one of each hazard; it is the second level of the first world.</summary>
 	public const string HazardsScene = "Versus_Hazards";
 
+	/// <summary>The heart drop level (heart drop only): the arena with the touch player's hearts; the last level of the first world.</summary>
+	public const string HeartDropScene = "Versus_HeartDrop";
+
 	/// <summary>
-	/// The versus levels, one for each world and the hazard level in the first world, titled as the text table names
-	/// them ("Level_VS_" + title without spaces).
+	/// The versus levels, one for each world and the hazard and heart drop levels in the first world (the heart drop level
+	/// for heart drop only), titled as the text table names them ("Level_VS_" + title without spaces).
 	/// </summary>
 	public static LevelMetaInformation[] VersusLevels()
 	{
 		MatchType everyMatchType = Enum.GetValues(typeof(MatchType)).Cast<MatchType>().Aggregate((a, b) => a | b);
-		return new[] { ("Asteroids", 1), ("Hazards", 1), ("Magnus", 2), ("Spacetopus", 3), ("Neo Floptican", 4), ("Forsaken", 5) }
+		return new[] { ("Asteroids", 1), ("Hazards", 1), ("Heart Drop", 1), ("Magnus", 2), ("Spacetopus", 3), ("Neo Floptican", 4), ("Forsaken", 5) }
 			.Select(level => Set(new LevelMetaInformation(),
 				"_Title", level.Item1,
 				"_SceneName", "Versus_" + level.Item1.Replace(" ", ""),
 				"_WorldCategory", level.Item2,
-				"_MatchType", everyMatchType,
+				"_MatchType", "Versus_" + level.Item1.Replace(" ", "") == HeartDropScene ? MatchType.HeartDrop : everyMatchType,
 				"_AllowedGameVersions", VersionType.Full,
 				"_Platforms", CustomRuntimePlatforms.Standalone))
 			.ToArray();
@@ -131,18 +134,66 @@ public static class Levels
 		{
 			AddHazards(root);
 		}
+		if (info.SceneName == HeartDropScene)
+		{
+			AddHeartDrop(root);
+		}
 	}
 
 	/// <summary>
-	/// One of each hazard, placed away from the spawn points (at x ±12, y ±6): a bumper, a bouncing laser, the giant
-	/// death laser firing across the right half, an electric beam hanging from the ceiling, a turret, a force area, a
-	/// damping area, gravity and anti-gravity zones (a crate that goes back to its place on a reset floats in the
-	/// latter), a platform that travels to and fro, a piece that moves up and down, the challenge penalty labels, a
-	/// capture zone with its tag spot and the heart throb gauntlet.
+	/// The touch player's side: the power controller with its three tiers (a heart worth 1, 2 or 3 points, lasting 3, 4
+	/// or 5 seconds, growing to 1, 1.5 or 2 times its size) and the controller that drops the hearts, with the heart
+	/// prefab: its body (no gravity while it is held) and sphere (on once it falls), the heart sprite, its three states
+	/// with their particles, and the target area it leaves around itself, caught by a narwhal's tusk.
+	/// </summary>
+	private static void AddHeartDrop(GameObject root)
+	{
+		var tiers = new[] { (1, 3f, 1f), (2, 4f, 1.5f), (3, 5f, 2f) }
+			.Select(tier => Set(new HeartDropPowerTier(), "_PointValue", tier.Item1, "_LifeSpan", tier.Item2, "_ScaleAmount", tier.Item3))
+			.ToArray();
+		var power = Add<HeartDropPowerController>(Obj("HeartDropPowerController", root), "_PowerTiers", tiers);
+
+		var targetArea = Engine.BuildPrefab("HeartDropTargetArea", go =>
+		{
+			Add<SphereCollider>(go, "isTrigger", true, "radius", 0.5f);
+			Add<HeartDropTargetArea>(go, "_TriggerCondition", HeartDropTriggerCondition.Tusk);
+		});
+		var heart = Engine.BuildPrefab("HeartDropObject", go =>
+		{
+			go.transform.localScale = Vector3.one * 0.5f;
+			var body = Add<Rigidbody>(go);
+			body.useGravity = false;
+			body.constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotation;
+			Add<SphereCollider>(go, "radius", 0.5f).enabled = false;
+			Add<tk2dSprite>(Obj("HeartSprite", go));
+			Add<HeartDropObjectSpawnState>(go, "_DragParticles", HeartDropParticles("DragParticles"));
+			Add<HeartDropObjectActiveState>(go, "_TargetArea", targetArea.GetComponent<HeartDropTargetArea>(), "_PhsysicsMaterial", new PhysicMaterial());
+			Add<HeartDropObjectFinishedState>(go, "_HeartCrackParticles", HeartDropParticles("HeartCrackParticles").gameObject,
+				"_MissParticles", HeartDropParticles("MissParticles"), "_GetParticles", HeartDropParticles("GetParticles"));
+			Add<HeartDropObject>(go);
+		});
+		Add<HeartDropController>(Obj("HeartDropController", root), "_HeartDropPrefab", heart.GetComponent<HeartDropObject>(),
+			"_PowerController", power, "_EnvironmentLayers", (LayerMask)(1 << LayerMask.NameToLayer("Default")));
+	}
+
+	private static ParticleSystem HeartDropParticles(string name)
+	{
+		return Engine.BuildPrefab(name, go => Add<ParticleSystem>(go)).GetComponent<ParticleSystem>();
+	}
+
+	/// <summary>
+	/// One of each hazard, placed away from the spawn points (at x ±12, y ±6) and laid out for the flights that the
+	/// tests script (the players first drop to the floor, P1 lying from x -15 to -12, P2 from 9 to 12, both pointing
+	/// right): a bumper above P2 (it turns up and flies into it), a laser bouncing across the arena near the ceiling (P1
+	/// turns up and flies into it), the giant death laser firing across the right half, an electric beam hanging from
+	/// the ceiling, a turret by the left wall firing down, a force area pushing up, a damping area, gravity and
+	/// anti-gravity zones (a ball that goes back to its place on a reset floats in the latter), a platform that travels
+	/// to and fro, a piece that moves up and down, the challenge penalty labels, a capture zone on the floor whose tag
+	/// spot P1 propelling along the floor passes through, and the heart throb gauntlet on the floor ahead of P2.
 	/// </summary>
 	private static void AddHazards(GameObject root)
 	{
-		var bumper = Marker(root, "Bumper", 0f, 4f).gameObject;
+		var bumper = Marker(root, "Bumper", 13f, -2f).gameObject;
 		Add<SphereCollider>(bumper).radius = 1f;
 		var pulse = Add<ParticleSystem>(Obj("PulseParticle", bumper));
 		Add<Bumper>(bumper, "pulseParticle", pulse.gameObject);
@@ -152,7 +203,7 @@ public static class Levels
 		var laserBeam = Engine.BuildPrefab("LaserBeam", prefab => prefab.transform.localScale = new Vector3(0.2f, 1f, 0.2f));
 		Add<Laser>(laser, "laserAsset", laserBeam, "numBeams", 3);
 
-		var deathLaser = Marker(root, "GiantDeathLaser", 19f, 0f).gameObject;
+		var deathLaser = Marker(root, "GiantDeathLaser", 19f, 4f).gameObject;
 		deathLaser.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
 		var deathBeam = Marker(deathLaser, "Beam", 9f, 0f).gameObject;
 		Hazard(deathBeam, 18f, 1.5f);
@@ -167,8 +218,8 @@ public static class Levels
 		Add<ElectricityBeamHazard>(electricity, "InitialDelay", 1f, "TimeOn", 1f, "Interval", 3f, "WarmUpTime", 1f, "DamageBeam", electricBeam,
 			"Particle1", Add<ParticleSystem>(Obj("Particle1", electricity)), "Particle2", Add<ParticleSystem>(Obj("Particle2", electricity)));
 
-		var turret = Marker(root, "BulletSpawner", 19f, -3f).gameObject;
-		turret.transform.rotation = Quaternion.Euler(0f, -90f, 0f);
+		var turret = Marker(root, "BulletSpawner", -17f, 11f).gameObject;
+		turret.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
 		var bullet = Engine.BuildPrefab("Bullet", prefab =>
 		{
 			Add<SphereCollider>(prefab, "isTrigger", true, "radius", 0.3f);
@@ -177,27 +228,27 @@ public static class Levels
 		});
 		Add<BulletSpawner>(turret, "bulletReference", bullet.GetComponent<Bullet>(), "bulletPoolSize", 3, "shotDelay", 2f, "bulletVelocity", 10f);
 
-		Add<ForceArea>(Trigger(root, "ForceArea", -17f, -2f, 4f, 8f), "ForceAmount", 40f);
+		Add<ForceArea>(Trigger(root, "ForceArea", -18f, -2f, 3f, 8f), "ForceAmount", 1200f);
 		var bubbles = Engine.BuildPrefab("BubbleParticles", prefab => Add<ParticleSystem>(prefab));
-		Add<DampingArea>(Trigger(root, "DampingArea", -6f, -4f, 4f, 4f), "BubbleParticlePrefab", bubbles);
-		Add<GravityZone>(Trigger(root, "GravityZone", 6f, -4f, 4f, 4f), "gravityForce", new Vector3(0f, -30f, 0f));
+		Add<DampingArea>(Trigger(root, "DampingArea", -6f, -4f, 4f, 4f), "BubbleParticlePrefab", bubbles, "DampenVelocity", 2f, "DampenAngular", 2f);
+		Add<GravityZone>(Trigger(root, "GravityZone", 6f, -4f, 4f, 4f), "gravityForce", new Vector3(0f, -500f, 0f));
 
 		var antiGravity = Marker(root, "AntiGravityZone", 6f, 7f).gameObject;
 		Add<SphereCollider>(antiGravity, "isTrigger", true, "radius", 2f);
 		Add<AntiGravityZone>(antiGravity, "scrollSpeed", new Vector2(0.1f, 0.1f));
-		var crate = Marker(root, "Crate", 6f, 7f).gameObject;
-		Add<BoxCollider>(crate);
-		Add<Rigidbody>(crate);
-		Add<SceneResetPosition>(crate);
+		var ball = Marker(root, "Ball", 6f, 7f).gameObject;
+		Add<SphereCollider>(ball);
+		Add<Rigidbody>(ball);
+		Add<SceneResetPosition>(ball);
 
 		var platform = Marker(root, "TravellingPlatform", -4f, -9f).gameObject;
 		Add<BoxCollider>(platform).size = new Vector3(3f, 1f, 10f);
 		Add<MoveablePiece>(platform, "positions", new[] { new Vector3(-4f, -9f, 0f), new Vector3(4f, -9f, 0f) }, "_TimeBetweenPositions", 2f);
 		Add<ReverseMoveablePiece>(platform);
 
-		var lift = Marker(root, "MovingPiece", 17f, -11f).gameObject;
+		var lift = Marker(root, "MovingPiece", -3f, 2f).gameObject;
 		Add<BoxCollider>(lift).size = new Vector3(2f, 1f, 10f);
-		Add<MovingPiece>(lift, "_Movement", new Vector3(0f, 4f, 0f), "_TravelTime", 2f);
+		Add<MovingPiece>(lift, "_Movement", new Vector3(0f, 3f, 0f), "_TravelTime", 2f);
 
 		var penaltyLabel = Engine.BuildPrefab("PenaltyTime", prefab =>
 		{
@@ -207,14 +258,14 @@ public static class Levels
 		});
 		Add<PenaltyController>(Obj("Penalties", root), "_PenaltyTimePrefab", penaltyLabel);
 
-		var captureZone = Marker(root, "KingOfTheHillCaptureZone", -6f, 7f).gameObject;
+		var captureZone = Marker(root, "KingOfTheHillCaptureZone", -6f, -11f).gameObject;
 		captureZone.transform.localScale = new Vector3(4f, 4f, 1f);
 		var tagSpot = Obj("TagSpot", captureZone);
 		Add<SphereCollider>(tagSpot, "isTrigger", true, "radius", 0.15f);
 		Add<KingOfTheHillTagSpot>(tagSpot, "_SpotSprite", Add<tk2dSprite>(tagSpot));
 		Add<KingOfTheHillCaptureZone>(captureZone, "tickTime", 1f, "pointsAwardedPerTick", 1, "PushAmt", 100f);
 
-		var gauntlet = Marker(root, "HeartThrobGauntlet", 0f, -6f).gameObject;
+		var gauntlet = Marker(root, "HeartThrobGauntlet", 16f, -11f).gameObject;
 		Add<SphereCollider>(gauntlet, "isTrigger", true, "radius", 1f);
 		var sparkles = Add<ParticleSystem>(Obj("GauntletSparkles", root)).gameObject;
 		Add<HeartThrobGauntlet>(gauntlet, "tickTime", 1f, "pointsAwardedPerTick", 1, "gauntletSparkles", sparkles);

@@ -33,7 +33,8 @@ public static class MatchScreens
 			"pierceText", pierceText, "gametimer", timer);
 
 		var game = Obj("GameScreen", screens, false);
-		var endGame = Visual<EndGameVisual>(game, "EndGameVisual");
+		// Beside the screens, not under the game screen: its outro runs on after the game screen has made way for the results.
+		var endGame = Visual<EndGameVisual>(screens, "EndGameVisual");
 		Add<GameScreen>(game, "_EndGameDelay", 0.5f, "gameTimer", timer, "pierceText", pierce, "_InGameGUI", inGameGUI,
 			"_ModeSelect", screens.GetComponentInChildren<ModeSelect>(true), "_LevelSelect", screens.GetComponentInChildren<LevelSelect>(true),
 			"_EndGameVisual", endGame);
@@ -153,7 +154,7 @@ public static class MatchScreens
 		var narwhals = Podium<NarwhalsPodium>(heartDrop, "NarwhalsPodium");
 		var group = Obj("NarwhalDummies", narwhals.gameObject);
 		var dummies = new PlayerDummy[PlayerManager.MaxPlayers];
-		for (int i = 0; i < dummies.Length; i++) dummies[i] = Dummy(prefab, group, "PlayerDummy" + (i + 1));
+		for (int i = 0; i < dummies.Length; i++) dummies[i] = WithoutIndicator(Dummy(prefab, group, "PlayerDummy" + (i + 1)));
 		for (int count = 1; count <= PlayerManager.MaxPlayers; count++)
 		{
 			var layout = Obj("Layout" + count, group);
@@ -237,6 +238,19 @@ public static class MatchScreens
 		go.transform.SetParent(parent.transform, false);
 		go.SetActive(false);
 		return Add<PlayerDummy>(go);
+	}
+
+	/// <summary>
+	/// A narwhal podium dummy stands for a slot whether anyone joined it or not (NarwhalsPodiumDummy colours all of them
+	/// from the slots' settings), so it has no colour indicator, which would need a chosen colour.
+	/// </summary>
+	private static PlayerDummy WithoutIndicator(PlayerDummy dummy)
+	{
+		var player = dummy.GetComponent<Player>();
+		var indicator = (GameObject)typeof(Player).GetField("myIndicator", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player);
+		Object.Destroy(indicator);
+		Set(player, "myIndicator", null);
+		return dummy;
 	}
 
 	/// <summary>The player prefab that the scene's PlayerManager spawns from.</summary>

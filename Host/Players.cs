@@ -58,7 +58,7 @@ public static class Players
 	{
 		ParticleSystem hitParticles = Particles("HitParticles");
 		GameObject heartParticles = Particles("HeartParticles").gameObject;
-		GameObject plusOne = Engine.BuildPrefab("PlusOnePoint", go => Add<tk2dSprite>(go));
+		GameObject plusOne = Engine.BuildPrefab("PlusOnePoint", go => { Add<tk2dSprite>(go); Add<PlusOnePoint>(go); });
 
 		return Engine.BuildPrefab("Player", go =>
 		{

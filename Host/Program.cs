@@ -74,19 +74,27 @@ public static class Program
 		_LastScreen = current;
 	}
 
-	/// <summary>The current screen, then the text of every visible label in scene order; a toggle's label shows its value, and a highlighted menu item's label (and a highlighted leaderboard row's) is marked with *.</summary>
+	/// <summary>The current screen, then the text of every visible label in scene order (and the colour's name of a sprite in a player's colour); a toggle's label shows its value, and a highlighted menu item's label (and a highlighted leaderboard row's) is marked with *. Then each active player's number and position (x y).</summary>
 	private static void Show()
 	{
 		Console.WriteLine("show: " + (_LastScreen ?? "(none)"));
-		foreach (var label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+		foreach (var shown in UnityEngine.Object.FindObjectsOfType<UIWidget>())
 		{
-			if (label.GetComponentsInParent<UIPanel>().Any(panel => panel.alpha == 0f) || label.GetComponentsInParent<UIWidget>().Any(widget => widget.alpha == 0f) || label.transform.lossyScale.x == 0f) continue;
+			if (shown.GetComponentsInParent<UIPanel>().Any(panel => panel.alpha == 0f) || shown.GetComponentsInParent<UIWidget>().Any(widget => widget.alpha == 0f) || shown.transform.lossyScale.x == 0f) continue;
+			// A sprite in a player's colour (a slot's swatch) shows the colour's name.
+			var label = shown as UILabel;
+			if (label == null) { if (VersusMenus.ColourName(shown) != null) Console.WriteLine("colour: " + VersusMenus.ColourName(shown)); continue; }
 			var item = label.GetComponentInParent<MenuItemBase>();
 			bool highlighted = item != null && item.IsHighlighted;
 			// A leaderboard row is highlighted by its labels' colour (the local user's row).
 			highlighted |= label.GetComponentInParent<LeaderboardMenuItem>() != null && label.color != Color.white;
 			var toggle = label.GetComponentInParent<UIToggle>();
 			Console.WriteLine("label: " + label.text + (toggle != null ? (toggle.value ? " [on]" : " [off]") : "") + (highlighted ? " *" : ""));
+		}
+		foreach (var player in PlayerManager.ActivePlayers)
+		{
+			Vector3 position = player.GetPlayerPosition();
+			Console.WriteLine(FormattableString.Invariant($"player: {player.PlayerNumber} {position.x:F1} {position.y:F1}"));
 		}
 	}
 }

@@ -127,7 +127,9 @@ public static class VersusMenus
 
 		var ai = State<AIReadyState>(slot, "AIReady", out panel);
 		Label(panel, "Label", player + " CPU");
-		var aiColor = Add<AISelectColor>(Obj("AIColor", panel), "_DummyObject", dummy, "_ItemType", PlayerSettingsType.AIColor);
+		var aiColorObject = Obj("AIColor", panel);
+		var aiColor = Add<AISelectColor>(aiColorObject, "_DummyObject", dummy, "_ItemType", PlayerSettingsType.AIColor,
+			"_ColorSprite", Add<UISprite>(Obj("Swatch", aiColorObject)));
 		var aiTeam = Add<AISelectTeam>(Obj("AITeam", panel), "_DummyObject", dummy, "_ItemType", PlayerSettingsType.AITeam);
 		Set(ai, "_ControlInfo", Controls(panel, false), "_AIColor", aiColor, "_AITeam", aiTeam);
 	}
@@ -195,6 +197,29 @@ public static class VersusMenus
 		var go = Obj(type.ToString(), parent, false);
 		Label(go, "Label", text);
 		return Add<PlayerControlWidget>(go, "_ControlType", type);
+	}
+
+	/// <summary>
+	/// For `show`: a widget tinted in the body colour of a colour a slot holds (a swatch) is named by its hue; any
+	/// other widget gives null.
+	/// </summary>
+	public static string ColourName(UIWidget widget)
+	{
+		Color c = widget.color;
+		bool isHeld = false;
+		for (int i = 0; i < PlayerManager.MaxPlayers; i++)
+		{
+			PlayerColors held = PlayerSettingsContainer.GetPlayerSettings(i)._Color;
+			isHeld |= held != null && held.bodyColor == c;
+		}
+		if (!isHeld) return null;
+		float max = Mathf.Max(c.r, Mathf.Max(c.g, c.b)), range = max - Mathf.Min(c.r, Mathf.Min(c.g, c.b));
+		if (range < 0.1f) return "grey";
+		float hue = max == c.r ? (c.g - c.b) / range : max == c.g ? 2f + (c.b - c.r) / range : 4f + (c.r - c.g) / range;
+		hue = (hue * 60f + 360f) % 360f;
+		string[] names = { "red", "orange", "yellow", "green", "cyan", "blue", "purple", "pink", "red" };
+		float[] below = { 15f, 45f, 75f, 165f, 200f, 255f, 300f, 345f, 361f };
+		return names[System.Array.FindIndex(below, limit => hue < limit)];
 	}
 
 	private static Transform Marker(GameObject parent, string name, float x, float y)

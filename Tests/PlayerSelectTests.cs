@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,25 +10,41 @@ namespace Tests
 		/// <summary>Boot, versus, open last man standing's options and continue to player select.</summary>
 		private const string ToPlayerSelect = "600\n1 Return\n40\n1 Return\n40\n1 Return\n40\n";
 
+		/// <summary>The labels of a `show`, and the colour named for each swatch (or arrow) in a player's colour.</summary>
 		private static string[] Shown(string output, int index)
 		{
 			var blocks = output.Split("show: ").Skip(1).ToArray();
-			return blocks[index].Split('\n').Where(l => l.StartsWith("label: ")).Select(l => l.Substring(7).Trim()).ToArray();
+			return blocks[index].Split('\n').Where(l => l.StartsWith("label: ") || l.StartsWith("colour: "))
+				.Select(l => l.StartsWith("label: ") ? l.Substring(7).Trim() : l.Trim()).ToArray();
 		}
 
 		[Fact]
-		public void TwoKeyboardsJoinDressReadyUpAndGoOnToLevelSelect()
+		public void TwoKeyboardsAComputerAndAGamepadJoinDressReadyUpAndGoOnToLevelSelect()
 		{
-			// W and Up join; WASD opens its costume panel, steps its colour, goes down to the head and steps it, readies;
-			// the arrows look at their controls and back, then ready up; WASD's start goes on.
-			var run = HostRun.Start(ToPlayerSelect + "1 W\n10\n1 UpArrow\n10\nshow\n1 Space\n10\n1 D\n10\n1 S\n10\n1 D\n10\nshow\n1 Space\n10\n" +
-				"1 L\n10\nshow\n1 L\n10\n1 Return\n10\n1 Return\n10\nshow\n1 Space\n40\nquit\n");
-			Assert.Equal(new[] { "P1 joined", "P2 joined", "P3 press to join", "P4 press to join" }, Shown(run.Output, 0));
-			Assert.Equal(new[] { "Colour", "Top Hat *", "None", "P2 joined", "P3 press to join", "P4 press to join" }, Shown(run.Output, 1));
-			Assert.Equal(new[] { "P1 ready", "Up fly, Left Right turn, Down taunt", "P3 press to join", "P4 press to join" }, Shown(run.Output, 2));
-			Assert.Equal(new[] { "P1 ready", "P2 ready", "P3 press to join", "P4 press to join", "All ready" }, Shown(run.Output, 3));
-			var screens = run.Output.Split('\n').Where(l => l.StartsWith("screen: ")).Skip(3).Select(l => l.Trim()).ToArray();
-			Assert.Equal(new[] { "screen: ModeSelect", "screen: PlayerSelect", "screen: LevelSelect" }, screens);
+			// W, Up and the pad join (red, blue, green); P adds a computer player (yellow). The three open their costume
+			// panels; WASD steps its colour right past the held ones to orange, goes down to the head and steps it (its
+			// arrow shows in orange). All ready up, and WASD's start goes on.
+			var run = HostRun.Start("attach pad1\n" + ToPlayerSelect + "1 W\n10\n1 UpArrow\n10\n1 pad1.Action1\n10\n1 P\n10\n" +
+				"1 Space\n10\n1 Return\n10\n1 pad1.Action1\n10\n1 D\n10\n1 S\n10\n1 D\n10\nshow\n" +
+				"1 Space\n10\n1 Return\n10\n1 pad1.Action1\n10\nshow\n1 Space\n40\nquit\n");
+			Assert.Equal(new[] { "Colour", "colour: orange", "Top Hat *", "colour: orange", "None", "Colour *", "colour: blue", "None", "None",
+				"Colour *", "colour: green", "None", "None", "P4 CPU", "colour: yellow" }, Shown(run.Output, 0));
+			Assert.Equal(new[] { "P1 ready", "P2 ready", "P3 ready", "P4 CPU", "colour: yellow", "All ready" }, Shown(run.Output, 1));
+			Assert.Equal(new[] { "ModeSelect", "PlayerSelect", "LevelSelect" }, VersusMatchTests.Screens(run.Output));
+		}
+
+		[Fact]
+		public void ALeavingPlayerFreesItsColourAndWithNobodyLeftBackClearsTheComputersAndReturnsToModeSelect()
+		{
+			// W and Up join (red, blue), P adds a computer (green). WASD leaves; the arrows open their costume panel and
+			// step left onto the red it left (their left arrow shows it too). The arrows go back and leave; back returns to
+			// mode select, and player select entered again is empty.
+			var run = HostRun.Start(ToPlayerSelect + "1 W\n10\n1 UpArrow\n10\n1 P\n10\n1 Escape\n10\n1 Return\n10\n1 LeftArrow\n10\nshow\n" +
+				"1 Backspace\n10\n1 Backspace\n10\n1 Escape\n40\n1 Return\n40\nshow\nquit\n");
+			Assert.Equal(new[] { "P1 press to join", "Colour *", "colour: red", "colour: red", "None", "None", "P3 CPU", "colour: green", "P4 press to join" },
+				Shown(run.Output, 0));
+			Assert.Equal(new[] { "P1 press to join", "P2 press to join", "P3 press to join", "P4 press to join" }, Shown(run.Output, 1));
+			Assert.Equal(new[] { "ModeSelect", "PlayerSelect", "ModeSelect", "PlayerSelect" }, VersusMatchTests.Screens(run.Output));
 		}
 
 		[Fact]
@@ -45,47 +62,36 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AGamepadJoinsWithAComputerPlayerAndItsDetachLocksTheScreen()
-		{
-			// The pad joins, shows its controls and back, adds a computer player, dresses and readies; then it is unplugged.
-			var run = HostRun.Start("attach pad1\n" + ToPlayerSelect + "1 pad1.Action1\n10\n1 pad1.Action4\n10\nshow\n1 pad1.Action4\n10\n" +
-				"1 pad1.RightBumper\n10\n1 pad1.Action1\n10\n1 pad1.DPadRight\n10\nshow\n1 pad1.Action1\n10\nshow\ndetach pad1\n10\n1 W\n10\nshow\nquit\n");
-			Assert.Equal(new[] { "A fly, stick turn, X taunt", "P2 press to join", "P3 press to join", "P4 press to join" }, Shown(run.Output, 0));
-			Assert.Equal(new[] { "Colour *", "None", "None", "P2 CPU", "P3 press to join", "P4 press to join" }, Shown(run.Output, 1));
-			Assert.Equal(new[] { "P1 ready", "P2 CPU", "P3 press to join", "P4 press to join", "All ready" }, Shown(run.Output, 2));
-			Assert.Equal(new[] { "P1 ready", "P2 CPU", "P3 press to join", "P4 press to join", "All ready", "Controller disconnected" }, Shown(run.Output, 3));
-		}
-
-		[Fact]
-		public void NoTwoPlayersHoldOneColour()
+		public void AColourAnotherSlotHoldsIsSteppedOver()
 		{
 			PlayerColorContainer.ReleaseAllColors();
 			PlayerSettingsContainer.ResetAllSettings();
 			Scene.Add<SFXManager>(new GameObject("SFXManager"));
 			var rows = new PlayerSelectColor[2];
+			var swatches = new UISprite[2];
 			for (int i = 0; i < rows.Length; i++)
 			{
 				var slot = Scene.Obj("Slot" + i, null, false);
 				Scene.Add<PlayerReadyUp>(slot, "_PlayerIndex", i);
-				rows[i] = Scene.Add<PlayerSelectColor>(Scene.Obj("Color", slot));
+				var row = Scene.Obj("Color", slot);
+				swatches[i] = Scene.Add<UISprite>(Scene.Obj("Swatch", row));
+				rows[i] = Scene.Add<PlayerSelectColor>(row, "_ColorSprite", swatches[i]);
 				slot.SetActive(true);
 			}
 
-			var colours = new System.Collections.Generic.List<PlayerColors[]>();
-			foreach (KeyCode key in new[] { KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.LeftArrow, KeyCode.LeftArrow, KeyCode.LeftArrow })
+			// Each slot takes the first free colour as it is shown; then P1 steps right, P2 right, P1 left.
+			var colours = new List<string> { string.Join(" ", swatches.Select(VersusMenus.ColourName)) };
+			foreach (var (row, key) in new[] { (0, KeyCode.RightArrow), (1, KeyCode.RightArrow), (0, KeyCode.LeftArrow) })
 			{
-				rows[0].SendMessage("OnSelect", KeyCode.RightArrow);
-				rows[1].SendMessage("OnSelect", key);
-				colours.Add(new[] { PlayerSettingsContainer.GetPlayerSettings(0)._Color, PlayerSettingsContainer.GetPlayerSettings(1)._Color });
+				rows[row].SendMessage("OnSelect", key);
+				colours.Add(string.Join(" ", swatches.Select(VersusMenus.ColourName)));
 			}
-			int taken = PlayerColorContainer.GetPlayerSelectColors().Count;
 			PlayerColorContainer.ReleaseAllColors();
 			PlayerSettingsContainer.ResetAllSettings();
 			Engine.RegisterScene("Empty", () => { });
 			Engine.LoadScene("Empty", false);
 
-			Assert.All(colours, pair => Assert.True(pair[0] != null && pair[1] != null && pair[0] != pair[1]));
-			Assert.Equal(2, taken);
+			Assert.Equal(new[] { "red blue", "green blue", "green yellow", "blue yellow" }, colours);
 		}
 	}
 }

@@ -123,7 +123,8 @@ public class HeartDropObjectSpawnState : HeartDropObjectBaseState
 
     private void RestorePoints()
     {
-        _PowerController.RestorePower(_CurrentPowerTier.PointValue);
+        if (_CurrentPowerTier != null)
+            _PowerController.RestorePower(_CurrentPowerTier.PointValue);
     }
 
     private IEnumerator DelayDestroy()

@@ -1,7 +1,15 @@
+using UnityEngine;
+
 /// <summary>
-/// Marks an input that drives the heart drop (the mouse, the Wii U touch screen). Nothing in the
-/// game reads it through this interface yet, so it declares no members.
+/// An input that drops the hearts of a heart drop match (the mouse, the Wii U touch screen): where
+/// it points, in screen pixels, and when a touch begins and ends. PlayerControlManager.HeartDropControl
+/// holds the one in use; HeartDropController reads it.
 /// </summary>
 public interface IHeartDropControl
 {
+	Vector3 GetTouchPosition();
+
+	bool GetTouchDown();
+
+	bool GetTouchUp();
 }

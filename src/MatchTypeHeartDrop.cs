@@ -22,6 +22,14 @@ public class MatchTypeHeartDrop : MatchTypeBase
 
 	private HeartDropScoreController _ScoreController;
 
+	/// <summary>
+	/// Hearts are dropped from the start of play until the round is decided.
+	/// </summary>
+	public bool IsRoundPlaying
+	{
+		get { return IsPlaying; }
+	}
+
 	public override MatchType VersusMatchType
 	{
 		get { return MatchType.HeartDrop; }

@@ -81,10 +81,18 @@ public class MatchTypeHeartThrob : MatchTypeBase
 		}
 	}
 
+	/// <summary>
+	/// A player whose score went up since the last frame (a tick of the gauntlet or a zone it holds)
+	/// shows a "+1" rising from its heart.
+	/// </summary>
 	private void UpdateScores()
 	{
 		foreach (Player player in PlayerManager.ActiveAndDefeatedPlayers)
 		{
+			if (player.Score > PrimaryScoreVariable.GetValue(player.PlayerNumber - 1))
+			{
+				player.SpawnPointObject(player);
+			}
 			PrimaryScoreVariable.SetValue(player.PlayerNumber - 1, player.Score);
 		}
 	}

@@ -13,8 +13,16 @@ public class PlayerColorController : MonoBehaviour
 	[SerializeField]
 	private tk2dSprite[] _BodySprites = new tk2dSprite[0];
 
+	/// <summary>
+	/// A slot nobody joined has no colour (the score screens' spare dummies): the player keeps its own.
+	/// </summary>
 	public void SetColor(PlayerColors playerColor)
 	{
+		if (playerColor == null)
+		{
+			return;
+		}
+
 		Color bodyColor = playerColor.bodyColor;
 
 		foreach (tk2dSprite sprite in _BodySprites)

@@ -110,6 +110,7 @@ public static class PlayerControlManager {
 		}
 
 		SetupDefaultUFOControllerForTesting();
+		SetupDefaultHeartDropControl();
 		
 	}
 

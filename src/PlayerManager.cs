@@ -275,14 +275,14 @@ public class PlayerManager : SingletonBase<PlayerManager>
 	}
 
 	/// <summary>
-	/// Hands the player to the computer: its AI component is switched on.
+	/// Hands the player to the computer, or back: its AI component is switched on, or off again.
 	/// </summary>
 	public static void TogglePlayerAI(Player player)
 	{
 		AIPlayer aiPlayer = player.GetComponent<AIPlayer>();
 		if (aiPlayer != null)
 		{
-			aiPlayer.enabled = true;
+			aiPlayer.enabled = !aiPlayer.enabled;
 		}
 	}
 }

@@ -1,5 +1,6 @@
-// Stand-in for ManagedSteam's friends interface: the overlay event, raised only by the host, and user names.
+// Stand-in for ManagedSteam's friends interface: the overlay event, raised only by the host, user names, and the local user's friends.
 using System;
+using System.Collections.Generic;
 using ManagedSteam.CallbackStructures;
 
 namespace ManagedSteam
@@ -7,10 +8,18 @@ namespace ManagedSteam
 	public class Friends
 	{
 		private readonly User user;
+		private readonly HashSet<ulong> friendIDs;
 
-		public Friends(User user)
+		public Friends(User user, IEnumerable<ulong> friendIDs)
 		{
 			this.user = user;
+			this.friendIDs = new HashSet<ulong>(friendIDs);
+		}
+
+		/// <summary>Whether the user with this id is among the local user's friends (the ids that STEAM_FRIENDS lists).</summary>
+		internal bool IsFriend(ulong id)
+		{
+			return friendIDs.Contains(id);
 		}
 
 		public event Action<GameOverlayActivated> GameOverlayActivated;

@@ -9,6 +9,7 @@ namespace ManagedSteam
 	public class Stats : IStats
 	{
 		private readonly User user;
+		private readonly Friends friends;
 		/// <summary>Leaderboard names; a board's handle is its index plus one.</summary>
 		private readonly List<string> boards = new List<string>();
 		/// <summary>Downloaded entries; an entries handle is its index plus one.</summary>
@@ -17,9 +18,10 @@ namespace ManagedSteam
 		/// <summary>Answers not yet given, with the frame in which they were asked for.</summary>
 		private readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
 
-		public Stats(User user)
+		public Stats(User user, Friends friends)
 		{
 			this.user = user;
+			this.friends = friends;
 			UnityEngine.Engine.FrameEnded += AnswerPending;
 		}
 
@@ -47,8 +49,8 @@ namespace ManagedSteam
 
 		/// <summary>
 		/// Global: ranks start to end (ranks count from 1). Around the user: ranks from the user's rank plus start
-		/// to the user's rank plus end, none if the user has no score. Friends: every score on this machine (all
-		/// local users count as friends), the range unused.
+		/// to the user's rank plus end, none if the user has no score. Friends: the scores of the user and of the
+		/// user's friends, with their global ranks, the range unused.
 		/// </summary>
 		public void DownloadLeaderboardEntries(SteamTypes.LeaderboardHandle handle, SteamTypes.LeaderboardDataRequest request, int start, int end)
 		{
@@ -66,7 +68,7 @@ namespace ManagedSteam
 						: ranked.Where(e => e.Rank >= mine[0].Rank + start && e.Rank <= mine[0].Rank + end).ToArray();
 					break;
 				default:
-					result = ranked;
+					result = ranked.Where(e => e.User.AsUInt64 == user.GetSteamID().AsUInt64 || friends.IsFriend(e.User.AsUInt64)).ToArray();
 					break;
 			}
 			downloads.Add(result);

@@ -1,5 +1,6 @@
-// Stand-in for ManagedSteam's Steam interface: the local user, friends (overlay, names) and stats (leaderboards).
+// Stand-in for ManagedSteam's Steam interface: the local user, friends (overlay, names, the ids in STEAM_FRIENDS) and stats (leaderboards).
 using System;
+using System.Linq;
 
 namespace ManagedSteam
 {
@@ -11,8 +12,9 @@ namespace ManagedSteam
 			string name = Environment.GetEnvironmentVariable("STEAM_USER_NAME");
 			User = new User(new SteamTypes.SteamID(string.IsNullOrEmpty(id) ? 76561197960265729UL : ulong.Parse(id)),
 			                string.IsNullOrEmpty(name) ? "Player" : name);
-			Friends = new Friends(User);
-			Stats = new Stats(User);
+			string friends = Environment.GetEnvironmentVariable("STEAM_FRIENDS") ?? "";
+			Friends = new Friends(User, friends.Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(ulong.Parse));
+			Stats = new Stats(User, Friends);
 		}
 
 		public User User { get; private set; }

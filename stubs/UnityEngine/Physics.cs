@@ -304,11 +304,13 @@ namespace UnityEngine
 					if (Separation(a, b, out var pa, out var pb) > 0f) continue;
 					now[(a, b)] = a.isTrigger || b.isTrigger;
 					bool was = _Touching.ContainsKey((a, b));
-					Raise(a, b, pa, pb, was ? "Stay" : "Enter");
+					// As in Unity, the contact is resolved before the calls, which still get the velocities of the impact.
+					Vector3 va = ra != null ? ra.velocity : Vector3.zero, vb = rb != null ? rb.velocity : Vector3.zero;
 					if (!a.isTrigger && !b.isTrigger && (ra == null || rb == null)) PushOut(ra ?? rb, ra == null ? b : a, ra == null ? a : b);
+					Raise(a, b, pa, pb, was ? "Stay" : "Enter", va, vb);
 				}
 			foreach (var pair in _Touching.Keys.Where(k => !now.ContainsKey(k)).ToList())
-				if (pair.Item1 != null && pair.Item2 != null) Raise(pair.Item1, pair.Item2, pair.Item1.Center, pair.Item2.Center, "Exit");
+				if (pair.Item1 != null && pair.Item2 != null) Raise(pair.Item1, pair.Item2, pair.Item1.Center, pair.Item2.Center, "Exit", Velocity(pair.Item1), Velocity(pair.Item2));
 			_Touching = now;
 		}
 
@@ -328,7 +330,9 @@ namespace UnityEngine
 			if (into < 0f) body.velocity -= normal * into;
 		}
 
-		private static void Raise(Collider a, Collider b, Vector3 pa, Vector3 pb, string phase)
+		private static Vector3 Velocity(Collider c) { return c.attachedRigidbody != null ? c.attachedRigidbody.velocity : Vector3.zero; }
+
+		private static void Raise(Collider a, Collider b, Vector3 pa, Vector3 pb, string phase, Vector3 va, Vector3 vb)
 		{
 			if (a.isTrigger || b.isTrigger)
 			{
@@ -336,8 +340,6 @@ namespace UnityEngine
 				Notify(b, "OnTrigger" + phase, a);
 				return;
 			}
-			Vector3 va = a.attachedRigidbody != null ? a.attachedRigidbody.velocity : Vector3.zero;
-			Vector3 vb = b.attachedRigidbody != null ? b.attachedRigidbody.velocity : Vector3.zero;
 			Vector3 normal = (pa - pb).sqrMagnitude > 1e-8f ? (pa - pb).normalized : (a.transform.position - b.transform.position).normalized;
 			Vector3 point = (pa + pb) * 0.5f;
 			Notify(a, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = va - vb, contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = a, otherCollider = b } } });
