@@ -39,7 +39,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void RandomLevelsNeverRepeatBackToBack()
+		public void RandomLevelsStayInTheListAndNeverRepeatBackToBack()
 		{
 			Engine.RegisterScene("LevelManagers", () => Levels.AddManagers(null));
 			Engine.LoadScene("LevelManagers", false);
@@ -48,6 +48,8 @@ namespace Tests
 			Engine.RegisterScene("Empty", () => { });
 			Engine.LoadScene("Empty", false);
 
+			var listed = Levels.VersusLevels().Select(level => level.SceneName).ToArray();
+			Assert.All(picks, pick => Assert.Contains(pick, listed));
 			Assert.All(picks.Zip(picks.Skip(1)), pair => Assert.NotEqual(pair.First, pair.Second));
 			Assert.True(picks.Distinct().Count() > 2);
 		}
