@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -32,63 +31,27 @@ namespace Tests
 
 		// ---- in-process: the two keyboard players in a match on the first level ----
 
-		private static void Frames(int count)
-		{
-			for (int i = 0; i < count; i++)
-			{
-				Input.SetHeld(new KeyCode[0]);
-				Engine.RunFrame();
-			}
-		}
-
-		/// <summary>The match is left: its rules stop, the players, controls and settings are cleared and the scene is emptied (as PlayerTests does).</summary>
 		public void Dispose()
 		{
-			if (MatchTypeController.CurrentMatchType != null) MatchTypeController.CurrentMatchType.Reset();
-			PlayerManager.ClearPlayers();
-			PlayerControlManager.ClearPlayerControls();
-			PlayerSettingsContainer.ResetAllSettings();
-			Engine.RegisterScene("Empty", () => { });
-			Engine.LoadScene("Empty", false);
-			foreach (string name in new[] { "PlayerAdded", "PlayerRemoved" })
-			{
-				typeof(PlayerManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			}
+			InProcessGame.LeaveMatch();
 		}
 
 		[Fact]
 		public void TogglePlayerAIHandsAKeyboardPlayerToTheComputerAndBack()
 		{
-			Environment.SetEnvironmentVariable("GAME_DATA_PATH", HostRun.NewDataFolder());
-			Engine.RegisterScene("MainScene", MainScene.Build);
-			Levels.Register();
-			Engine.LoadScene("MainScene", false);
-			Frames(600);
-			Engine.LoadScene("Versus_Asteroids", true);
-			LevelManager.Instance.CurrentLevel = UnityEngine.Object.FindObjectOfType<Level>();
-			MatchTypeController.ChangeMatchType(MatchType.LastManStanding);
-			for (int slot = 0; slot < 2; slot++)
-			{
-				PlayerControlManager.AddNewPlayerControl(PlayerControlManager.PossiblePlayerControls[slot], slot);
-				PlayerSettingsContainer.GetPlayerSettings(slot)._Color = new PlayerColors(Color.red, Color.white, Color.white);
-			}
-			MatchTypeController.CurrentMatchType.OnLoadedMatch();
-			PlayerManager.Spawn();
-			Frames(2);
-			MatchTypeController.CurrentMatchType.OnBeginMatch();
-			PlayerManager.SetAllPlayersKinematic(false);
-			Player first = PlayerManager.ActivePlayers[0], second = PlayerManager.ActivePlayers[1];
-			Frames(60);
+			InProcessGame.JoinKeyboardPlayers("Versus_Asteroids", MatchType.LastManStanding);
+			var (first, second) = InProcessGame.SpawnAndPlay();
+			InProcessGame.Frames(60);
 
 			// Handed to the computer, the first player goes for the second; handed back, with no key held, it drifts to a stop.
 			PlayerManager.TogglePlayerAI(first);
 			float before = Vector3.Distance(first.GetPlayerPosition(), second.GetPlayerPosition());
-			Frames(60);
+			InProcessGame.Frames(60);
 			float driven = before - Vector3.Distance(first.GetPlayerPosition(), second.GetPlayerPosition());
 			PlayerManager.TogglePlayerAI(first);
-			Frames(240);
+			InProcessGame.Frames(240);
 			Vector3 handedBack = first.GetPlayerPosition();
-			Frames(60);
+			InProcessGame.Frames(60);
 			float drifted = Vector3.Distance(handedBack, first.GetPlayerPosition());
 
 			Assert.True(driven > 5f, "the computer took it " + driven + " nearer");

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -37,41 +36,15 @@ namespace Tests
 
 		// ---- the rules underneath, in-process: the two keyboard players playing heart throb on the hazard level ----
 
-		private static void Frames(int count, params KeyCode[] keys)
-		{
-			for (int i = 0; i < count; i++)
-			{
-				Input.SetHeld(keys);
-				Engine.RunFrame();
-			}
-		}
-
 		/// <summary>
 		/// MainScene booted and the hazard level loaded for heart throb; the two keyboard controls (WASD, arrows) joined
 		/// in slots 0 and 1; the players spawned, let go and playing, as PreGameState and GameScreen leave them.
 		/// </summary>
 		private static (Player, Player) StartHeartThrob()
 		{
-			Environment.SetEnvironmentVariable("GAME_DATA_PATH", HostRun.NewDataFolder());
-			Engine.RegisterScene("MainScene", MainScene.Build);
-			Levels.Register();
-			Engine.LoadScene("MainScene", false);
-			Frames(600);
-			Engine.LoadScene(Levels.HazardsScene, true);
-			LevelManager.Instance.CurrentLevel = UnityEngine.Object.FindObjectOfType<Level>();
-			MatchTypeController.ChangeMatchType(MatchType.HeartThrob);
-			for (int slot = 0; slot < 2; slot++)
-			{
-				PlayerControlManager.AddNewPlayerControl(PlayerControlManager.PossiblePlayerControls[slot], slot);
-				PlayerSettingsContainer.GetPlayerSettings(slot)._Color = new PlayerColors(Color.red, Color.white, Color.white);
-			}
-			MatchTypeController.CurrentMatchType.OnLoadedMatch();
-			PlayerManager.Spawn();
-			Frames(2);
+			InProcessGame.JoinKeyboardPlayers(Levels.HazardsScene, MatchType.HeartThrob);
 			SingletonBase<PlayerOptions>.Instance.IsInLocalPlay = true;
-			MatchTypeController.CurrentMatchType.OnBeginMatch();
-			PlayerManager.SetAllPlayersKinematic(false);
-			return (PlayerManager.ActivePlayers[0], PlayerManager.ActivePlayers[1]);
+			return InProcessGame.SpawnAndPlay();
 		}
 
 		/// <summary>The player, still, its head at the position and pointing right (or left); the body follows at the next step.</summary>
@@ -91,20 +64,9 @@ namespace Tests
 			return MatchTypeController.CurrentMatchType.SecondaryScoreVariable.GetValue(player.PlayerNumber - 1);
 		}
 
-		/// <summary>The match is left as PlayerTests leaves it (local play goes with the scene), and heart throb is no longer the match type.</summary>
 		public void Dispose()
 		{
-			if (MatchTypeController.CurrentMatchType != null) MatchTypeController.CurrentMatchType.Reset();
-			MatchTypeController.ChangeMatchType(MatchType.LastManStanding);
-			PlayerManager.ClearPlayers();
-			PlayerControlManager.ClearPlayerControls();
-			PlayerSettingsContainer.ResetAllSettings();
-			Engine.RegisterScene("Empty", () => { });
-			Engine.LoadScene("Empty", false);
-			foreach (string name in new[] { "PlayerAdded", "PlayerRemoved" })
-			{
-				typeof(PlayerManager).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-			}
+			InProcessGame.LeaveMatch();
 		}
 
 		[Fact]
@@ -116,14 +78,14 @@ namespace Tests
 			// The second player touches the gauntlet; the first, three units left of the holder's heart and pointing at
 			// it, propels into it and is stopped there (the stand-in's bodies pass through each other, Unity's collide).
 			Place(second, new Vector3(gauntlet.transform.position.x, -11.6f, 0f));
-			Frames(2);
+			InProcessGame.Frames(2);
 			Player firstHolder = gauntlet.GetLeader();
 			Place(first, second.HeartSprite.transform.position + new Vector3(-3f, 0f, 0f));
-			Frames(30, KeyCode.W);
+			InProcessGame.Frames(30, KeyCode.W);
 			Place(first, first.PlayerSections[0].transform.position);
 			Player secondHolder = gauntlet.GetLeader();
 			bool[] heartsShown = { first.HeartSprite.activeSelf, second.HeartSprite.activeSelf };
-			Frames(70);
+			InProcessGame.Frames(70);
 
 			Assert.Same(second, firstHolder);
 			Assert.Same(first, secondHolder);
@@ -145,13 +107,13 @@ namespace Tests
 			// The first player's tusk into the tag spot from the left; then, while it is still in the zone, the second
 			// player's from the right.
 			Place(first, spot + new Vector3(-0.8f, 0f, 0f));
-			Frames(2);
+			InProcessGame.Frames(2);
 			Player firstHolder = zone.CurrentLeader;
 			float distance = Vector3.Distance(first.GetPlayerPosition(), zone.transform.position);
 			Place(second, spot + new Vector3(0.8f, 0f, 0f), true);
-			Frames(2);
+			InProcessGame.Frames(2);
 			Player secondHolder = zone.CurrentLeader;
-			Frames(70);
+			InProcessGame.Frames(70);
 
 			Assert.Same(first, firstHolder);
 			Assert.Same(second, secondHolder);
