@@ -22,6 +22,8 @@ public static class ChallengeScreens
 	{
 		var hud = Obj("ChallengeHUD", screens);
 		var timer = BuildTimer(hud);
+		// Leaving for the menus puts the clock away, also from a run suspended to the pause menu.
+		Set(Object.FindObjectOfType<GameResetter>(), "_ChallengeTimer", timer);
 		var ghosts = BuildGhostPlayerManager(timer);
 		BuildGhostCamera(Camera.main.gameObject);
 

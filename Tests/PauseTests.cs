@@ -18,7 +18,8 @@ namespace Tests
 				"1 Escape\n5\n1 UpArrow\n1\n1 Return\n5\nshow\n1 Return\n5\nshow\n1 UpArrow\n1\n1 Return\n5\n1 LeftArrow\n1\n1 Return\n100\nshow\n300\n" +
 				"overlay on\n5\nshow\noverlay off\n5\n1 Return\n60\n" +
 				"1 Escape\n5\n1 UpArrow\n1\n1 Return\n5\n1 LeftArrow\n1\n1 Return\n60\nshow\n";
-			// A challenge run, looked at in the countdown: pause, restart (no question in challenge mode); then quit, yes.
+			// A challenge run, looked at in the countdown: pause, restart (no question in challenge mode); then quit, yes: the
+			// menus without the run's clock.
 			string toRun = "1 Return\n40\n1 Return\n40\n1 Return\n40\n1 Return\n";
 			string challenge = "1 DownArrow\n5\n" + toRun + "100\nshow\n100\n100 W\n1 Escape\n5\nshow\n1 DownArrow\n1\n1 Return\n60\nshow\n" +
 				"240\n100 W\n1 Escape\n5\n1 UpArrow\n1\n1 Return\n5\n1 LeftArrow\n1\n1 Return\n60\n";
@@ -49,6 +50,7 @@ namespace Tests
 			Assert.Equal(new[] { "Paused", "Resume *", "Restart", "Quit" }, Shown(run.Output, 10).Take(4));
 			Assert.Equal(Players(run.Output, 9), Players(run.Output, 11));
 			Assert.Contains("Allow pause [off] *", Shown(run.Output, 12));
+			Assert.DoesNotContain(Shown(run.Output, 12), label => System.Text.RegularExpressions.Regex.IsMatch(label, @"^\d\d:\d\d\.\d{3}$"));
 			Assert.DoesNotContain("Paused", Shown(run.Output, 13));
 		}
 

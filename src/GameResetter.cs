@@ -6,6 +6,13 @@ using UnityEngine;
 public class GameResetter : SingletonBase<GameResetter>
 {
 	/// <summary>
+	/// The challenge run's clock, on its own HUD: a run left from the pause menu is never exited, so
+	/// leaving for the menus puts it away.
+	/// </summary>
+	[SerializeField]
+	private GameTimerChallengeMode _ChallengeTimer;
+
+	/// <summary>
 	/// Between rounds and before a rematch or restart: normal speed, the level back in its starting
 	/// state, no camera targets of the old players, and the match type stopped.
 	/// </summary>
@@ -31,6 +38,12 @@ public class GameResetter : SingletonBase<GameResetter>
 		RoundWinController.Reset();
 		PlayerManager.ClearPlayers();
 		SingletonBase<PlayerOptions>.Instance.IsInLocalPlay = false;
+
+		if (_ChallengeTimer != null)
+		{
+			_ChallengeTimer.Stop();
+			_ChallengeTimer.Hide(false);
+		}
 	}
 
 	/// <summary>
