@@ -77,7 +77,7 @@ public static class ChallengeScreens
 		var icons = Obj("Icons", go);
 		Add<UIPanel>(icons);
 
-		var typeCarousel = Carousel(icons, "TypeCarousel");
+		var typeCarousel = Carousel(icons, "TypeCarousel").gameObject;
 		Add<ChallengeTypeSelectObject>(CarouselIcon(typeCarousel, "Obstacles", "Obstacles"), "_ChallengeType", ChallengeModeType.Obstacle);
 		Add<ChallengeTypeSelectObject>(CarouselIcon(typeCarousel, "Targets", "Targets"), "_ChallengeType", ChallengeModeType.Target);
 
@@ -92,7 +92,7 @@ public static class ChallengeScreens
 		var generator = Add<MenuGenerator>(levelList, "menuItemObject", row, "_MenuLinker", linker);
 		var options = Add<CarouselOptionsContainer>(levelList);
 
-		var difficultyCarousel = Carousel(icons, "DifficultyCarousel");
+		var difficultyCarousel = Carousel(icons, "DifficultyCarousel").gameObject;
 		difficultyCarousel.SetActive(false);
 		foreach (ChallengeLevelDifficulty difficulty in new[] { ChallengeLevelDifficulty.Easy, ChallengeLevelDifficulty.Medium, ChallengeLevelDifficulty.Hard })
 		{
@@ -250,25 +250,6 @@ public static class ChallengeScreens
 		return Add<MenuItemBase>(go);
 	}
 
-	private static GameObject Carousel(GameObject parent, string name)
-	{
-		var go = Obj(name, parent);
-		var path = Obj("Path", go);
-		var nodes = new[] { Marker(path, "Left", -12f, -2f), Marker(path, "Middle", 0f, 0f), Marker(path, "Right", 12f, -2f) };
-		Add<CarouselSelector>(go, "_Path", Add<PathRoot>(path, "_PathNodes", nodes));
-		return go;
-	}
-
-	private static GameObject CarouselIcon(GameObject carousel, string name, string title)
-	{
-		var icon = Obj(name, carousel);
-		Add<UISprite>(icon);
-		var titleObject = Obj("Title", icon);
-		Add<UILabel>(Obj("Label", titleObject)).text = title;
-		Add<CarouselTitle>(titleObject);
-		return icon;
-	}
-
 	private static ChallengeMedal Medal(GameObject parent, string name)
 	{
 		var go = Obj(name, parent);
@@ -284,12 +265,5 @@ public static class ChallengeScreens
 			"_Gold", Add<UILabel>(Obj("Gold", go)),
 			"_Silver", Add<UILabel>(Obj("Silver", go)),
 			"_Bronze", Add<UILabel>(Obj("Bronze", go)));
-	}
-
-	private static Transform Marker(GameObject parent, string name, float x, float y)
-	{
-		var go = Obj(name, parent);
-		go.transform.localPosition = new Vector3(x, y, 0f);
-		return go.transform;
 	}
 }

@@ -58,10 +58,8 @@ public static class Levels
 		var go = Obj("LevelSelect", screens, false);
 		var icons = Obj("Icons", go);
 		Add<UIPanel>(icons);
-		var carousel = Obj("Carousel", icons);
-		var path = Obj("Path", carousel);
-		var nodes = new[] { Marker(path, "Left", -12f, -2f), Marker(path, "Middle", 0f, 0f), Marker(path, "Right", 12f, -2f) };
-		var selector = Add<CarouselSelector>(carousel, "_Path", Add<PathRoot>(path, "_PathNodes", nodes));
+		var selector = Carousel(icons, "Carousel");
+		var carousel = selector.gameObject;
 
 		// Each world's icon is named after its first level.
 		string[] worlds = VersusLevels().GroupBy(level => level.WorldCategory).Select(world => world.First().Title).ToArray();
@@ -76,16 +74,6 @@ public static class Levels
 		var to = Add<AnimatedChangeItemState>(Obj("BackTo" + back.GetType().Name, go), "_TargetState", back);
 		Add<ScreenStateChanger>(go, "_StateChangeTrigger", StateChangeTrigger.OnDelayExitPress, "_ToAnimatedState", to);
 		return levelSelect;
-	}
-
-	private static GameObject CarouselIcon(GameObject carousel, string name, string title)
-	{
-		var icon = Obj(name, carousel);
-		Add<UISprite>(icon);
-		var titleObject = Obj("Title", icon);
-		Add<UILabel>(Obj("Label", titleObject)).text = title;
-		Add<CarouselTitle>(titleObject);
-		return icon;
 	}
 
 	/// <summary>The options of a world: its levels, one generated row each (a copy of the hidden row), in a scrolling list.</summary>
@@ -356,13 +344,6 @@ public static class Levels
 		{
 			Set(go.AddComponent(type), fields);
 		}
-	}
-
-	private static Transform Marker(GameObject parent, string name, float x, float y)
-	{
-		var go = Obj(name, parent);
-		go.transform.localPosition = new Vector3(x, y, 0f);
-		return go.transform;
 	}
 
 	private static void Wall(GameObject parent, string name, float x, float y, float width, float height)

@@ -23,10 +23,8 @@ public static class VersusMenus
 		var go = Obj("ModeSelect", screens, false);
 		var icons = Obj("Icons", go);
 		Add<UIPanel>(icons);
-		var carousel = Obj("Carousel", icons);
-		var path = Obj("Path", carousel);
-		var nodes = new[] { Marker(path, "Left", -12f, -2f), Marker(path, "Middle", 0f, 0f), Marker(path, "Right", 12f, -2f) };
-		var selector = Add<CarouselSelector>(carousel, "_Path", Add<PathRoot>(path, "_PathNodes", nodes));
+		var selector = Carousel(icons, "Carousel");
+		var carousel = selector.gameObject;
 
 		MatchTypeIcon(carousel, icons, "Last man standing", MatchType.LastManStanding, VersionType.Full | VersionType.Kiosk, Rounds, Lives, TimeLimit);
 		MatchTypeIcon(carousel, icons, "Score attack", MatchType.ScoreAttack, VersionType.Full, Rounds, ScoreToWin, TimeLimit);
@@ -41,11 +39,7 @@ public static class VersusMenus
 
 	private static void MatchTypeIcon(GameObject carousel, GameObject icons, string title, MatchType matchType, VersionType versions, params object[][] rows)
 	{
-		var icon = Obj(matchType.ToString(), carousel);
-		Add<UISprite>(icon);
-		var titleObject = Obj("Title", icon);
-		Add<UILabel>(Obj("Label", titleObject)).text = title;
-		Add<CarouselTitle>(titleObject);
+		var icon = CarouselIcon(carousel, matchType.ToString(), title);
 		var lockIcon = Add<UISprite>(Obj("Lock", icon, false));
 		Add<DemoMenuItem>(icon, "_AllowedGameVersions", versions, "_LockOnStart", true, "_LockIcon", lockIcon);
 
@@ -220,12 +214,5 @@ public static class VersusMenus
 		string[] names = { "red", "orange", "yellow", "green", "cyan", "blue", "purple", "pink", "red" };
 		float[] below = { 15f, 45f, 75f, 165f, 200f, 255f, 300f, 345f, 361f };
 		return names[System.Array.FindIndex(below, limit => hue < limit)];
-	}
-
-	private static Transform Marker(GameObject parent, string name, float x, float y)
-	{
-		var go = Obj(name, parent);
-		go.transform.localPosition = new Vector3(x, y, 0f);
-		return go.transform;
 	}
 }
