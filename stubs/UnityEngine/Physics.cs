@@ -264,8 +264,9 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			foreach (var rb in Object.FindObjectsOfType<Rigidbody>()) rb.Integrate(dt);
-			foreach (var joint in Object.FindObjectsOfType<Joint>()) HoldJoint(joint);
-			DetectContacts();
+			var joints = Object.FindObjectsOfType<Joint>();
+			foreach (var joint in joints) HoldJoint(joint);
+			DetectContacts(joints);
 		}
 
 		private static void HoldJoint(Joint joint)
@@ -290,7 +291,7 @@ namespace UnityEngine
 			else if (!own.isKinematic) joint.transform.position = joint.connectedBody.transform.position - joint.transform.rotation * joint.RestOffset.Value;
 		}
 
-		private static void DetectContacts()
+		private static void DetectContacts(Joint[] joints)
 		{
 			var live = LiveColliders(AllLayers).ToList();
 			var now = new Dictionary<(Collider, Collider), bool>();
@@ -306,7 +307,7 @@ namespace UnityEngine
 					bool was = _Touching.ContainsKey((a, b));
 					// As in Unity, the contact is resolved before the calls, which still get the velocities of the impact.
 					Vector3 va = ra != null ? ra.velocity : Vector3.zero, vb = rb != null ? rb.velocity : Vector3.zero;
-					if (!a.isTrigger && !b.isTrigger && (ra == null || rb == null)) PushOut(ra ?? rb, ra == null ? b : a, ra == null ? a : b);
+					if (!a.isTrigger && !b.isTrigger && (ra == null || rb == null)) PushOut(joints, ra ?? rb, ra == null ? b : a, ra == null ? a : b);
 					Raise(a, b, pa, pb, was ? "Stay" : "Enter", va, vb);
 				}
 			foreach (var pair in _Touching.Keys.Where(k => !now.ContainsKey(k)).ToList())
@@ -318,9 +319,9 @@ namespace UnityEngine
 		/// Fixed colliders (no body) stop bodies: the moving collider's body (or the body leading it through joints) is
 		/// moved out of the fixed one and loses its speed into it.
 		/// </summary>
-		private static void PushOut(Rigidbody body, Collider moving, Collider fixedCollider)
+		private static void PushOut(Joint[] joints, Rigidbody body, Collider moving, Collider fixedCollider)
 		{
-			for (Joint lead; (lead = Object.FindObjectsOfType<Joint>().FirstOrDefault(j => j.connectedBody == body && j.GetComponent<Rigidbody>() != null)) != null;)
+			for (Joint lead; (lead = joints.FirstOrDefault(j => j.connectedBody == body && j.GetComponent<Rigidbody>() != null)) != null;)
 				body = lead.GetComponent<Rigidbody>();
 			if (body.isKinematic) return;
 			float depth = -Separation(moving, fixedCollider, out var pm, out var pf);
