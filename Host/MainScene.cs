@@ -16,7 +16,7 @@ public static partial class MainScene
 
 		var inControl = Add<InControl.InControlManager>(Obj("InControl"));
 
-		BuildManagers();
+		BuildManagers(BuildScreenEffects(camera));
 
 		var screens = Obj("ScreenManager");
 		var screenManager = Add<ScreenManager>(screens);
@@ -67,8 +67,24 @@ public static partial class MainScene
 		Add<ScreenStateChanger>(screen, "_StateChangeTrigger", StateChangeTrigger.OnBackButton, "_ToAnimatedState", to);
 	}
 
+	/// <summary>
+	/// The screen effects on the main camera, and beside it the camera that renders the distortion's normals (awake
+	/// before the effect, which takes its texture in Awake).
+	/// </summary>
+	private static MonoBehaviour[] BuildScreenEffects(GameObject camera)
+	{
+		var normals = Obj("DistortionCamera");
+		Add<Camera>(normals);
+		Add<tk2dCamera>(normals);
+		var distortionCamera = Add<DistortionRenderTargetCamera>(normals);
+		camera.SetActive(false);
+		var effects = new MonoBehaviour[] { Add<ScanlineScreenEffect>(camera), Add<DistortionEffect>(camera, "DistortionCamera", distortionCamera) };
+		camera.SetActive(true);
+		return effects;
+	}
+
 	/// <summary>The objects that SingletonBase finds, the overlay controller, the services and the dialogs.</summary>
-	private static void BuildManagers()
+	private static void BuildManagers(MonoBehaviour[] screenEffects)
 	{
 		var transition = Obj("TransitionEffectScreen");
 		Add<UITexture>(transition);
@@ -83,7 +99,7 @@ public static partial class MainScene
 		Add<BackgroundManager>(Obj("BackgroundManager"));
 		Add<MusicPlayer>(Obj("MusicPlayer"));
 		Add<DebugWorldHelper>(Obj("DebugWorldHelper"));
-		Add<PostEffectController>(Obj("PostEffectController"));
+		Add<PostEffectController>(Obj("PostEffectController"), "_Effects", screenEffects);
 
 		var overlay = Obj("PlatformOverlayController");
 		Add<ControllerDisconnectController>(overlay);

@@ -29,18 +29,21 @@ namespace Tests
 		[Fact]
 		public void ScoreAttacksScoreToWinStepsUpAndTheFollowingMatchPlaysToIt()
 		{
-			// Versus, right to score attack, into its options; down to the score to win, step it up; continue. Back from
-			// player select finds the options open, back closes them, back again leaves for the title. Versus again finds
-			// score attack and its options as they were: on to a match of two keyboards; P1 flies into P2's heart.
-			var run = HostRun.Start("600\n1 Return\n40\n1 RightArrow\n40\n1 Return\n40\n1 DownArrow\n5\n1 RightArrow\n5\nshow\n" +
-				"1 Return\n40\n1 Escape\n40\n1 Escape\n40\nshow\n1 Escape\n40\n1 Return\n40\n1 Return\n40\nshow\n1 Return\n40\n" +
+			// Versus, right to score attack, into its options; step the rounds up, down to the score to win, step it up;
+			// continue. Back from player select finds the options open, back closes them. Last man standing's options show
+			// the shared rounds as stepped; back, right, back again leaves for the title. Versus again finds score attack
+			// and its options as they were: on to a match of two keyboards; P1 flies into P2's heart.
+			var run = HostRun.Start("600\n1 Return\n40\n1 RightArrow\n40\n1 Return\n40\n1 RightArrow\n5\n1 DownArrow\n5\n1 RightArrow\n5\nshow\n" +
+				"1 Return\n40\n1 Escape\n40\n1 Escape\n40\nshow\n1 LeftArrow\n40\n1 Return\n40\nshow\n1 Escape\n40\n1 RightArrow\n40\n" +
+				"1 Escape\n40\n1 Return\n40\n1 Return\n40\nshow\n1 Return\n40\n" +
 				"1 W\n10\n1 UpArrow\n10\n1 Space\n10\n1 Space\n10\n1 Return\n10\n1 Return\n10\n1 Space\n60\n1 Return\n40\n1 Return\n60\n400 W\nshow\nquit\n");
 			Assert.Equal(new[] { "ModeSelect", "PlayerSelect", "ModeSelect", "TitleScreen", "ModeSelect", "PlayerSelect", "LevelSelect", "PreGameState",
 				"GameScreen" }, VersusMatchTests.Screens(run.Output));
-			Assert.Equal(new[] { "Score attack", "Rounds", "1", "Score to win *", "15 *", "Time limit", "Off" }, Shown(run.Output, 0));
+			Assert.Equal(new[] { "Score attack", "Rounds", "2", "Score to win *", "15 *", "Time limit", "Off" }, Shown(run.Output, 0));
 			Assert.Equal(new[] { "Score attack" }, Shown(run.Output, 1));
-			Assert.Equal(Shown(run.Output, 0), Shown(run.Output, 2));
-			Assert.Equal(new[] { "1", "/15", "1", "/15" }, Shown(run.Output, 3));
+			Assert.Equal(new[] { "Last man standing", "Rounds *", "2 *", "Lives", "3", "Time limit", "Off" }, Shown(run.Output, 2));
+			Assert.Equal(Shown(run.Output, 0), Shown(run.Output, 3));
+			Assert.Equal(new[] { "1", "/15", "1", "/15" }, Shown(run.Output, 4));
 		}
 
 		[Fact]

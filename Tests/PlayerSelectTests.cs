@@ -21,10 +21,10 @@ namespace Tests
 		[Fact]
 		public void TwoKeyboardsAComputerAndAGamepadJoinDressReadyUpAndGoOnToLevelSelect()
 		{
-			// W, Up and the pad join (red, blue, green); P adds a computer player (yellow). The three open their costume
+			// W, Up and the pad (plugged in after the boot) join (red, blue, green); P adds a computer player (yellow). The three open their costume
 			// panels; WASD steps its colour right past the held ones to orange, goes down to the head and steps it (its
 			// arrow shows in orange). All ready up, and WASD's start goes on.
-			var run = HostRun.Start("attach pad1\n" + ToPlayerSelect + "1 W\n10\n1 UpArrow\n10\n1 pad1.Action1\n10\n1 P\n10\n" +
+			var run = HostRun.Start(ToPlayerSelect + "attach pad1\n1 W\n10\n1 UpArrow\n10\n1 pad1.Action1\n10\n1 P\n10\n" +
 				"1 Space\n10\n1 Return\n10\n1 pad1.Action1\n10\n1 D\n10\n1 S\n10\n1 D\n10\nshow\n" +
 				"1 Space\n10\n1 Return\n10\n1 pad1.Action1\n10\nshow\n1 Space\n40\nquit\n");
 			Assert.Equal(new[] { "Colour", "colour: orange", "Top Hat *", "colour: orange", "None", "Colour *", "colour: blue", "None", "None",

@@ -37,8 +37,8 @@ public class CarouselOptionsContainer : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the options, growing from nothing, with the remembered item (or the default one)
-    /// selected on the screen.
+    /// Opens the options, growing from nothing, with each item showing its current value and the
+    /// remembered item (or the default one) selected on the screen.
     /// </summary>
     public virtual void Show()
     {
@@ -52,6 +52,8 @@ public class CarouselOptionsContainer : MonoBehaviour
                 continue;
             }
             item.SetScreen(_BaseScreen);
+            // Another match type's options may have changed a shared value since they were last open.
+            item.SendMessage("ShowValue", SendMessageOptions.DontRequireReceiver);
         }
 
         if (_CurrentSelectedItem == null)

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A row of a match type's options: left and right step one value of MatchOptions through the
 /// values listed for it, wrapping round, and the row shows the value (a time limit below zero as
-/// "Off").
+/// "Off") each time its options open.
 /// </summary>
 public class MatchOptionSelector : HorizontalSelector
 {
@@ -23,11 +23,6 @@ public class MatchOptionSelector : HorizontalSelector
 
     [SerializeField]
     private UILabel _ValueLabel;
-
-    private void OnEnable()
-    {
-        ShowValue();
-    }
 
     /// <summary>
     /// A value not in the list counts as the first one.

@@ -198,6 +198,7 @@ public static class PlayerControlManager {
 		}
 		if(!foundInputDevice)
 		{
+			playerControls.Add(new GamepadControl(inputDevice));
 		}
 		
 		

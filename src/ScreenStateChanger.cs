@@ -51,6 +51,12 @@ public class ScreenStateChanger : MonoBehaviour
 		_AnimatedStateChanger = gameObject.AddComponent<AnimatedStateChange>();
 	}
 	
+	// Deactivating the screen stops DelayedActivate, so a screen shown again starts active.
+	private void OnEnable()
+	{
+		_IsActiveFrame = true;
+	}
+	
 	public void SetMenuControls(IEnumerable<IPlayerControl> menuControls)
 	{
 		_MenuControls = menuControls;
