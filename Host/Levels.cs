@@ -20,22 +20,27 @@ public static class Levels
 	/// <summary>The level that holds one of each hazard; it is the second level of the first world.</summary>
 	public const string HazardsScene = "Versus_Hazards";
 
+	/// <summary>The heart throb level (heart throb only): the arena with a capture zone and the gauntlet; the third level of the first world.</summary>
+	public const string HeartThrobScene = "Versus_HeartThrob";
+
 	/// <summary>The heart drop level (heart drop only): the arena with the touch player's hearts; the last level of the first world.</summary>
 	public const string HeartDropScene = "Versus_HeartDrop";
 
 	/// <summary>
-	/// The versus levels, one for each world and the hazard and heart drop levels in the first world (the heart drop level
-	/// for heart drop only), titled as the text table names them ("Level_VS_" + title without spaces).
+	/// The versus levels, one for each world and the hazard, heart throb and heart drop levels in the first world (the
+	/// latter two for their own match type only), titled as the text table names them ("Level_VS_" + title without spaces).
 	/// </summary>
 	public static LevelMetaInformation[] VersusLevels()
 	{
 		MatchType everyMatchType = Enum.GetValues(typeof(MatchType)).Cast<MatchType>().Aggregate((a, b) => a | b);
-		return new[] { ("Asteroids", 1), ("Hazards", 1), ("Heart Drop", 1), ("Magnus", 2), ("Spacetopus", 3), ("Neo Floptican", 4), ("Forsaken", 5) }
+		return new[] { ("Asteroids", 1, everyMatchType), ("Hazards", 1, everyMatchType), ("Heart Throb", 1, MatchType.HeartThrob),
+				("Heart Drop", 1, MatchType.HeartDrop), ("Magnus", 2, everyMatchType), ("Spacetopus", 3, everyMatchType),
+				("Neo Floptican", 4, everyMatchType), ("Forsaken", 5, everyMatchType) }
 			.Select(level => Set(new LevelMetaInformation(),
 				"_Title", level.Item1,
 				"_SceneName", "Versus_" + level.Item1.Replace(" ", ""),
 				"_WorldCategory", level.Item2,
-				"_MatchType", "Versus_" + level.Item1.Replace(" ", "") == HeartDropScene ? MatchType.HeartDrop : everyMatchType,
+				"_MatchType", level.Item3,
 				"_AllowedGameVersions", VersionType.Full,
 				"_Platforms", CustomRuntimePlatforms.Standalone))
 			.ToArray();
@@ -122,6 +127,10 @@ public static class Levels
 		{
 			AddHazards(root);
 		}
+		if (info.SceneName == HeartThrobScene)
+		{
+			AddHeartThrob(root);
+		}
 		if (info.SceneName == HeartDropScene)
 		{
 			AddHeartDrop(root);
@@ -176,8 +185,7 @@ public static class Levels
 	/// turns up and flies into it), the giant death laser firing across the right half, an electric beam hanging from
 	/// the ceiling, a turret by the left wall firing down, a force area pushing up, a damping area, gravity and
 	/// anti-gravity zones (a ball that goes back to its place on a reset floats in the latter), a platform that travels
-	/// to and fro, a piece that moves up and down, the challenge penalty labels, a capture zone on the floor whose tag
-	/// spot P1 propelling along the floor passes through, and the heart throb gauntlet on the floor ahead of P2.
+	/// to and fro, a piece that moves up and down and the challenge penalty labels.
 	/// </summary>
 	private static void AddHazards(GameObject root)
 	{
@@ -203,7 +211,7 @@ public static class Levels
 		var electricity = Marker(root, "ElectricityBeamHazard", 0f, 12f).gameObject;
 		var electricBeam = Marker(electricity, "DamageBeam", 0f, -2.5f).gameObject;
 		Hazard(electricBeam, 0.5f, 5f);
-		Add<ElectricityBeamHazard>(electricity, "InitialDelay", 1f, "TimeOn", 1f, "Interval", 3f, "WarmUpTime", 1f, "DamageBeam", electricBeam,
+		Add<ElectricityBeamHazard>(electricity, "InitialDelay", 1f, "TimeOn", 1.5f, "Interval", 3f, "WarmUpTime", 1f, "DamageBeam", electricBeam,
 			"Particle1", Add<ParticleSystem>(Obj("Particle1", electricity)), "Particle2", Add<ParticleSystem>(Obj("Particle2", electricity)));
 
 		var turret = Marker(root, "BulletSpawner", -17f, 11f).gameObject;
@@ -245,7 +253,14 @@ public static class Levels
 			Add<PenaltyTime>(prefab);
 		});
 		Add<PenaltyController>(Obj("Penalties", root), "_PenaltyTimePrefab", penaltyLabel);
+	}
 
+	/// <summary>
+	/// A capture zone on the floor whose tag spot P1 (from x -15 to -12) propelling along the floor passes through, and
+	/// the heart throb gauntlet on the floor ahead of P2 (from x 9 to 12).
+	/// </summary>
+	private static void AddHeartThrob(GameObject root)
+	{
 		var captureZone = Marker(root, "KingOfTheHillCaptureZone", -6f, -11f).gameObject;
 		captureZone.transform.localScale = new Vector3(4f, 4f, 1f);
 		var tagSpot = Obj("TagSpot", captureZone);
@@ -333,19 +348,6 @@ public static class Levels
 		};
 	}
 
-	/// <summary>
-	/// Adds the game's component of this name and sets its fields, when the game's build has it: a file that does not
-	/// compile yet is left out of the build, and the level is then built without that part.
-	/// </summary>
-	private static void AddIfBuilt(GameObject go, string typeName, params object[] fields)
-	{
-		Type type = typeof(Level).Assembly.GetType(typeName);
-		if (type != null)
-		{
-			Set(go.AddComponent(type), fields);
-		}
-	}
-
 	private static void Wall(GameObject parent, string name, float x, float y, float width, float height)
 	{
 		var wall = Marker(parent, name, x, y).gameObject;
@@ -363,7 +365,7 @@ public static class Levels
 		var shine = Add<ParticleSystem>(Obj("Shine", go));
 		var orbitCube = Obj("OrbitCube", go, false);
 		var spawner = Add<FinishLineObjectSpawner>(Obj("ObjectSpawner", go), "_CubeObject", orbitCube, "_ObjectCount", 8);
-		AddIfBuilt(go, "ChallengeFinishLine", "CubeObject", cube, "ShineParticles", shine, "ObjectSpawner", spawner);
+		Add<ChallengeFinishLine>(go, "CubeObject", cube, "ShineParticles", shine, "ObjectSpawner", spawner);
 	}
 
 	/// <summary>A target that breaks when the player flies through it, with its glow particles and the hit particles it leaves.</summary>

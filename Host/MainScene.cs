@@ -9,6 +9,12 @@ public static partial class MainScene
 {
 	public static void Build()
 	{
+		// The project's layer collision matrix: a defeated player's parts touch no player.
+		for (int player = 1; player <= PlayerManager.MaxPlayers; player++)
+		{
+			Physics.IgnoreLayerCollision(LayerMask.NameToLayer("DeadPlayer"), LayerMask.NameToLayer("Player" + player));
+		}
+
 		var camera = Obj("Main Camera");
 		camera.tag = "MainCamera";
 		Add<Camera>(camera);

@@ -11,13 +11,14 @@ namespace Tests
 		/// <summary>
 		/// From the title to a match of two keyboard players on the hazard level: versus, the mode reached with the
 		/// given keys, its options stepped with the given keys (starting on the rounds), both keyboards join and ready
-		/// up, the first world's second level; through the countdown until both players lie on the floor.
+		/// up, the first world's second level (or the one the level keys reach); through the countdown until both players
+		/// lie on the floor.
 		/// </summary>
-		internal static string ToHazardMatch(string modeKeys, string optionKeys)
+		internal static string ToHazardMatch(string modeKeys, string optionKeys, string levelKeys = "1 DownArrow\n10\n")
 		{
 			return "600\n1 Return\n40\n" + modeKeys + "1 Return\n40\n" + optionKeys + "1 Return\n40\n" +
 				"1 W\n10\n1 UpArrow\n10\n1 Space\n10\n1 Space\n10\n1 Return\n10\n1 Return\n10\n1 Space\n60\n" +
-				"1 Return\n40\n1 DownArrow\n10\n1 Return\n330\n";
+				"1 Return\n40\n" + levelKeys + "1 Return\n330\n";
 		}
 
 		/// <summary>The position of each active player that the index-th `show` printed, by player number.</summary>
@@ -49,6 +50,44 @@ namespace Tests
 			Assert.True(Positions(run.Output, 3)[1].y > 8f, "P1 reached " + Positions(run.Output, 3)[1]);
 			// The laser takes two lives a hit.
 			Assert.Equal(new[] { "x 8", "x 10" }, Lives(run.Output, 3));
+		}
+
+		/// <summary>The lengths, in frames, of the stretches in which the object was active, over the frames sampled.</summary>
+		private static List<int> OnStretches(IEnumerable<bool> samples)
+		{
+			var stretches = new List<int>();
+			int length = 0;
+			foreach (bool on in samples.Append(false))
+			{
+				if (on) length++;
+				else if (length > 0) { stretches.Add(length); length = 0; }
+			}
+			return stretches;
+		}
+
+		[Fact]
+		public void TheDeathLaserIsOnOnlyWhileFiringAndTheElectricBeamForItsOnTime()
+		{
+			InProcessGame.JoinKeyboardPlayers(Levels.HazardsScene, MatchType.LastManStanding);
+			GameObject deathBeam = GameObject.Find("GiantDeathLaser").transform.Find("Beam").gameObject;
+			GameObject electricBeam = Object.FindObjectOfType<ElectricityBeamHazard>().DamageBeam;
+			var deathSamples = new List<bool>();
+			var electricSamples = new List<bool>();
+			// Twenty seconds: the laser recharges 4 s, heats up 1.5 s and fires 1 s; the beam warms up 1 s, is on 1.5 s, then
+			// off for the rest of its 3 s interval.
+			for (int frame = 0; frame < 1200; frame++)
+			{
+				InProcessGame.Frames(1);
+				deathSamples.Add(deathBeam.activeSelf);
+				electricSamples.Add(electricBeam.activeSelf);
+			}
+			InProcessGame.LeaveMatch();
+
+			List<int> firings = OnStretches(deathSamples), beams = OnStretches(electricSamples);
+			Assert.True(firings.Count >= 2, "fired " + firings.Count + " times");
+			Assert.All(firings, length => Assert.InRange(length, 59, 61));
+			Assert.True(beams.Count >= 3, "beam on " + beams.Count + " times");
+			Assert.All(beams.Take(beams.Count - 1), length => Assert.InRange(length, 89, 91));
 		}
 
 		[Fact]

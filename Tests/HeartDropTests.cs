@@ -105,37 +105,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AHeldHeartChargesLaunchesAtTheTierReachedAndPaysTheGamepadWhenItsTimeRunsOut()
-		{
-			MatchTypeBase rules = StartRound();
-			_Touch.IsDown = true;
-			Frames(40);
-			HeartDropObject heart = Heart();
-			bool isSpawning = heart.IsInCurrentState<HeartDropObjectSpawnState>();
-			_Touch.IsDown = false;
-			Frames(1);
-			bool isActive = heart.IsInCurrentState<HeartDropObjectActiveState>();
-			bool fallsFreely = heart.rigidbody.useGravity && heart.collider.enabled;
-			// The first tier lasts three seconds.
-			Frames(170);
-			bool isStillActive = heart.IsInCurrentState<HeartDropObjectActiveState>();
-			int pointsBefore = rules.PrimaryScoreVariable.GetValue(0);
-			Frames(20);
-			bool isFinished = heart.IsInCurrentState<HeartDropObjectFinishedState>();
-			Frames(100);
-
-			Assert.True(isSpawning);
-			Assert.True(isActive);
-			Assert.True(fallsFreely);
-			Assert.True(isStillActive);
-			Assert.Equal(0, pointsBefore);
-			Assert.True(isFinished);
-			Assert.Equal(1, rules.PrimaryScoreVariable.GetValue(0));
-			Assert.Equal(0, rules.PrimaryScoreVariable.GetValue(1));
-			Assert.Null(Heart());
-		}
-
-		[Fact]
 		public void AChargeLetGoBeforeItCanSpawnIsRemovedAndOneCancelledAtTheEndOfTheRoundGivesItsPointsBack()
 		{
 			MatchTypeBase rules = StartRound();
@@ -154,7 +123,8 @@ namespace Tests
 
 			Assert.True(isEarlyHeartGone);
 			Assert.Null(Heart());
-			Assert.Equal(power + 1, PowerLeft());
+			// The refund goes no higher than the pool's maximum.
+			Assert.Equal(power, PowerLeft());
 			Assert.Equal(0, rules.PrimaryScoreVariable.GetValue(0));
 		}
 

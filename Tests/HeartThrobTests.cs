@@ -6,15 +6,16 @@ namespace Tests
 {
 	public class HeartThrobTests : IDisposable
 	{
-		// Heart throb (two to the right of last man standing), its score to win down to 5.
+		// Heart throb (two to the right of last man standing), its score to win down to 5; its level, the first world's third.
 		private const string HeartThrob = "1 RightArrow\n40\n1 RightArrow\n40\n";
 		private const string ScoreToWinFive = "1 DownArrow\n5\n1 LeftArrow\n5\n";
+		private const string HeartThrobLevel = "1 DownArrow\n10\n1 DownArrow\n10\n";
 
 		[Fact]
 		public void APlayerWhoTakesTheGauntletScoresOverTimeAndWinsOnPoints()
 		{
 			// P2 (arrows) propels along the floor into the gauntlet and on to the wall; P1 stays where it is.
-			var run = HostRun.Start(HazardTests.ToHazardMatch(HeartThrob, ScoreToWinFive) + "40 UpArrow\n60\nshow\n460\nshow\nquit\n");
+			var run = HostRun.Start(HazardTests.ToHazardMatch(HeartThrob, ScoreToWinFive, HeartThrobLevel) + "40 UpArrow\n60\nshow\n460\nshow\nquit\n");
 
 			Assert.Equal(new[] { "ModeSelect", "PlayerSelect", "LevelSelect", "PreGameState", "GameScreen", "VersusWinScreen" },
 				VersusMatchTests.Screens(run.Output));
@@ -26,7 +27,7 @@ namespace Tests
 		public void APlayerWhoTakesACaptureZoneScoresOverTimeAndWinsOnPoints()
 		{
 			// P1 (WASD) propels along the floor, its tusk through the zone's tag spot, and glides on; P2 stays.
-			var run = HostRun.Start(HazardTests.ToHazardMatch(HeartThrob, ScoreToWinFive) + "40 W\n60\nshow\n460\nshow\nquit\n");
+			var run = HostRun.Start(HazardTests.ToHazardMatch(HeartThrob, ScoreToWinFive, HeartThrobLevel) + "40 W\n60\nshow\n460\nshow\nquit\n");
 
 			Assert.Equal(new[] { "ModeSelect", "PlayerSelect", "LevelSelect", "PreGameState", "GameScreen", "VersusWinScreen" },
 				VersusMatchTests.Screens(run.Output));
@@ -34,15 +35,15 @@ namespace Tests
 			Assert.Equal(new[] { "Points", "5", "Captures", "1", "Points", "0", "Captures", "0", "Results" }, VersusMatchTests.Shown(run.Output, 1));
 		}
 
-		// ---- the rules underneath, in-process: the two keyboard players playing heart throb on the hazard level ----
+		// ---- the rules underneath, in-process: the two keyboard players playing heart throb on its level ----
 
 		/// <summary>
-		/// MainScene booted and the hazard level loaded for heart throb; the two keyboard controls (WASD, arrows) joined
+		/// MainScene booted and the heart throb level loaded; the two keyboard controls (WASD, arrows) joined
 		/// in slots 0 and 1; the players spawned, let go and playing, as PreGameState and GameScreen leave them.
 		/// </summary>
 		private static (Player, Player) StartHeartThrob()
 		{
-			InProcessGame.JoinKeyboardPlayers(Levels.HazardsScene, MatchType.HeartThrob);
+			InProcessGame.JoinKeyboardPlayers(Levels.HeartThrobScene, MatchType.HeartThrob);
 			SingletonBase<PlayerOptions>.Instance.IsInLocalPlay = true;
 			return InProcessGame.SpawnAndPlay();
 		}

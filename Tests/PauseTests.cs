@@ -18,10 +18,11 @@ namespace Tests
 				"1 Escape\n5\n1 UpArrow\n1\n1 Return\n5\nshow\n1 Return\n5\nshow\n1 UpArrow\n1\n1 Return\n5\n1 LeftArrow\n1\n1 Return\n100\nshow\n300\n" +
 				"overlay on\n5\nshow\noverlay off\n5\n1 Return\n60\n" +
 				"1 Escape\n5\n1 UpArrow\n1\n1 Return\n5\n1 LeftArrow\n1\n1 Return\n60\nshow\n";
-			// A challenge run, looked at in the countdown: pause, restart (no question in challenge mode); then quit, yes: the
-			// menus without the run's clock.
+			// A challenge run, looked at in the countdown: pause, restart (no question in challenge mode); pause, quit, no,
+			// restart: the countdown without the old run's clock; then quit, yes: the menus without the run's clock.
 			string toRun = "1 Return\n40\n1 Return\n40\n1 Return\n40\n1 Return\n";
 			string challenge = "1 DownArrow\n5\n" + toRun + "100\nshow\n100\n100 W\n1 Escape\n5\nshow\n1 DownArrow\n1\n1 Return\n60\nshow\n" +
+				"240\n100 W\n1 Escape\n5\n1 UpArrow\n1\n1 Return\n5\n1 Return\n5\n1 UpArrow\n1\n1 Return\n60\nshow\n" +
 				"240\n100 W\n1 Escape\n5\n1 UpArrow\n1\n1 Return\n5\n1 LeftArrow\n1\n1 Return\n60\n";
 			// Options: allow pause off. Another run: the pause button does nothing.
 			string notAllowed = "1 DownArrow\n5\n1 Return\n30\n1 Return\n1\nshow\n1 Escape\n30\n1 UpArrow\n5\n" + toRun + "200\n100 W\n1 Escape\n5\nshow\n";
@@ -33,6 +34,7 @@ namespace Tests
 				"PauseScreen", "GameScreen",
 				"PauseScreen", "PauseConfirmation", "PostGameState", "TitleScreen",
 				"ChallengeLevelSelect", "ChallengePreGameState", "ChallengePlayScreen", "PauseScreen", "ChallengePreGameState",
+				"ChallengePlayScreen", "PauseScreen", "PauseConfirmation", "PauseScreen", "ChallengePreGameState",
 				"ChallengePlayScreen", "PauseScreen", "PauseConfirmation", "PostGameState", "TitleScreen",
 				"OptionsScreen", "TitleScreen", "ChallengeLevelSelect", "ChallengePreGameState", "ChallengePlayScreen" }, Screens(run.Output));
 			string[] paused = Shown(run.Output, 1);
@@ -49,9 +51,11 @@ namespace Tests
 
 			Assert.Equal(new[] { "Paused", "Resume *", "Restart", "Quit" }, Shown(run.Output, 10).Take(4));
 			Assert.Equal(Players(run.Output, 9), Players(run.Output, 11));
-			Assert.Contains("Allow pause [off] *", Shown(run.Output, 12));
-			Assert.DoesNotContain(Shown(run.Output, 12), label => System.Text.RegularExpressions.Regex.IsMatch(label, @"^\d\d:\d\d\.\d{3}$"));
-			Assert.DoesNotContain("Paused", Shown(run.Output, 13));
+			Assert.Equal(Players(run.Output, 9), Players(run.Output, 12));
+			foreach (int noClock in new[] { 12, 13 })
+				Assert.DoesNotContain(Shown(run.Output, noClock), label => System.Text.RegularExpressions.Regex.IsMatch(label, @"^\d\d:\d\d\.\d{3}$"));
+			Assert.Contains("Allow pause [off] *", Shown(run.Output, 13));
+			Assert.DoesNotContain("Paused", Shown(run.Output, 14));
 		}
 
 		[Fact]

@@ -50,6 +50,39 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ADefeatedPlayersHeartTakesNoMoreSpearHits()
+		{
+			// Last man standing with one life and a third (computer) player, so the match goes on after a defeat.
+			JoinKeyboardPlayers();
+			MatchOptions.GameLives = 1;
+			PlayerControlManager.AddNewPlayerControl(new AIControl(), 2);
+			PlayerSettingsContainer.GetPlayerSettings(2)._Color = new PlayerColors(Color.green, Color.white, Color.white);
+			var (first, second) = InProcessGame.SpawnAndPlay();
+			PlayerManager.ActivePlayers[2].GetComponent<AIPlayer>().enabled = false;
+			int defeats = 0;
+			second.PlayerDefeatedEvent += player => defeats++;
+
+			// The first player, still, three units left of the second one's heart and pointing at it, propels into it;
+			// once the heart's lockout and the invulnerability are over, it does so again into the dissolving player.
+			for (int pass = 0; pass < 2; pass++)
+			{
+				Transform head = first.PlayerSections[0].transform;
+				head.rotation = Quaternion.identity;
+				head.position = second.HeartSprite.transform.position + new Vector3(-3f, 0f, 0f);
+				foreach (GameObject section in first.PlayerSections)
+				{
+					section.GetComponent<Rigidbody>().velocity = Vector3.zero;
+				}
+				InProcessGame.Frames(30, KeyCode.W);
+				InProcessGame.Frames(90);
+			}
+
+			Assert.True(second.IsDefeated);
+			Assert.Equal(1, defeats);
+			Assert.Equal(1, MatchTypeController.CurrentMatchType.SecondaryScoreVariable.GetValue(0));
+		}
+
+		[Fact]
 		public void TheCostumesChosenInPlayerSelectAreWornInTheMatch()
 		{
 			JoinKeyboardPlayers();

@@ -54,8 +54,7 @@ public class ElectricityBeamHazard : MonoBehaviour
 		else if (beamState == BeamState.Warmup)
 		{
 			DamageBeam.SetActive(true);
-			// The beam stays on for WarmUpTime; TimeOn is not read.
-			countdownTimer.StartTimer(WarmUpTime);
+			countdownTimer.StartTimer(TimeOn);
 			beamState = BeamState.On;
 			Particle1.enableEmission = false;
 			Particle2.enableEmission = false;

@@ -6,8 +6,8 @@ using UnityEngine;
 public class GameResetter : SingletonBase<GameResetter>
 {
 	/// <summary>
-	/// The challenge run's clock, on its own HUD: a run left from the pause menu is never exited, so
-	/// leaving for the menus puts it away.
+	/// The challenge run's clock, on its own HUD: a run left from the pause menu, or restarted after
+	/// its quit was declined, is never exited, so leaving for the menus or a new run puts it away.
 	/// </summary>
 	[SerializeField]
 	private GameTimerChallengeMode _ChallengeTimer;
@@ -38,17 +38,12 @@ public class GameResetter : SingletonBase<GameResetter>
 		RoundWinController.Reset();
 		PlayerManager.ClearPlayers();
 		SingletonBase<PlayerOptions>.Instance.IsInLocalPlay = false;
-
-		if (_ChallengeTimer != null)
-		{
-			_ChallengeTimer.Stop();
-			_ChallengeTimer.Hide(false);
-		}
+		PutAwayChallengeTimer();
 	}
 
 	/// <summary>
 	/// Before a challenge run and after its results: normal speed, the level back in its starting
-	/// state, and the run's player, camera targets and time cleared.
+	/// state, and the run's player, camera targets, time and clock cleared.
 	/// </summary>
 	public void ResetChallengeGame()
 	{
@@ -57,5 +52,19 @@ public class GameResetter : SingletonBase<GameResetter>
 		CameraController.Reset();
 		PlayerManager.ClearPlayers();
 		SingletonBase<ChallengeScoreController>.Instance.ClearThisChallengeRun();
+		PutAwayChallengeTimer();
+	}
+
+	/// <summary>
+	/// The challenge clock stopped at zero and hidden, as the run's play screen leaves it on its exit.
+	/// </summary>
+	private void PutAwayChallengeTimer()
+	{
+		if (_ChallengeTimer != null)
+		{
+			_ChallengeTimer.StartTimer(true);
+			_ChallengeTimer.Stop();
+			_ChallengeTimer.Hide(false);
+		}
 	}
 }

@@ -105,6 +105,7 @@ public class GiantDeathLaser : MonoBehaviour
 
 	private void EnterRechargeState()
 	{
+		myLaser.SetActive(false);
 	}
 
 	private void UpdateRechargeState()
@@ -133,7 +134,7 @@ public class GiantDeathLaser : MonoBehaviour
 
 	private void EnterFiringState()
 	{
-		// The laser is enabled on firing; returning to recharge does not disable it.
+		// The laser is on while firing; returning to recharge turns it off.
 		myLaser.SetActive(true);
 		myEmitter.enableEmission = false;
 		SingletonBase<CameraController>.Instance.ShakeUI();

@@ -76,8 +76,7 @@ public class HeartDropPowerController : MonoBehaviour
 
     public void RestorePower(int powerAmount)
     {
-        // Not capped at _MaxPower, so a refund can push the pool above the maximum.
-        _PowerLeft += powerAmount;
+        _PowerLeft = Mathf.Min(_PowerLeft + powerAmount, _MaxPower);
     }
 
     public void OnGUI()

@@ -233,6 +233,8 @@ namespace UnityEngine
 	{
 		private static readonly List<Collider> _Colliders = new List<Collider>();
 		private static Dictionary<(Collider, Collider), bool> _Touching = new Dictionary<(Collider, Collider), bool>();
+		/// <summary>The layer collision matrix: the pairs of layers (lower first) whose colliders never touch.</summary>
+		private static readonly HashSet<(int, int)> _IgnoredLayers = new HashSet<(int, int)>();
 
 		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 		public const int DefaultRaycastLayers = -5;
@@ -302,6 +304,7 @@ namespace UnityEngine
 					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
 					if (ra == null && rb == null) continue;
 					if (ra == rb) continue;
+					if (_IgnoredLayers.Contains(LayerPair(a.gameObject.layer, b.gameObject.layer))) continue;
 					if (Separation(a, b, out var pa, out var pb) > 0f) continue;
 					now[(a, b)] = a.isTrigger || b.isTrigger;
 					bool was = _Touching.ContainsKey((a, b));
@@ -432,6 +435,12 @@ namespace UnityEngine
 		}
 
 		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
-		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
+		public static void IgnoreLayerCollision(int a, int b, bool ignore = true)
+		{
+			if (ignore) _IgnoredLayers.Add(LayerPair(a, b));
+			else _IgnoredLayers.Remove(LayerPair(a, b));
+		}
+
+		private static (int, int) LayerPair(int a, int b) { return a < b ? (a, b) : (b, a); }
 	}
 }
