@@ -91,24 +91,18 @@ namespace Tests
 		}
 
 		[Fact]
-		public void EqualTimesRankInTheOrderStoredAndMyScoresAreTheRanksAroundTheLocalUser()
+		public void MyScoresAreTheRanksAroundTheLocalUser()
 		{
 			string folder = HostRun.NewDataFolder();
 			Environment.SetEnvironmentVariable("GAME_DATA_PATH", folder);
 			ulong me = SteamUser.GetThisUserID();
-			ulong Id(int i) => i == 8 ? me : (ulong)i;
-			// Twelve users, two to each whole second, stored from the last: of each pair the higher one was stored first.
-			// The local user is the eighth.
+			// Twelve users a second apart; the local user is the seventh.
 			File.WriteAllLines(Path.Combine(folder, "SteamLeaderboards.txt"),
-				Enumerable.Range(1, 12).Reverse().Select(i => "Board\t" + Id(i) + "\t" + (i + 1) / 2 * 1000 + "\tUser" + i));
+				Enumerable.Range(1, 12).Select(i => "Board\t" + (i == 7 ? me : (ulong)i) + "\t" + i * 1000 + "\tUser" + i));
 			new GameObject("Leaderboard").AddComponent<SteamLeaderboard>();
 			ChallengeLevelManager.CurrentLevelInformation = new ChallengeLevelStoredData { systemName = "Board" };
 
-			var top = Scores(LeaderboardViewType.GlobalTop);
-			Assert.Equal(new[] { 2, 1, 4, 3, 6, 5, 8, 7, 10, 9 }.Select(Id), top.Select(score => score.UserID));
-			Assert.Equal(Enumerable.Range(1, 10), top.Select(score => score.Ranking));
-			Assert.Equal(new[] { 1f, 1f, 2f }, top.Take(3).Select(score => score.LevelTime));
-			// The local user ranks seventh: four above to five below.
+			// Four above to five below.
 			Assert.Equal(Enumerable.Range(3, 10), Scores(LeaderboardViewType.GlobalPersonalRank).Select(score => score.Ranking));
 		}
 

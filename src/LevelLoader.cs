@@ -34,8 +34,7 @@ public class LevelLoader : SingletonBase<LevelLoader>
 
 	/// <summary>
 	/// Loads the scene named first; the number is the zero-based world, whose background is shown
-	/// (background 0 is the title screen's, so world n has background n + 1). If the scene brings no
-	/// level, the reason is logged and the callback is not called.
+	/// (background 0 is the title screen's, so world n has background n + 1).
 	/// </summary>
 	public void LoadLevel(Tuple<string, int> sceneAndWorld, Action<Level> onLevelLoaded)
 	{
@@ -48,10 +47,7 @@ public class LevelLoader : SingletonBase<LevelLoader>
 	/// </summary>
 	public void StartNextLevel(GameTimer gameTimer)
 	{
-		if (gameTimer != null)
-		{
-			gameTimer.Stop();
-		}
+		gameTimer.Stop();
 
 		if (RandomLevelSelector.IsUsingRandomLevelSelection)
 		{
@@ -85,12 +81,6 @@ public class LevelLoader : SingletonBase<LevelLoader>
 		yield return Application.LoadLevelAdditiveAsync(sceneName);
 
 		Level level = FindObjectOfType<Level>();
-		if (level == null)
-		{
-			Debug.LogError("LevelLoader: the level '" + sceneName + "' could not be loaded: its scene brought no Level.");
-			yield break;
-		}
-
 		SingletonBase<LevelManager>.Instance.CurrentLevel = level;
 
 		if (onLevelLoaded != null)
