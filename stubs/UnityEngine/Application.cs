@@ -23,26 +23,12 @@ namespace UnityEngine
 		}
 
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
-		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static string loadedLevelName { get { return Engine.LoadedSceneName; } }
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static string version { get { return "1.0"; } }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 
-		public static void LoadLevel(string name) { Engine.RequestLoad(name, false); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(name, false); }
-		public static void LoadLevelAdditive(string name) { Engine.RequestLoad(name, true); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Engine.RequestLoad(name, true); }
 		public static void Quit() { Engine.QuitRequested = true; }
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
-
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, LinuxPlayer, PS3, PS4, WiiU, XBOX360, XboxOne }
-	public enum SystemLanguage { English, French, German, Spanish, Italian, Japanese, Unknown }
 
 	public static class Screen
 	{
@@ -50,33 +36,32 @@ namespace UnityEngine
 		public static int height { get; private set; } = 1080;
 		public static bool fullScreen { get; set; }
 		public static bool showCursor { get; set; } = true;
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
-
-	public struct Resolution { public int width, height, refreshRate; }
 
 	public static class SystemInfo
 	{
 		public static bool supportsImageEffects { get { return true; } }
-		public static bool supportsRenderTextures { get { return true; } }
-		public static string deviceUniqueIdentifier { get { return "local"; } }
 	}
 
 	public static class Debug
 	{
-		/// <summary>Debug.isDebugBuild answers as the editor does.</summary>
-		public static bool isDebugBuild { get { return true; } }
+		/// <summary>Follows the build, as Unity's does (true in a development build only): true in a Debug build of this project (DEBUG defined), false in a Release build.</summary>
+		public static bool isDebugBuild
+		{
+			get
+			{
+#if DEBUG
+				return true;
+#else
+				return false;
+#endif
+			}
+		}
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f) { }
-		public static void Break() { }
 	}
 
 	/// <summary>Kept in a file under persistentDataPath, one "type key value" line each, written on Save and on every Set.</summary>
@@ -111,14 +96,10 @@ namespace UnityEngine
 
 		private static void Set(string key, object value) { Values[key] = value; Save(); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
-		public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 	}
 
 	/// <summary>Loads from the Resources folder beside the build: text files become TextAssets; missing ones give null.</summary>
@@ -126,7 +107,6 @@ namespace UnityEngine
 	{
 		public static string RootPath { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static Object Load(string path, Type type)
@@ -139,8 +119,6 @@ namespace UnityEngine
 				return new TextAsset(File.ReadAllText(file), File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
 			return null;
 		}
-
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 	}
 
 	public class TextAsset : Object

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour: lifecycle, coroutines, Invoke and messages.
+// Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour: lifecycle, coroutines and messages.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,18 +23,12 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public bool CompareTag(string value) { return _GameObject.CompareTag(value); }
 		public T GetComponent<T>() { return _GameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return _GameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return _GameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return _GameObject.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return _GameObject.GetComponents(type); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return _GameObject.GetComponentInChildren<T>(includeInactive); }
-		public Component GetComponentInChildren(Type type) { return _GameObject.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _GameObject.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return _GameObject.GetComponentsInChildren(type, includeInactive); }
 		public T GetComponentInParent<T>() { return _GameObject.GetComponentInParent<T>(); }
 		public T[] GetComponentsInParent<T>(bool includeInactive = false) { return _GameObject.GetComponentsInParent<T>(includeInactive); }
 
@@ -42,7 +36,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) { _GameObject.SendMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _GameObject.BroadcastMessage(methodName, parameter, options); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { _GameObject.BroadcastMessage(methodName, null, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _GameObject.SendMessageUpwards(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -73,10 +66,6 @@ namespace UnityEngine
 		internal bool HasStarted;
 		internal readonly List<Coroutine> Coroutines = new List<Coroutine>();
 
-		public bool useGUILayout { get; set; }
-
-		public static void print(object message) { Debug.Log(message); }
-
 		/// <summary>Runs the routine up to its first yield at once; an inactive object can't start one, as in Unity.</summary>
 		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
 
@@ -106,15 +95,7 @@ namespace UnityEngine
 		}
 
 		public void StopCoroutine(string methodName) { foreach (var c in Coroutines.Where(c => c.MethodName == methodName).ToList()) c.Stop(); }
-		public void StopCoroutine(IEnumerator routine) { foreach (var c in Coroutines.Where(c => c.Root == routine).ToList()) c.Stop(); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
 		public void StopAllCoroutines() { foreach (var c in Coroutines.ToList()) c.Stop(); }
-
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -122,8 +103,6 @@ namespace UnityEngine
 	{
 		public Type m_Type0, m_Type1, m_Type2;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
@@ -136,12 +115,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public abstract class PropertyAttribute : Attribute { }
 	public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-	public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
-	public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
-	public sealed class MultilineAttribute : PropertyAttribute { }
-	public sealed class TextAreaAttribute : PropertyAttribute { }
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// The host's side of the engine. Each frame: Start for new scripts, FixedUpdate and the physics step as often as the
-	/// fixed time step fits, Update, coroutines and Invoke, LateUpdate, end-of-frame coroutines, then destruction and
+	/// fixed time step fits, Update, coroutines, LateUpdate, end-of-frame coroutines, then destruction and
 	/// scene loads that were asked for during the frame.
 	/// </summary>
 	public static class Engine
@@ -16,12 +16,10 @@ namespace UnityEngine
 		private static readonly List<GameObject> _Objects = new List<GameObject>();
 		private static readonly List<(Object obj, float time)> _PendingDestroy = new List<(Object, float)>();
 		private static readonly List<Coroutine> _Coroutines = new List<Coroutine>();
-		private static readonly List<InvokeEntry> _Invokes = new List<InvokeEntry>();
 		private static readonly Dictionary<string, Action> _SceneBuilders = new Dictionary<string, Action>();
 		private static readonly List<(string scene, bool additive, AsyncOperation op)> _PendingLoads = new List<(string, bool, AsyncOperation)>();
 		private static int _Loading;
 		private static float _FixedAccumulator;
-		private static bool _InEndOfFrame;
 
 		/// <summary>Raised after each frame, for the host to read the state.</summary>
 		public static event Action FrameEnded;
@@ -33,7 +31,6 @@ namespace UnityEngine
 		public static bool QuitRequested { get; set; }
 
 		public static void RegisterScene(string name, Action builder) { _SceneBuilders[name] = builder; }
-		public static bool HasScene(string name) { return _SceneBuilders.ContainsKey(name); }
 
 		/// <summary>Builds a scene now: scripts are woken (Awake, OnEnable) once the whole scene is there, as Unity loads a scene.</summary>
 		public static void LoadScene(string name, bool additive)
@@ -156,7 +153,6 @@ namespace UnityEngine
 			if (c is MonoBehaviour mb)
 			{
 				mb.StopAllCoroutines();
-				_Invokes.RemoveAll(i => i.Target == mb);
 				if (wasActive && mb.HasAwoken && mb.enabled) Messages.Call(mb, "OnDisable");
 				if (mb.HasAwoken) Messages.Call(mb, "OnDestroy");
 			}
@@ -228,11 +224,8 @@ namespace UnityEngine
 			}
 			CallAll("Update");
 			ResumeCoroutines(c => c.IsReadyAfterUpdate());
-			RunInvokes();
 			CallAll("LateUpdate");
-			_InEndOfFrame = true;
 			ResumeCoroutines(c => c.Waiting is WaitForEndOfFrame);
-			_InEndOfFrame = false;
 			foreach (var d in _PendingDestroy.Where(d => d.time <= Time.time).ToList())
 			{
 				_PendingDestroy.Remove(d);
@@ -260,39 +253,12 @@ namespace UnityEngine
 			if (mb.gameObject.activeInHierarchy) mb.StartCoroutine(routine);
 		}
 
-		internal static bool IsInEndOfFrame { get { return _InEndOfFrame; } }
-
 		private static void ResumeCoroutines(Func<Coroutine, bool> ready)
 		{
 			_Coroutines.RemoveAll(c => c.Done);
 			foreach (var c in _Coroutines.ToList())
 				if (!c.Done && c.Owner != null && c.Owner.gameObject.activeInHierarchy && ready(c)) c.Step();
 			_Coroutines.RemoveAll(c => c.Done);
-		}
-
-		private class InvokeEntry
-		{
-			public MonoBehaviour Target;
-			public string Method;
-			public float Due;
-			public float Repeat;
-		}
-
-		internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
-		{
-			_Invokes.Add(new InvokeEntry { Target = mb, Method = method, Due = Time.time + time, Repeat = repeat });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour mb, string method) { _Invokes.RemoveAll(i => i.Target == mb && (method == null || i.Method == method)); }
-		internal static bool IsInvoking(MonoBehaviour mb, string method) { return _Invokes.Any(i => i.Target == mb && i.Method == method); }
-
-		private static void RunInvokes()
-		{
-			foreach (var i in _Invokes.Where(i => i.Due <= Time.time).ToList())
-			{
-				if (i.Repeat > 0) i.Due += i.Repeat; else _Invokes.Remove(i);
-				if (i.Target != null && i.Target.enabled) Messages.Call(i.Target, i.Method);
-			}
 		}
 	}
 
@@ -309,8 +275,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 
 	/// <summary>A running coroutine: a stack of iterators (a yielded IEnumerator runs nested) and what it waits for.</summary>

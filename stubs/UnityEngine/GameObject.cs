@@ -35,18 +35,11 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; }
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 		public bool activeSelf { get { return _ActiveSelf; } }
 		public bool activeInHierarchy { get { return _ActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		/// <summary>Activating wakes the components that become active (Awake, OnEnable); deactivating calls OnDisable and stops their coroutines.</summary>
 		public void SetActive(bool value)
@@ -84,12 +77,10 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return ComponentList.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.IsDestroyed); }
-		public Component GetComponent(string type) { return ComponentList.FirstOrDefault(c => c.GetType().Name == type && !c.IsDestroyed); }
 		public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
 		public Component[] GetComponents(Type type) { return ComponentList.Where(c => type.IsInstanceOfType(c) && !c.IsDestroyed).ToArray(); }
 
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
 
 		/// <summary>This object first, then its children depth first; inactive ones only when asked for.</summary>
@@ -127,26 +118,6 @@ namespace UnityEngine
 		{
 			Messages.Broadcast(this, methodName, parameter, options);
 		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool received = false;
-			for (var t = transform; t != null; t = t.parent)
-				received |= Messages.Send(t.gameObject, methodName, value, SendMessageOptions.DontRequireReceiver);
-			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public static GameObject Find(string name)
-		{
-			if (name.Contains("/")) return Engine.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.transform.GetPath().EndsWith(name));
-			return Engine.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
-		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.AllGameObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

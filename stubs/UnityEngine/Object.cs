@@ -15,9 +15,6 @@ namespace UnityEngine
 		internal bool IsDestroyed;
 
 		public virtual string name { get { return _Name; } set { _Name = value; } }
-		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID() { return _Id; }
 
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
@@ -36,8 +33,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return _Id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation); }
 
@@ -64,9 +59,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 	}
-
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
 
 	/// <summary>Copies a GameObject with its children and their components' fields, pointing references inside the copy at the copy.</summary>
 	internal static class Cloner

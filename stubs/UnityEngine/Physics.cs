@@ -40,7 +40,6 @@ namespace UnityEngine
 		}
 
 		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) { AddForce(transform.TransformDirection(force), mode); }
 
 		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
 		{
@@ -48,17 +47,8 @@ namespace UnityEngine
 			else _Torque += mode == ForceMode.Force ? torque / mass : torque;
 		}
 
-		public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) { AddTorque(transform.TransformDirection(torque), mode); }
-		public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
-		{
-			Vector3 d = transform.position - position;
-			if (d.magnitude <= radius) AddForce(d.normalized * force * (1f - d.magnitude / radius), mode);
-		}
-
-		public void MovePosition(Vector3 p) { transform.position = p; }
 		public void MoveRotation(Quaternion r) { transform.rotation = r; }
 		public bool IsSleeping() { return _Sleeping; }
-		public void Sleep() { _Sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 		public void WakeUp() { _Sleeping = false; }
 
 		/// <summary>One fixed step: forces and gravity into velocity, drag, then velocity into position and rotation.</summary>
@@ -423,15 +413,6 @@ namespace UnityEngine
 			return SphereCast(new Ray(origin, direction), radius, out hitInfo, maxDistance, layerMask);
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			var hits = new List<RaycastHit>();
-			foreach (var c in LiveColliders(layerMask))
-				if (!c.isTrigger && SphereCastCollider(c, ray, 0f, maxDistance, out var h)) hits.Add(h);
-			return hits.ToArray();
-		}
-
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
 		public static void IgnoreLayerCollision(int a, int b, bool ignore = true) { }
 	}
 }

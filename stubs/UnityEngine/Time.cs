@@ -18,9 +18,7 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; internal set; }
-		public static float maximumDeltaTime { get; set; } = 0.333f;
 
 		internal static void BeginFrame()
 		{
@@ -40,8 +38,6 @@ namespace UnityEngine
 		private static HashSet<KeyCode> _Next = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get; set; }
-		public static bool anyKey { get { return _Held.Count > 0; } }
-		public static bool anyKeyDown { get { foreach (var k in _Held) if (!_Previous.Contains(k)) return true; return false; } }
 
 		/// <summary>Host side: the keys (and mouse buttons, as Mouse0..) held during the next frame.</summary>
 		public static void SetHeld(IEnumerable<KeyCode> keys) { _Next = new HashSet<KeyCode>(keys); }
@@ -55,11 +51,8 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return _Held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return _Held.Contains(key) && !_Previous.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !_Held.Contains(key) && _Previous.Contains(key); }
-		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-		public static bool GetButton(string name) { return false; }
-		public static bool GetButtonDown(string name) { return false; }
 
 		/// <summary>Unity's default axes from the keys: Horizontal (A/D, arrows) and Vertical (S/W, arrows); no smoothing.</summary>
 		public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }

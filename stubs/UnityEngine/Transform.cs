@@ -19,8 +19,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
-
 		/// <summary>Keeps the world position and rotation unless asked not to; activity of the children follows the new parent.</summary>
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
@@ -47,12 +45,9 @@ namespace UnityEngine
 		internal void DetachForDestroy() { if (_Parent != null) _Parent._Children.Remove(this); _Parent = null; }
 
 		public Transform root { get { var t = this; while (t._Parent != null) t = t._Parent; return t; } }
-		public int childCount { get { return _Children.Count; } }
 		public Transform GetChild(int index) { return _Children[index]; }
 		public IEnumerator GetEnumerator() { return _Children.ToList().GetEnumerator(); }
-		public void DetachChildren() { foreach (var c in _Children.ToList()) c.parent = null; }
 		public bool IsChildOf(Transform other) { for (var t = this; t != null; t = t._Parent) if (t == other) return true; return false; }
-		public int GetSiblingIndex() { return _Parent == null ? 0 : _Parent._Children.IndexOf(this); }
 
 		public Transform Find(string path)
 		{
@@ -64,10 +59,6 @@ namespace UnityEngine
 			}
 			return current;
 		}
-
-		public Transform FindChild(string path) { return Find(path); }
-
-		internal string GetPath() { return _Parent == null ? name : _Parent.GetPath() + "/" + name; }
 
 		public Vector3 position
 		{
@@ -91,7 +82,6 @@ namespace UnityEngine
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
@@ -100,36 +90,11 @@ namespace UnityEngine
 			return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
 		}
 
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
-
-		public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
-
 		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
 		{
 			Quaternion q = Quaternion.Euler(eulers);
 			if (relativeTo == Space.Self) localRotation = localRotation * q;
 			else rotation = q * rotation;
-		}
-
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, relativeTo == Space.Self ? axis : axis);
-			if (relativeTo == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
-		}
-
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
 		}
 
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
@@ -138,7 +103,6 @@ namespace UnityEngine
 			Vector3 dir = worldPosition - position;
 			if (dir != Vector3.zero) rotation = Quaternion.LookRotation(dir, worldUp);
 		}
-		public void LookAt(Transform target) { LookAt(target.position); }
 	}
 
 	public enum Space { World, Self }
