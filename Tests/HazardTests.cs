@@ -69,7 +69,7 @@ namespace Tests
 		public void TheDeathLaserIsOnOnlyWhileFiringAndTheElectricBeamForItsOnTime()
 		{
 			InProcessGame.JoinKeyboardPlayers(Levels.HazardsScene, MatchType.LastManStanding);
-			GameObject deathBeam = GameObject.Find("GiantDeathLaser").transform.Find("Beam").gameObject;
+			GameObject deathBeam = Object.FindObjectOfType<GiantDeathLaser>().transform.Find("Beam").gameObject;
 			GameObject electricBeam = Object.FindObjectOfType<ElectricityBeamHazard>().DamageBeam;
 			var deathSamples = new List<bool>();
 			var electricSamples = new List<bool>();
