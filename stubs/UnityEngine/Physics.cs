@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's physics: bodies integrate forces, impulses, gravity and drag; colliders raise the trigger and collision calls on overlap; joints hold bodies together; fixed colliders (no body) push bodies out. No solver beyond that.
+// Stand-in for the Unity engine's physics: bodies integrate forces, impulses, gravity and drag; colliders raise the trigger and collision calls on overlap, but for the layer pairs the collision matrix ignores; joints hold bodies together; fixed colliders (no body) push bodies out. No solver beyond that.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +12,6 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		private bool _Sleeping;
 		private Vector3 _Force, _Torque;
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
@@ -23,13 +22,10 @@ namespace UnityEngine
 		public bool isKinematic { get; set; }
 		public bool freezeRotation { get; set; }
 		public RigidbodyConstraints constraints { get; set; }
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public float maxAngularVelocity { get; set; } = 7f;
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
-			_Sleeping = false;
 			switch (mode)
 			{
 				case ForceMode.Force: _Force += force / mass; break;
@@ -39,22 +35,20 @@ namespace UnityEngine
 			}
 		}
 
-		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force) { AddForce(new Vector3(x, y, z), mode); }
-
 		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
 		{
 			if (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange) angularVelocity += mode == ForceMode.Impulse ? torque / mass : torque;
 			else _Torque += mode == ForceMode.Force ? torque / mass : torque;
 		}
 
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
-		public bool IsSleeping() { return _Sleeping; }
-		public void WakeUp() { _Sleeping = false; }
+		/// <summary>Bodies never sleep here.</summary>
+		public bool IsSleeping() { return false; }
+		public void WakeUp() { }
 
 		/// <summary>One fixed step: forces and gravity into velocity, drag, then velocity into position and rotation.</summary>
 		internal void Integrate(float dt)
 		{
-			if (isKinematic || _Sleeping) { _Force = _Torque = Vector3.zero; return; }
+			if (isKinematic) { _Force = _Torque = Vector3.zero; return; }
 			Vector3 v = velocity + (_Force + (useGravity ? Physics.gravity : Vector3.zero)) * dt;
 			v *= Mathf.Clamp01(1f - drag * dt);
 			velocity = Freeze(v, RigidbodyConstraints.FreezePositionX, RigidbodyConstraints.FreezePositionY, RigidbodyConstraints.FreezePositionZ);
@@ -73,12 +67,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class PhysicMaterial : Object
-	{
-		public float bounciness { get; set; }
-		public float dynamicFriction { get; set; }
-		public float staticFriction { get; set; }
-	}
+	public class PhysicMaterial : Object { }
 
 	/// <summary>A collider is a core (point, segment or box) grown by a radius; overlap is the distance between cores against the radii.</summary>
 	public abstract class Collider : Component
@@ -87,7 +76,6 @@ namespace UnityEngine
 		public bool enabled { get { return _Enabled; } set { _Enabled = value; } }
 		public bool isTrigger { get; set; }
 		public PhysicMaterial material { get; set; }
-		public PhysicMaterial sharedMaterial { get { return material; } set { material = value; } }
 		public Rigidbody attachedRigidbody { get { for (var t = transform; t != null; t = t.parent) { var rb = t.GetComponent<Rigidbody>(); if (rb != null) return rb; } return null; } }
 		public Bounds bounds { get { var b = new Bounds(CoreClosest(transform.position), Vector3.zero); foreach (var c in Corners()) b.Encapsulate(c); b.extents += Vector3.one * Radius; return b; } }
 
@@ -97,13 +85,6 @@ namespace UnityEngine
 		internal abstract Vector3 CoreClosest(Vector3 p);
 		internal abstract IEnumerable<Vector3> Corners();
 		internal Vector3 Center { get { return CoreClosest(transform.position); } }
-
-		public Vector3 ClosestPointOnBounds(Vector3 p) { return bounds.ClosestPoint(p); }
-
-		public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
-		{
-			return Physics.RaycastCollider(this, ray, maxDistance, out hit);
-		}
 	}
 
 	public class SphereCollider : Collider
@@ -164,9 +145,6 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Other colliders count as their renderer's bounds, or a unit box.</summary>
-	public class MeshCollider : BoxCollider { public bool convex { get; set; } public Mesh sharedMesh { get; set; } }
-
 	public struct ContactPoint
 	{
 		public Vector3 point, normal;
@@ -176,8 +154,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 		public Vector3 relativeVelocity { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
@@ -197,27 +173,16 @@ namespace UnityEngine
 		public Vector3 point, normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public class Joint : Component
 	{
 		public Rigidbody connectedBody { get; set; }
-		public Vector3 anchor { get; set; }
-		public Vector3 connectedAnchor { get; set; }
-		public float breakForce { get; set; } = float.PositiveInfinity;
-		public float breakTorque { get; set; } = float.PositiveInfinity;
-		public bool enableCollision { get; set; }
 		internal Vector3? RestOffset;
 		internal Quaternion RestRotation;
 	}
 
 	public class CharacterJoint : Joint { }
-	public class FixedJoint : Joint { }
-	public class HingeJoint : Joint { }
-	public class SpringJoint : Joint { public float spring { get; set; } public float damper { get; set; } }
-	public class ConfigurableJoint : Joint { }
 
 	public static class Physics
 	{
@@ -354,11 +319,6 @@ namespace UnityEngine
 			return LiveColliders(layerMask).Where(c => (c.CoreClosest(position) - position).magnitude <= radius + c.Radius).ToArray();
 		}
 
-		internal static bool RaycastCollider(Collider c, Ray ray, float maxDistance, out RaycastHit hit)
-		{
-			return SphereCastCollider(c, ray, 0f, maxDistance, out hit);
-		}
-
 		/// <summary>Marches along the ray in small steps until the swept sphere touches the collider.</summary>
 		private static bool SphereCastCollider(Collider c, Ray ray, float radius, float maxDistance, out RaycastHit hit)
 		{
@@ -391,8 +351,6 @@ namespace UnityEngine
 			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
 		}
 
-		public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) { return Raycast(ray, out _, maxDistance, layerMask); }
-
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
 			return SphereCast(ray, 0f, out hitInfo, maxDistance, layerMask);
@@ -409,11 +367,6 @@ namespace UnityEngine
 					any = true;
 				}
 			return any;
-		}
-
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return SphereCast(new Ray(origin, direction), radius, out hitInfo, maxDistance, layerMask);
 		}
 
 		public static void IgnoreLayerCollision(int a, int b, bool ignore = true)

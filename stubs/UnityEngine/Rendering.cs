@@ -14,7 +14,6 @@ namespace UnityEngine
 	}
 
 	public class MeshRenderer : Renderer { }
-	public class Mesh : Object { }
 
 	public class Shader : Object
 	{
