@@ -48,18 +48,6 @@ namespace Tests
 			return InProcessGame.SpawnAndPlay();
 		}
 
-		/// <summary>The player, still, its head at the position and pointing right (or left); the body follows at the next step.</summary>
-		private static void Place(Player player, Vector3 headPosition, bool pointingLeft = false)
-		{
-			Transform head = player.PlayerSections[0].transform;
-			head.rotation = Quaternion.Euler(0f, 0f, pointingLeft ? 180f : 0f);
-			head.position = headPosition;
-			foreach (GameObject section in player.PlayerSections)
-			{
-				section.GetComponent<Rigidbody>().velocity = Vector3.zero;
-			}
-		}
-
 		private static int Captures(Player player)
 		{
 			return MatchTypeController.CurrentMatchType.SecondaryScoreVariable.GetValue(player.PlayerNumber - 1);
@@ -78,12 +66,12 @@ namespace Tests
 
 			// The second player touches the gauntlet; the first, three units left of the holder's heart and pointing at
 			// it, propels into it and is stopped there (the stand-in's bodies pass through each other, Unity's collide).
-			Place(second, new Vector3(gauntlet.transform.position.x, -11.6f, 0f));
+			InProcessGame.Place(second, new Vector3(gauntlet.transform.position.x, -11.6f, 0f));
 			InProcessGame.Frames(2);
 			Player firstHolder = gauntlet.GetLeader();
-			Place(first, second.HeartSprite.transform.position + new Vector3(-3f, 0f, 0f));
+			InProcessGame.Place(first, second.HeartSprite.transform.position + new Vector3(-3f, 0f, 0f));
 			InProcessGame.Frames(30, KeyCode.W);
-			Place(first, first.PlayerSections[0].transform.position);
+			InProcessGame.Place(first, first.PlayerSections[0].transform.position);
 			Player secondHolder = gauntlet.GetLeader();
 			bool[] heartsShown = { first.HeartSprite.activeSelf, second.HeartSprite.activeSelf };
 			InProcessGame.Frames(70);
@@ -107,11 +95,11 @@ namespace Tests
 
 			// The first player's tusk into the tag spot from the left; then, while it is still in the zone, the second
 			// player's from the right.
-			Place(first, spot + new Vector3(-0.8f, 0f, 0f));
+			InProcessGame.Place(first, spot + new Vector3(-0.8f, 0f, 0f));
 			InProcessGame.Frames(2);
 			Player firstHolder = zone.CurrentLeader;
 			float distance = Vector3.Distance(first.GetPlayerPosition(), zone.transform.position);
-			Place(second, spot + new Vector3(0.8f, 0f, 0f), true);
+			InProcessGame.Place(second, spot + new Vector3(0.8f, 0f, 0f), true);
 			InProcessGame.Frames(2);
 			Player secondHolder = zone.CurrentLeader;
 			InProcessGame.Frames(70);

@@ -16,6 +16,14 @@ namespace Tests
 			}
 		}
 
+		/// <summary>MainScene booted to the title, with the data folder that GAME_DATA_PATH names.</summary>
+		public static void Boot()
+		{
+			Engine.RegisterScene("MainScene", MainScene.Build);
+			Engine.LoadScene("MainScene", false);
+			Frames(600);
+		}
+
 		/// <summary>
 		/// MainScene booted to the title, the level loaded and made current, the match type chosen; the two keyboard
 		/// controls (WASD, arrows) joined in slots 0 and 1 with their colours, as player select leaves them.
@@ -23,10 +31,8 @@ namespace Tests
 		public static void JoinKeyboardPlayers(string level, MatchType matchType)
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_PATH", HostRun.NewDataFolder());
-			Engine.RegisterScene("MainScene", MainScene.Build);
 			Levels.Register();
-			Engine.LoadScene("MainScene", false);
-			Frames(600);
+			Boot();
 			Engine.LoadScene(level, true);
 			LevelManager.Instance.CurrentLevel = UnityEngine.Object.FindObjectOfType<Level>();
 			MatchTypeController.ChangeMatchType(matchType);
@@ -34,6 +40,18 @@ namespace Tests
 			{
 				PlayerControlManager.AddNewPlayerControl(PlayerControlManager.PossiblePlayerControls[slot], slot);
 				PlayerSettingsContainer.GetPlayerSettings(slot)._Color = new PlayerColors(Color.red, Color.white, Color.white);
+			}
+		}
+
+		/// <summary>The player, still, its head at the position and pointing right (or left); the body follows at the next step.</summary>
+		public static void Place(Player player, Vector3 headPosition, bool pointingLeft = false)
+		{
+			Transform head = player.PlayerSections[0].transform;
+			head.rotation = Quaternion.Euler(0f, 0f, pointingLeft ? 180f : 0f);
+			head.position = headPosition;
+			foreach (GameObject section in player.PlayerSections)
+			{
+				section.GetComponent<Rigidbody>().velocity = Vector3.zero;
 			}
 		}
 

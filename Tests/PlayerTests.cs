@@ -34,12 +34,7 @@ namespace Tests
 			float afterRight = head.right.y;
 
 			// The first player, still, three units left of the second one's heart and pointing at it.
-			head.rotation = Quaternion.identity;
-			head.position = second.HeartSprite.transform.position + new Vector3(-3f, 0f, 0f);
-			foreach (GameObject section in first.PlayerSections)
-			{
-				section.GetComponent<Rigidbody>().velocity = Vector3.zero;
-			}
+			InProcessGame.Place(first, second.HeartSprite.transform.position + new Vector3(-3f, 0f, 0f));
 			InProcessGame.Frames(30, KeyCode.W);
 
 			Assert.True(propelled > 5f, "propelled " + propelled);
@@ -66,13 +61,7 @@ namespace Tests
 			// once the heart's lockout and the invulnerability are over, it does so again into the dissolving player.
 			for (int pass = 0; pass < 2; pass++)
 			{
-				Transform head = first.PlayerSections[0].transform;
-				head.rotation = Quaternion.identity;
-				head.position = second.HeartSprite.transform.position + new Vector3(-3f, 0f, 0f);
-				foreach (GameObject section in first.PlayerSections)
-				{
-					section.GetComponent<Rigidbody>().velocity = Vector3.zero;
-				}
+				InProcessGame.Place(first, second.HeartSprite.transform.position + new Vector3(-3f, 0f, 0f));
 				InProcessGame.Frames(30, KeyCode.W);
 				InProcessGame.Frames(90);
 			}

@@ -35,15 +35,9 @@ namespace Tests
 		public void TheScreenEffectsFollowTheToggleAtOnceAndAtTheNextStart()
 		{
 			System.Environment.SetEnvironmentVariable("GAME_DATA_PATH", HostRun.NewDataFolder());
-			Engine.RegisterScene("MainScene", MainScene.Build);
 			bool[] effects() => new[] { Object.FindObjectOfType<ScanlineScreenEffect>().enabled, Object.FindObjectOfType<DistortionEffect>().enabled };
-			bool[] boot()
-			{
-				Engine.LoadScene("MainScene", false);
-				InProcessGame.Frames(600);
-				return effects();
-			}
-			var atBoot = boot();
+			InProcessGame.Boot();
+			var atBoot = effects();
 			// Options, next panel, screen effects off, back out (which saves).
 			foreach (var key in new[] { KeyCode.S, KeyCode.S, KeyCode.Return, KeyCode.Tab, KeyCode.S, KeyCode.Return, KeyCode.Escape })
 			{
@@ -52,7 +46,8 @@ namespace Tests
 			}
 			var toggledOff = effects();
 			PostEffectController.SetEffectEnabled(true);
-			var nextStart = boot();
+			InProcessGame.Boot();
+			var nextStart = effects();
 			Engine.RegisterScene("Empty", () => { });
 			Engine.LoadScene("Empty", false);
 
