@@ -118,12 +118,14 @@ namespace Tests
 			// Past the half second, the heart has taken the first tier (one point); then the round is decided.
 			_Touch.IsDown = true;
 			Frames(40);
+			int charging = PowerLeft();
 			rules.IsDone = true;
 			Frames(10);
 
 			Assert.True(isEarlyHeartGone);
 			Assert.Null(Heart());
-			// The refund goes no higher than the pool's maximum.
+			// The tier's point comes out of the pool while the heart charges, and back when it is cancelled.
+			Assert.Equal(power - 1, charging);
 			Assert.Equal(power, PowerLeft());
 			Assert.Equal(0, rules.PrimaryScoreVariable.GetValue(0));
 		}

@@ -15,17 +15,28 @@ public class ChallengeTargets : MonoBehaviour{
 	public GameObject hitParticles;
 	public float expandTime;
 	public float expandAmt = 1.4f;
+	private Vector3 originalScale;
 	#endregion Fields 
 
 	#region Unity Hooks (1) 
 	void Start(){
+		originalScale = transform.localScale;
 		SingletonBase<WorldManager>.Instance.AddDynamicObject(gameObject);
 	}
 	#endregion Unity Hooks 
 
 	#region Event Handling (3) 
+	/// <summary>
+	/// A broken target is put back whole: its growth and fade undone, its trigger and glow on again.
+	/// </summary>
 	private void RoundReset() {
         gameObject.SetActive(true);
+		iTween.Stop(gameObject);
+		transform.localScale = originalScale;
+		iTween.ColorTo(gameObject, iTween.Hash("a", 1, "time", 0f, "includechildren", false));
+		GetComponent<SphereCollider>().enabled = true;
+		GetComponentInChildren<ParticleSystem>().enableEmission = true;
+		IsBroken = false;
 	}
 
 	/// <summary>

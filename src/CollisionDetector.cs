@@ -38,11 +38,14 @@ public class CollisionDetector : MonoBehaviour
     /// </summary>
     private static bool canPlaySwordHitSFX = true;
     private static float elapsedTime = 0f;
+    private static int lastCountedFrame = -1;
 
     private void Update()
     {
-        if (canPlaySwordHitSFX == false)
+        // The shared cooldown counts once a frame, however many players run this.
+        if (canPlaySwordHitSFX == false && lastCountedFrame != Time.frameCount)
         {
+            lastCountedFrame = Time.frameCount;
             elapsedTime += Time.deltaTime;
 
             var tickTime = 0.25f;

@@ -67,13 +67,16 @@ public class ElectricityBeamHazard : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reset enters On, so after InitialDelay the beam switches off and the cycle resumes.
+	/// Reset enters On, so after InitialDelay the beam switches off and the cycle resumes; a
+	/// warm-up's particles stop with it.
 	/// </summary>
 	public void SceneReset()
 	{
 		DamageBeam.SetActive(true);
 		beamState = BeamState.On;
 		countdownTimer.StartTimer(InitialDelay);
+		Particle1.enableEmission = false;
+		Particle2.enableEmission = false;
 	}
 
 	private void Update()

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Pushes players along the area's up direction, once per player per frame even if several of its
-/// colliders overlap.
+/// Pushes players along the area's up direction, once per player per physics step even if several
+/// of its colliders overlap.
 /// </summary>
 public class ForceArea : MonoBehaviour
 {
@@ -28,8 +28,8 @@ public class ForceArea : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		// PlayerAdded is not unsubscribed here, only the match-loaded event.
 		PreGameState.OnLoadedMatch -= OnMatchLoaded;
+		PlayerManager.PlayerAdded -= PlayerAdded;
 	}
 
 	private void OnMatchLoaded()
@@ -48,10 +48,10 @@ public class ForceArea : MonoBehaviour
 		}
 	}
 
-	private void Update()
+	private void FixedUpdate()
 	{
-		// Reset each frame; enter and stay both record the player so the second collider in a
-		// frame is skipped.
+		// Reset each physics step; enter and stay both record the player so the second collider in
+		// a step is skipped.
 		playersAffectedThisFrame.Clear();
 	}
 

@@ -131,8 +131,8 @@ public class GhostPlayer : MonoBehaviour
 		while (GhostReplayIndex <= GhostReplayData.Count - 2 && GhostReplayData[GhostReplayIndex + 1].time < time)
 			GhostReplayIndex++;
 
-        // With no frames nothing is drawn.
-        if (GhostReplayData.Count == 0)
+        // With fewer than two frames there is nothing to interpolate, so nothing is drawn.
+        if (GhostReplayData.Count < 2)
             return;
 
 		//Sanity checks on the indexes

@@ -74,10 +74,11 @@ public class HeartCrack : MonoBehaviour
 	private void RespawnHeart()
 	{
 		tk2dSprite[] array = heartSprites;
+		// One reappear sound for the heart, however many sprites it has.
+		SingletonBase<SFXManager>.Instance.PlaySound("SFX_Heart_Reappear");
 		foreach (tk2dSprite tk2dSprite in array)
 		{
 			SetHeartSprite(tk2dSprite, "narwhal_heart");
-			SingletonBase<SFXManager>.Instance.PlaySound("SFX_Heart_Reappear");
 			// Stops a respawn tween still running from an earlier crack so two scale tweens never
 			// fight.
 			iTween.StopByName(tk2dSprite.gameObject, "HeartScale");

@@ -61,12 +61,13 @@ public class HeartDropPowerController : MonoBehaviour
     {
         powerTier = null;
 
-        // Tiers are given out once each in array order until Reset; after the last one this
-        // returns false.
+        // Tiers are given out once each in array order until Reset, each taking its points from
+        // the pool; after the last one this returns false.
         if (_NextPowerTier != null)
         {
             var nextNode = _NextPowerTier.Next;
             powerTier = _NextPowerTier.Value;
+            _PowerLeft -= powerTier.PointValue;
             _NextPowerTier = nextNode;
             return true;
         }

@@ -74,6 +74,12 @@ public class HeartThrobGauntlet : MonoBehaviour
         Finished = false;
         transform.position = originalPosition;
         captured = false;
+        // The new round starts with no leader: the old one gets its normal speed back and scores no more.
+        if (_currentLeader != null)
+        {
+            _currentLeader.RestorePropulsionVelocity();
+            _currentLeader = null;
+        }
     }
 
 	// Update is called once per frame

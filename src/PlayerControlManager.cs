@@ -102,6 +102,9 @@ public static class PlayerControlManager {
 	/// appear later are reported through DeviceAttached.
 	/// </summary>
 	private static void SetupDefaultControllers () {
+		// Taken off first, so setting up again does not listen twice.
+		InputManager.OnDeviceAttached -= DeviceAttached;
+		InputManager.OnDeviceDetached -= DeviceDetached;
 		InputManager.OnDeviceAttached += DeviceAttached;
 		InputManager.OnDeviceDetached += DeviceDetached;
 		
@@ -269,10 +272,10 @@ public static class PlayerControlManager {
 				}
 			}
 			
-			// AI controls override the loop's result. With index -1 they take the count after
-			// adding, so an AI joining two players gets slot 3.
+			// AI controls override the loop's result. With index -1 they take the next slot, so
+			// an AI joining two players gets slot 2.
 			if(playerControl.ControllerType == AssignedControlType.AI) {
-				playerControl.PlayerSlotIndex = index != -1 ? index : activePlayerControls.Count;
+				playerControl.PlayerSlotIndex = index != -1 ? index : activePlayerControls.Count - 1;
 			}
 		}
 		

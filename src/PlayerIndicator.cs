@@ -11,22 +11,30 @@ public class PlayerIndicator : MonoBehaviour
 	[SerializeField]
 	private float lerpSpeed = 0.2f;
 	
+	private float timeLeftToDisplay;
+	
 	void Start ()
 	{
 	
 	}
 	
+	// Each time the marker is shown it stays for timeToDisplay again.
+	void OnEnable ()
+	{
+		timeLeftToDisplay = timeToDisplay;
+	}
+	
 	void Update ()
 	{
-		// The timer only counts when positive, so a value of 0 or less never hides the marker.
-		if(timeToDisplay > 0)
+		// The timer only counts when positive, so a timeToDisplay of 0 or less never hides the marker.
+		if(timeLeftToDisplay > 0)
 		{
-			timeToDisplay -= Time.deltaTime;
-			if(timeToDisplay <= 0)
+			timeLeftToDisplay -= Time.deltaTime;
+			if(timeLeftToDisplay <= 0)
 				Hide();
 		}		
-		// The up axis is set from the camera's world position treated as a direction.
-		transform.up = Camera.main.transform.position;
+		// The up axis points from the marker to the camera.
+		transform.up = Camera.main.transform.position - transform.position;
 	}
 	
 	public void SetColor(Color _inColor)

@@ -65,9 +65,7 @@ public class PlayerPhysicsController : MonoBehaviour
 			Rigidbody rigidBody = _RigidBodies[i];
 			velocity += rigidBody.velocity;
 		}
-		// Divides by a fixed 4, not by the body count; with 12 bodies each moving at 1 unit/s
-		// along x this returns (3,0,0).
-		return velocity / 4;
+		return velocity / _RigidBodies.Count;
 	}
 	
 	public void AddForceToAllRigidbodies( Vector3 force )

@@ -14,18 +14,18 @@ public class PlayerPhysicsSection : MonoBehaviour
 	}
 	
 	public bool IsInDampingArea {
-		get { return _IsInDampingArea; }
+		get { return _DampingAreasEntered > 0; }
 	}
 	
-	private bool _IsInDampingArea = false;
+	private int _DampingAreasEntered = 0;
 	public void OnTriggerEnter( Collider collider )
 	{
 		DampingArea dampingArea;
 		if ( TryGetDampingArea( collider, out dampingArea ) )
 		{
-			// The flag is set before the controller is told, since the controller counts flags to
-			// size the damping.
-			_IsInDampingArea = true;
+			// The count is raised before the controller is told, since the controller counts
+			// sections in an area to size the damping.
+			_DampingAreasEntered++;
 			_PhysicsController.PhysicsSectionEnter( dampingArea );
 		}
 	}
@@ -35,9 +35,9 @@ public class PlayerPhysicsSection : MonoBehaviour
 		DampingArea dampingArea;
 		if ( TryGetDampingArea( collider, out dampingArea ) )
 		{		
-			// A single flag per section, so leaving one of two overlapping areas clears it while
-			// the other still holds.
-			_IsInDampingArea = false;
+			// Counted per area, so leaving one of two overlapping areas keeps the section in the
+			// other.
+			_DampingAreasEntered--;
 			_PhysicsController.PhysicsSectionExit( dampingArea );
 		}
 	}

@@ -8,7 +8,7 @@ public class PlusOnePoint : MonoBehaviour {
 	void Start () {
 		// The float rises by MoveAmt in local space, and the object is destroyed when the move
 		// completes.
-		iTween.MoveTo(gameObject, iTween.Hash("position",transform.position + new Vector3(0,MoveAmt,0),
+		iTween.MoveTo(gameObject, iTween.Hash("position",transform.localPosition + new Vector3(0,MoveAmt,0),
 					"easetype",iTween.EaseType.easeOutCirc,
 					"time",TimeToMove,"islocal",true,
 					"oncomplete", "OnMoveComplete", "oncompletetarget",gameObject));

@@ -47,6 +47,8 @@ public class UFOPlayer : MonoBehaviour
         }
 
         RotateSprite();
+        // The press is read once a frame, as the control reports it, not once a physics step.
+        CheckForcePush();
     }
 
     void RotateSprite()
@@ -76,8 +78,6 @@ public class UFOPlayer : MonoBehaviour
         // Force scales with stick deflection, the multiplier and boost, e.g. a full stick while
         // boosting gives 1 * 10 * 2 per second of frame time.
         rigidbody.AddForce(new Vector3(joystick.x, joystick.y, 0.0f) * _ForceMoveMultiplier * boostmultiplier * Time.deltaTime, _ForceType);
-
-        CheckForcePush();
     }
 
     /// <summary>
