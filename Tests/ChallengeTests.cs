@@ -66,13 +66,14 @@ namespace Tests
 			Assert.Equal("ChallengePlayScreen", ShownScreen(run.Output, 1));
 			Assert.DoesNotContain("Ann", Shown(run.Output, 1));
 
-			// The results: the level, the time, no difference, its medal (under ten seconds: platinum), no best before.
+			// The results: the level, the time, no difference (no best before), its medal (under ten seconds: platinum), and
+			// the run as the new best.
 			var first = Shown(run.Output, 2);
 			Assert.Equal("ChallengeResultsScreen", ShownScreen(run.Output, 2));
 			Assert.Equal("Obstacle Easy 1", first[0]);
 			double best = Seconds(first[1]);
 			Assert.InRange(best, 1, 10);
-			Assert.Equal(new[] { "00:00.000", "Platinum", "Best time", "--:--.---" }, first.Skip(2).Take(4));
+			Assert.Equal(new[] { "00:00.000", "Platinum", "Best time", first[1] }, first.Skip(2).Take(4));
 			Assert.Contains("<Level id=\"101\" value=\"" + Math.Round(best * 1000) + "\" />", Saved(run));
 
 			// The retry races Ann's ghost (its name label); slower, it shows the first time as the best and keeps it.
@@ -112,7 +113,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ARunBecomesTheBestTimeWhenThereIsNoneOrItIsFaster()
+		public void ARunBecomesTheBestTimeWhenThereIsNoneOrItIsFasterAndClearingTheScoresLeavesNone()
 		{
 			string folder = HostRun.NewDataFolder();
 			Environment.SetEnvironmentVariable("GAME_DATA_PATH", folder);
@@ -140,6 +141,11 @@ namespace Tests
 			Assert.Equal(20f, Run(25f));
 			Assert.Equal(12.5f, Run(12.5f));
 			Assert.Contains("<Level id=\"101\" value=\"12500\" />", File.ReadAllText(Path.Combine(folder, "save.xml")));
+
+			// Clearing every level's score leaves no best time, in the save too.
+			scores.ClearAllLevelScores();
+			Assert.Null(scores.GetCurrentLevelScore());
+			Assert.Contains("<Level id=\"101\" value=\"-1000\" />", File.ReadAllText(Path.Combine(folder, "save.xml")));
 			UnityEngine.Object.Destroy(go);
 			Engine.RunFrame();
 		}

@@ -34,11 +34,25 @@ namespace Tests
 			Assert.NotEqual("Menu_AreYouSureQuit", labels[0].text);
 			Assert.Equal(1f, dialog.GetComponent<UIPanel>().alpha);
 
+			// A request made twice while it shows waits, once, for it to close.
+			var next = new ModalDialogInfo(ModalDialogType.YesNo, PS4DialogContext.ResetSave, "Menu_AreYouSureRestart", "Menu_AreYouSureQuit");
+			controller.TryShowDialog(next);
+			controller.TryShowDialog(next);
+			string shownWhileWaiting = labels[0].text;
+
 			Frame();
 			Frame(KeyCode.D);
 			Frame();
 			Frame(KeyCode.Return);
 			Assert.Equal(new[] { "no" }, answers);
+			Assert.Equal(Localization.Get("Menu_AreYouSureQuit"), shownWhileWaiting);
+			Frame();
+			Assert.Equal(Localization.Get("Menu_AreYouSureRestart"), labels[0].text);
+			Frame();
+			Frame(KeyCode.Return);
+			Frame();
+			Frame();
+			Assert.Equal(2, answers.Count);
 			Assert.Equal(0f, dialog.GetComponent<UIPanel>().alpha);
 		}
 	}

@@ -67,7 +67,7 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// The match is left: its rules stop, the players, controls and settings are cleared and the scene is emptied.
+		/// The match (or the booted game) is left: its rules stop, the players, controls and settings are cleared and the scene is emptied.
 		/// GameScreen registers on PlayerManager's events once, at the boot, and never lets go (the process ends with the
 		/// game); its handlers are let go here with the scene, so later tests in this process don't call into it.
 		/// </summary>

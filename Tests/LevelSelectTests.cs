@@ -28,6 +28,24 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AFadeOutSoonAfterAFadeInStaysCovered()
+		{
+			System.Environment.SetEnvironmentVariable("GAME_DATA_PATH", HostRun.NewDataFolder());
+			InProcessGame.Boot();
+			var fade = SingletonBase<TransitionEffectScreen>.Instance;
+
+			// A level is shown, and a second later left again: the cover is up past the time the fade in turns it off.
+			fade.FadeIn();
+			InProcessGame.Frames(60);
+			fade.FadeOut();
+			InProcessGame.Frames(60);
+			bool isCovered = fade.GetComponent<UITexture>().enabled;
+			InProcessGame.LeaveMatch();
+
+			Assert.True(isCovered);
+		}
+
+		[Fact]
 		public void RandomLevelsStayInTheListAndNeverRepeatBackToBack()
 		{
 			Engine.RegisterScene("LevelManagers", () => Levels.AddManagers(null));

@@ -54,27 +54,32 @@ namespace Tests
 			nodes[1].position = new Vector3(10f, 0f, 0f);
 			var selector = Scene.Add<CarouselSelector>(carousel, "_Path", Scene.Add<PathRoot>(new GameObject("Path"), "_PathNodes", nodes));
 			var titles = new GameObject[3];
+			var sprites = new UISprite[3];
 			for (int i = 0; i < titles.Length; i++)
 			{
 				var icon = Scene.Obj("Icon" + i, carousel);
-				Scene.Add<UISprite>(icon);
+				sprites[i] = Scene.Add<UISprite>(icon);
 				titles[i] = Scene.Obj("Title", icon);
 				Scene.Add<CarouselTitle>(titles[i]);
 				Scene.Add<CarouselTypeSelectObject>(icon);
 			}
 
-			// The title shows on the selected icon only; each turn waits for the carousel to stop moving.
+			// The title shows on the selected icon only, which is drawn over the others; each turn waits for the carousel to
+			// stop moving.
 			selector.Enter(false);
 			var selected = new List<int>();
+			var onTop = new List<int>();
 			foreach (var key in new[] { KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.RightArrow })
 			{
 				Frames(30);
 				selector.OnSelect(key);
 				selected.Add(Array.FindIndex(titles, title => title.activeSelf));
+				onTop.Add(Array.FindIndex(sprites, sprite => sprites.All(other => other == sprite || other.depth < sprite.depth)));
 			}
 			ClearScene();
 
 			Assert.Equal(new[] { 2, 0, 1 }, selected);
+			Assert.Equal(selected, onTop);
 		}
 
 		[Fact]

@@ -93,5 +93,36 @@ namespace Tests
 
 			Assert.Equal(new[] { "red blue", "green blue", "green yellow", "blue yellow" }, colours);
 		}
+
+		[Fact]
+		public void ATeamShadeGivenBackWhileItsRowIsHiddenIsNotWornTwice()
+		{
+			PlayerColorContainer.ReleaseAllColors();
+			PlayerSettingsContainer.ResetAllSettings();
+			var rows = new PlayerSelectTeam[2];
+			for (int i = 0; i < rows.Length; i++)
+			{
+				var slot = Scene.Obj("Slot" + i, null, false);
+				Scene.Add<PlayerReadyUp>(slot, "_PlayerIndex", i);
+				rows[i] = Scene.Add<PlayerSelectTeam>(Scene.Obj("Team", slot));
+				slot.SetActive(true);
+			}
+
+			// P1 takes the first team's first shade; its row is hidden (as the costume state hides it), and P2 takes that
+			// shade; P1's row is shown and set up again.
+			rows[0].Setup();
+			rows[0].gameObject.SetActive(false);
+			rows[1].Setup();
+			rows[0].gameObject.SetActive(true);
+			rows[0].Setup();
+			var shades = new[] { PlayerSettingsContainer.GetPlayerSettings(0)._Color, PlayerSettingsContainer.GetPlayerSettings(1)._Color };
+			PlayerColorContainer.ReleaseAllColors();
+			PlayerSettingsContainer.ResetAllSettings();
+			Engine.RegisterScene("Empty", () => { });
+			Engine.LoadScene("Empty", false);
+
+			Assert.NotNull(shades[0]);
+			Assert.NotSame(shades[0], shades[1]);
+		}
 	}
 }

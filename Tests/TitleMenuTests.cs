@@ -48,8 +48,7 @@ namespace Tests
 			PostEffectController.SetEffectEnabled(true);
 			InProcessGame.Boot();
 			var nextStart = effects();
-			Engine.RegisterScene("Empty", () => { });
-			Engine.LoadScene("Empty", false);
+			InProcessGame.LeaveMatch();
 
 			Assert.Equal(new[] { true, true }, atBoot);
 			Assert.Equal(new[] { false, false }, toggledOff);

@@ -45,7 +45,9 @@ public class AllPlayersReadyObject : MonoBehaviour
     {
         _IsShowing = false;
 
-        // The width is reset to 0 so the next Show grows from nothing.
+        // A grow tween still running is stopped, and the width is reset to 0 so the next Show
+        // grows from nothing.
+        iTween.Stop(gameObject);
         SetHighlightSize(0);
 
         SetWidgetState(_BackgroundHighlight, false);

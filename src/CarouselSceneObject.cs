@@ -255,14 +255,14 @@ public class CarouselSceneObject : MonoBehaviour
     }
 
     /// <summary>
-    /// Depth peaks at the middle of the path, e.g. 0.25 gives 5 while 0.75 gives 10 - 15 = -5.
+    /// Depth peaks at the middle of the path, e.g. 0.25 and 0.75 both give 5 and 0.5 gives 10.
     /// </summary>
     void SetIconDepth(float pathValue)
     {
         var setValue = (int)(pathValue * 20.0f);
         if(pathValue >= 0.5)
         {
-            setValue = 10 - setValue;
+            setValue = 20 - setValue;
         }
 
         if (_IconSprite != null)

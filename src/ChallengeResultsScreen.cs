@@ -94,6 +94,8 @@ public class ChallengeResultsScreen : BaseScreen
 		// it, so this order matters.
 		CalculateTimeDifference(currentScoreInSeconds, highScoreInSeconds);
 		CheckIfHighScore(currentScoreInSeconds, highScoreInSeconds, _ghostPlayerManager);
+		// The best time and its medal are shown as they stand after this run.
+		highScoreInSeconds = SingletonBase<ChallengeScoreController>.Instance.GetCurrentLevelScore();
 		SetupHighscoreMedal(highScoreInSeconds);
 		ShowMedalBanner(currentScoreInSeconds);
 		ShowHighscore(highScoreInSeconds);

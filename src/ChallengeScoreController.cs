@@ -41,15 +41,13 @@ public class ChallengeScoreController : SingletonBase<ChallengeScoreController>
     public void ClearAllLevelScores() {
         Debug.Log("Clearing all level scores");
 
-        // Clearing writes -1 into PlayerPrefs under each level system name, then reloads the cache
-        // from the save data.
-        string[] allLevelSystemNames = ChallengeLevelManager.GetAllLevelSystemNames();
-
-        foreach(var name in allLevelSystemNames)
+        // Clearing writes -1 into the save data for each level, then reloads the cache from it.
+        foreach(var level in ChallengeLevelManager.GetAllLevels())
         {
-            PlayerPrefs.SetFloat(name, -1);
+            challengeModeTimes[level.id] = -1;
         }
 
+        StoreLevelInformation();
         CacheChallengeModeTimes();
     }
 

@@ -16,8 +16,7 @@ public class CreditsScreen :  BaseMenuScreen
 	// Use this for initialization
 	void Start ()
 	{
-		// Stored from this screen's transform but later applied to the panel.
-		originalPosition = transform.localPosition;
+		originalPosition = creditsPanel.transform.localPosition;
 	}
 
 	public override void Enter()

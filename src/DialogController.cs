@@ -142,10 +142,11 @@ public class DialogController : MonoBehaviour {
 	public void TryShowDialog (ModalDialogInfo dialogInfo)
 	{
 		// While a dialog is showing, a new request is queued unless an equal one is already
-		// waiting. With no dialog showing, it is shown at once. A duplicate that arrives while
-		// showing falls through to ShowDialog and replaces the current dialog immediately.
-		if (_IsShowingDialog && DialogNotAlreadyInQueue(dialogInfo)) {
-			_DialogInfo.Enqueue(dialogInfo);
+		// waiting. With no dialog showing, it is shown at once.
+		if (_IsShowingDialog) {
+			if (DialogNotAlreadyInQueue(dialogInfo)) {
+				_DialogInfo.Enqueue(dialogInfo);
+			}
 		} else {
 			ShowDialog(dialogInfo);
 		}

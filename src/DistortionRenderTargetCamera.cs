@@ -43,4 +43,10 @@ public class DistortionRenderTargetCamera : MonoBehaviour
 		// Tracks the main camera's zoom so the normals line up with the view.
 		tkCamera.ZoomFactor = parentCamera.ZoomFactor;
 	}
+
+	// The texture goes with the camera that made it.
+	void OnDestroy()
+	{
+		Destroy(renderTexture);
+	}
 }

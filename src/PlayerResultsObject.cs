@@ -23,7 +23,9 @@ public class PlayerResultsObject : BaseScorePodium {
 	/// </summary>
 	protected override void Awake () {
 		
-		_OriginalDummyPosition = _PlayerDummy.transform.position;
+		if (_PlayerDummy != null) {
+			_OriginalDummyPosition = _PlayerDummy.transform.position;
+		}
 
 		base.Awake ();
 	}

@@ -95,12 +95,13 @@ public class PlayerSelectTeam : PlayerSettingsItem
 	public override void RemoveSettings ()
 	{
 		PlayerColorContainer.RemoveTeamColor(_CurrentColor);
+		_CurrentColor = null;
 		base.RemoveSettings ();
 	}
 
 	/// <summary>
-	/// Any disable, including hiding the costume state, gives the team colour back. Setup takes a
-	/// new one only when _CurrentColor is null.
+	/// Any disable, including hiding the costume state, gives the team colour back, so the next
+	/// Setup takes a free one.
 	/// </summary>
 	private void OnDisable()
 	{

@@ -71,8 +71,10 @@ public class TransitionEffectScreen : SingletonBase<TransitionEffectScreen>
 	
 	public void FadeOut(GameObject callerObj, string callbackMethod = "FadeOutComplete")
 	{		
-		// The renderer is enabled before the tween so the first frames of the cover are drawn.
+		// The renderer is enabled before the tween so the first frames of the cover are drawn, and
+		// the switch-off of an earlier fade in no longer runs.
 		SetRendererState(true);
+		disableTimer = 0;
 		
 		StartTweensOut(callerObj, callbackMethod);
 	}
