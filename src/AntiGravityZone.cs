@@ -40,10 +40,8 @@ public class AntiGravityZone : MonoBehaviour
 	{
 		if (other.gameObject.IsPlayer())
 		{
-			Player component = other.transform.root.GetComponent<Player>();
-			Rigidbody[] componentsInChildren = component.gameObject.GetComponentsInChildren<Rigidbody>();
-			Rigidbody[] array = componentsInChildren;
-			foreach (Rigidbody rigidbody in array)
+			Player player = other.transform.root.GetComponent<Player>();
+			foreach (Rigidbody rigidbody in player.gameObject.GetComponentsInChildren<Rigidbody>())
 			{
 				rigidbody.useGravity = false;
 			}
@@ -56,37 +54,35 @@ public class AntiGravityZone : MonoBehaviour
 
 	private void OnTriggerExit(Collider other)
 	{
-		Vector3 a = Vector3.zero;
+		Vector3 exitDirection = Vector3.zero;
 		if (other.gameObject.IsPlayer())
 		{
-			a = _MyCenter.transform.position - other.transform.root.GetComponent<Player>().GetPlayerPosition();
+			exitDirection = _MyCenter.transform.position - other.transform.root.GetComponent<Player>().GetPlayerPosition();
 		}
-		a = Vector3.Normalize(-a);
+		exitDirection = Vector3.Normalize(-exitDirection);
 		// Exit direction from zone centre to player, as degrees with 90 subtracted; e.g. straight
 		// up gives atan2 = 90, so 0.
-		float num = Mathf.Atan2(a.y, a.x) * 57.29578f;
-		num -= 90f;
+		float exitAngle = Mathf.Atan2(exitDirection.y, exitDirection.x) * Mathf.Rad2Deg;
+		exitAngle -= 90f;
 		if (other.gameObject.IsPlayer())
 		{
-			Player component = other.transform.root.GetComponent<Player>();
-			Rigidbody[] componentsInChildren = component.gameObject.GetComponentsInChildren<Rigidbody>();
-			Rigidbody[] array = componentsInChildren;
-			foreach (Rigidbody rigidbody in array)
+			Player player = other.transform.root.GetComponent<Player>();
+			foreach (Rigidbody rigidbody in player.gameObject.GetComponentsInChildren<Rigidbody>())
 			{
 				rigidbody.useGravity = true;
 			}
 		}
-		else if ((bool)other.attachedRigidbody)
+		else if (other.attachedRigidbody != null)
 		{
 			other.attachedRigidbody.useGravity = true;
 		}
 		if (other.gameObject.IsPlayer())
 		{
-			Player component2 = other.transform.root.GetComponent<Player>();
+			Player player = other.transform.root.GetComponent<Player>();
 			// Squared speed above 30 means about 5.5 units per second.
-			if (component2.GetAverageVelocity().sqrMagnitude > 30f)
+			if (player.GetAverageVelocity().sqrMagnitude > 30f)
 			{
-				SingletonBase<EffectController>.Instance.SpawnAntiGravitySplash(other.transform.root.GetComponent<Player>(), num);
+				SingletonBase<EffectController>.Instance.SpawnAntiGravitySplash(other.transform.root.GetComponent<Player>(), exitAngle);
 			}
 		}
 	}
