@@ -19,20 +19,20 @@ public class Bumper : MonoBehaviour
 
 	private void OnCollisionEnter(Collision collision)
 	{
-		Player component = collision.transform.root.gameObject.GetComponent<Player>();
-		if (component == null)
+		Player player = collision.transform.root.gameObject.GetComponent<Player>();
+		if (player == null)
 		{
 			return;
 		}
-		float num = collision.relativeVelocity.magnitude;
-		if (num < MinimumBump)
+		float bumpSpeed = collision.relativeVelocity.magnitude;
+		if (bumpSpeed < MinimumBump)
 		{
-			num = MinimumBump;
+			bumpSpeed = MinimumBump;
 		}
 		// Slow hits are raised to MinimumBump; e.g. speed 4 becomes 10, speed 40 clamps to 25.
-		Vector3 vector = Vector3.Normalize(-collision.contacts[0].normal) * num;
-		vector = Vector3.ClampMagnitude(vector, MaximumBump);
-		component.BumpPlayer(vector);
+		Vector3 bump = Vector3.Normalize(-collision.contacts[0].normal) * bumpSpeed;
+		bump = Vector3.ClampMagnitude(bump, MaximumBump);
+		player.BumpPlayer(bump);
 		SingletonBase<SFXManager>.Instance.PlaySound("SFX_BouncyBlock");
 		base.transform.GetChild(0).particleSystem.Emit(1);
 	}
@@ -42,7 +42,7 @@ public class Bumper : MonoBehaviour
 		if (pulseParticle != null)
 		{
 			// Particle startRotation is in radians, so the z angle in degrees is converted.
-			pulseParticle.GetComponent<ParticleSystem>().startRotation = (float)Math.PI / 180f * base.transform.eulerAngles.z;
+			pulseParticle.GetComponent<ParticleSystem>().startRotation = Mathf.Deg2Rad * base.transform.eulerAngles.z;
 		}
 	}
 
