@@ -36,9 +36,9 @@ public class DampingArea : MonoBehaviour
 		bubbleParticles = new List<GameObject>();
 		for (int i = 0; i < PlayerManager.ActivePlayers.Count; i++)
 		{
-			GameObject gameObject = Object.Instantiate(BubbleParticlePrefab, base.transform.position, Quaternion.identity) as GameObject;
-			gameObject.particleSystem.enableEmission = false;
-			bubbleParticles.Add(gameObject);
+			GameObject bubble = Object.Instantiate(BubbleParticlePrefab, base.transform.position, Quaternion.identity) as GameObject;
+			bubble.particleSystem.enableEmission = false;
+			bubbleParticles.Add(bubble);
 		}
 	}
 
