@@ -108,9 +108,8 @@ public class FinishLineOrbitObject : MonoBehaviour
     private Vector3 GetRandomScale(float minScale, float maxScale)
     {
         float newScale = UnityEngine.Random.Range(minScale, maxScale);
-        var ars = new Vector3(newScale, newScale, newScale);
 
-        return ars;
+        return new Vector3(newScale, newScale, newScale);
     }
     #endregion Methods 
 }
