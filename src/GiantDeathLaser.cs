@@ -58,13 +58,13 @@ public class GiantDeathLaser : MonoBehaviour
 		{
 			// Updates the emitter's live particles, moving each a fraction of the way to the
 			// centre per call.
-			ParticleSystem.Particle[] array = new ParticleSystem.Particle[myEmitter.particleCount];
-			int particles = myEmitter.GetParticles(array);
-			for (int i = 0; i < array.Length; i++)
+			ParticleSystem.Particle[] particles = new ParticleSystem.Particle[myEmitter.particleCount];
+			int liveCount = myEmitter.GetParticles(particles);
+			for (int i = 0; i < particles.Length; i++)
 			{
-				array[i].position = Vector3.Lerp(array[i].position, myCenterPoint.position, Time.deltaTime * particleHeatUpSpeed);
+				particles[i].position = Vector3.Lerp(particles[i].position, myCenterPoint.position, Time.deltaTime * particleHeatUpSpeed);
 			}
-			myEmitter.SetParticles(array, particles);
+			myEmitter.SetParticles(particles, liveCount);
 		}
 	}
 
