@@ -32,14 +32,14 @@ public class Heart : MonoBehaviour
 		originalScale = base.transform.localScale;
 		// Only the first step carries a random delay, so hearts started together drift out of
 		// sync; later loops skip it because the node cycles past it.
-		Hashtable value = iTween.Hash("scale", originalScale * _scaleModifierLarge, "time", 0.22f, "easetype", iTween.EaseType.easeInSine, "delay", GetRandomDelay(), "oncomplete", "HeartTweenFinished");
-		Hashtable value2 = iTween.Hash("scale", originalScale * _scaleModifierSmall, "time", 0.12f, "easetype", iTween.EaseType.easeInSine, "oncomplete", "HeartTweenFinished");
-		Hashtable value3 = iTween.Hash("scale", originalScale * _scaleModifierLarge, "time", 0.22f, "easetype", iTween.EaseType.easeInSine, "oncomplete", "HeartTweenFinished");
-		Hashtable value4 = iTween.Hash("scale", originalScale * _scaleModifierSmall, "time", 0.22f, "easetype", iTween.EaseType.easeInSine, "oncomplete", "HeartTweenFinished");
-		_HeartScaleTweens.AddFirst(value);
-		_HeartScaleTweens.AddLast(value2);
-		_HeartScaleTweens.AddLast(value3);
-		_HeartScaleTweens.AddLast(value4);
+		Hashtable firstGrow = iTween.Hash("scale", originalScale * _scaleModifierLarge, "time", 0.22f, "easetype", iTween.EaseType.easeInSine, "delay", GetRandomDelay(), "oncomplete", "HeartTweenFinished");
+		Hashtable firstShrink = iTween.Hash("scale", originalScale * _scaleModifierSmall, "time", 0.12f, "easetype", iTween.EaseType.easeInSine, "oncomplete", "HeartTweenFinished");
+		Hashtable secondGrow = iTween.Hash("scale", originalScale * _scaleModifierLarge, "time", 0.22f, "easetype", iTween.EaseType.easeInSine, "oncomplete", "HeartTweenFinished");
+		Hashtable secondShrink = iTween.Hash("scale", originalScale * _scaleModifierSmall, "time", 0.22f, "easetype", iTween.EaseType.easeInSine, "oncomplete", "HeartTweenFinished");
+		_HeartScaleTweens.AddFirst(firstGrow);
+		_HeartScaleTweens.AddLast(firstShrink);
+		_HeartScaleTweens.AddLast(secondGrow);
+		_HeartScaleTweens.AddLast(secondShrink);
 		// The list is walked circularly: each tween's oncomplete advances to the next node,
 		// wrapping from the last back to the first.
 		_CurrentTweenNode = _HeartScaleTweens.First;
