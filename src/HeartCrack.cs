@@ -64,25 +64,23 @@ public class HeartCrack : MonoBehaviour
 
 	private void HideHeartSprites()
 	{
-		tk2dSprite[] array = heartSprites;
-		foreach (tk2dSprite tk2dSprite in array)
+		foreach (tk2dSprite heartSprite in heartSprites)
 		{
-			tk2dSprite.transform.localScale = Vector3.zero;
+			heartSprite.transform.localScale = Vector3.zero;
 		}
 	}
 
 	private void RespawnHeart()
 	{
-		tk2dSprite[] array = heartSprites;
 		// One reappear sound for the heart, however many sprites it has.
 		SingletonBase<SFXManager>.Instance.PlaySound("SFX_Heart_Reappear");
-		foreach (tk2dSprite tk2dSprite in array)
+		foreach (tk2dSprite heartSprite in heartSprites)
 		{
-			SetHeartSprite(tk2dSprite, "narwhal_heart");
+			SetHeartSprite(heartSprite, "narwhal_heart");
 			// Stops a respawn tween still running from an earlier crack so two scale tweens never
 			// fight.
-			iTween.StopByName(tk2dSprite.gameObject, "HeartScale");
-			StartCoroutine(CRRespawnHeart(tk2dSprite));
+			iTween.StopByName(heartSprite.gameObject, "HeartScale");
+			StartCoroutine(CRRespawnHeart(heartSprite));
 		}
 	}
 
@@ -103,12 +101,10 @@ public class HeartCrack : MonoBehaviour
 	private void SpawnCrackParticles()
 	{
 		// The particle spawn is pushed 5 units along z, toward or away depending on facing.
-		Vector3 vector = (!player.IsFacingLeft) ? new Vector3(0f, 0f, -5f) : new Vector3(0f, 0f, 5f);
-		GameObject gameObject = UnityEngine.Object.Instantiate(heartParticlePrefab, base.transform.position + vector, Quaternion.identity) as GameObject;
-		gameObject.transform.rotation = base.transform.rotation;
-		ParticleSystem[] componentsInChildren = gameObject.GetComponentsInChildren<ParticleSystem>();
-		ParticleSystem[] array = componentsInChildren;
-		foreach (ParticleSystem particleSystem in array)
+		Vector3 spawnOffset = (!player.IsFacingLeft) ? new Vector3(0f, 0f, -5f) : new Vector3(0f, 0f, 5f);
+		GameObject crackParticles = UnityEngine.Object.Instantiate(heartParticlePrefab, base.transform.position + spawnOffset, Quaternion.identity) as GameObject;
+		crackParticles.transform.rotation = base.transform.rotation;
+		foreach (ParticleSystem particleSystem in crackParticles.GetComponentsInChildren<ParticleSystem>())
 		{
 			particleSystem.startColor = _HeartColor;
 		}
@@ -116,8 +112,7 @@ public class HeartCrack : MonoBehaviour
 
 	private void SetHeartSprites(string newSpriteName)
 	{
-		tk2dSprite[] array = heartSprites;
-		foreach (tk2dSprite heartSprite in array)
+		foreach (tk2dSprite heartSprite in heartSprites)
 		{
 			SetHeartSprite(heartSprite, newSpriteName);
 		}
