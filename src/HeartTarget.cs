@@ -87,26 +87,24 @@ public class HeartTarget : MonoBehaviour
 		{
 			return;
 		}
-		float num = 0f;
-		tk2dSprite[] array = heartExpandSprites;
-		foreach (tk2dSprite tk2dSprite in array)
+		float clipLength = 0f;
+		foreach (tk2dSprite sprite in heartExpandSprites)
 		{
-			NGUITools.SetActive(tk2dSprite.gameObject, true);
-			tk2dSprite.animation.Play("HeartExpandAnimation");
+			NGUITools.SetActive(sprite.gameObject, true);
+			sprite.animation.Play("HeartExpandAnimation");
 			// Keeps only the last sprite's clip length; all sprites are assumed to share the same
 			// clip.
-			num = tk2dSprite.animation["HeartExpandAnimation"].length;
+			clipLength = sprite.animation["HeartExpandAnimation"].length;
 		}
 		// Restarting cancels an earlier hide so a rapid retrigger is not cut short.
 		StopAllCoroutines();
-		StartCoroutine(WaitForHeartAnimation(num));
+		StartCoroutine(WaitForHeartAnimation(clipLength));
 	}
 
 	private IEnumerator WaitForHeartAnimation(float waitTime)
 	{
 		yield return new WaitForSeconds(waitTime);
-		tk2dSprite[] array = heartExpandSprites;
-		foreach (tk2dSprite sprite in array)
+		foreach (tk2dSprite sprite in heartExpandSprites)
 		{
 			NGUITools.SetActive(sprite.gameObject, false);
 		}
