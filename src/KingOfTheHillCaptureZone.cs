@@ -104,26 +104,26 @@ public class KingOfTheHillCaptureZone : MonoBehaviour
         {
             // Root lookup lets several colliders of one player map to one entry, deduplicated by
             // pushedList.
-            global::Player p = c.transform.root.gameObject.GetComponent<global::Player>();
-            if (p == null) continue;
+            global::Player player = c.transform.root.gameObject.GetComponent<global::Player>();
+            if (player == null) continue;
 
-            GameObject Player = c.transform.root.gameObject;
+            GameObject playerRoot = c.transform.root.gameObject;
 
             //if what we hit isn't our skip player, and we haven't already pushed it
-            if (Player != skipPlayer && !pushedList.Contains(Player))
+            if (playerRoot != skipPlayer && !pushedList.Contains(playerRoot))
             {
                 //add it to the pushed list
-                pushedList.Add(Player);
+                pushedList.Add(playerRoot);
                 //apply as force
-                Vector3 direction = Vector3.Normalize(Player.GetComponent<global::Player>().GetPlayerPosition() - transform.position) * PushAmt;
+                Vector3 direction = Vector3.Normalize(playerRoot.GetComponent<global::Player>().GetPlayerPosition() - transform.position) * PushAmt;
                 //force set the velocities to zero
-                p.SetAllRigidbodyLinearVelocities(Vector3.zero);
+                player.SetAllRigidbodyLinearVelocities(Vector3.zero);
                 //add the force to the rigid body          
-                p.AddForceToAllRigidbodies(direction);
+                player.AddForceToAllRigidbodies(direction);
                 pushed = true;
 
                 //set ai to wander 
-                AIPlayer ai = p.GetComponent<AIPlayer>();
+                AIPlayer ai = player.GetComponent<AIPlayer>();
                 if(ai != null && ai.enabled)
                 {
                     ai.ChangeBehaviorBasedOnType(AIBehaviorType.wander);
