@@ -444,10 +444,10 @@ public class Player : MonoBehaviour, IPausable {
 
     private void DestroyCharacterJoints()
     {
-        CharacterJoint[] characterJoint = GetComponentsInChildren<CharacterJoint>();
-        foreach (CharacterJoint characterJ in characterJoint)
+        CharacterJoint[] joints = GetComponentsInChildren<CharacterJoint>();
+        foreach (CharacterJoint joint in joints)
         {
-            Destroy(characterJ);
+            Destroy(joint);
         }
     }
 
