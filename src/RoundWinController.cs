@@ -63,7 +63,7 @@ public static class RoundWinController {
 		_PlayerWins.Clear();
 		// Player indices 0 to 3 are assumed. _PlayerWins is rebuilt here, and GetRankings sorts
 		// this list, so this must run first.
-		for (int i = 0; i < 4; ++i) {
+		for (int i = 0; i < PlayerManager.MaxPlayers; ++i) {
 			IEnumerable<VersusRoundData> wonRounds = _RoundData.Where(data => data.WinnerPlayerIndices.Contains(i));
 			_PlayerWins.Add(new Tuple<int, int>(i, wonRounds.Count()));
 		}
