@@ -45,12 +45,12 @@ public class TeamColors
 
     public bool TryRemoveColor(PlayerColors playerColor)
     {
-        foreach (var pl in _PlayerColors)
+        foreach (var color in _PlayerColors)
         {
             // Colours are matched by reference, so an equal but different instance is not found.
-            if ((object)pl == (object)playerColor)
+            if (color == playerColor)
             {
-                pl.HasBeenChosen = false;
+                color.HasBeenChosen = false;
                 return true;
             }
         }
