@@ -26,7 +26,7 @@ public class UFOPlayer : MonoBehaviour
 
     void Awake()
     {
-        _UFOSprite = GetComponentInChildren<tk2dSprite>() as tk2dSprite;
+        _UFOSprite = GetComponentInChildren<tk2dSprite>();
     }
 
     public void SetPlayerControl(IUFOControl playerControl)
@@ -111,8 +111,7 @@ public class UFOPlayer : MonoBehaviour
             }
         }
 
-        float boostmultiplier = _IsBoosting ? _BoostMultiplier : 1.0f;
-        return boostmultiplier;
+        return _IsBoosting ? _BoostMultiplier : 1.0f;
     }
 
     void OnDrawGizmos()
