@@ -24,7 +24,7 @@ public class BaseScreen : BaseState
     {
         // Cached here; screens that are never initialized skip the changer calls because the array
         // stays null.
-        _ScreenStateChangers = GetComponents<ScreenStateChanger>() as ScreenStateChanger[];
+        _ScreenStateChangers = GetComponents<ScreenStateChanger>();
         HasBeenInitialized = true;
         base.InitializeState();
 

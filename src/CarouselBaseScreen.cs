@@ -78,7 +78,7 @@ public class CarouselBaseScreen : BaseMenuScreen
 
     private void SetIconPanelAlpha(float alphaValue)
     {
-        UIPanel iconPanel = _IconsParent.GetComponent<UIPanel>() as UIPanel;
+        UIPanel iconPanel = _IconsParent.GetComponent<UIPanel>();
         iconPanel.alpha = alphaValue;
     }
 
