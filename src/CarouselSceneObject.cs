@@ -33,9 +33,9 @@ public class CarouselSceneObject : MonoBehaviour
 
     protected virtual void Awake()
     {
-        _Title = GetComponentInChildren<CarouselTitle>() as CarouselTitle;
-        _IconSprite = GetComponent<UIWidget>() as UIWidget;
-        _DemoItem = GetComponent<DemoMenuItem>() as DemoMenuItem;
+        _Title = GetComponentInChildren<CarouselTitle>();
+        _IconSprite = GetComponent<UIWidget>();
+        _DemoItem = GetComponent<DemoMenuItem>();
         HideTitle();
     }
 
@@ -259,18 +259,18 @@ public class CarouselSceneObject : MonoBehaviour
     /// </summary>
     void SetIconDepth(float pathValue)
     {
-        var setValue = (int)(pathValue * 20.0f);
+        var depth = (int)(pathValue * 20.0f);
         if(pathValue >= 0.5)
         {
-            setValue = 20 - setValue;
+            depth = 20 - depth;
         }
 
         if (_IconSprite != null)
         {
-            _IconSprite.depth = setValue;
+            _IconSprite.depth = depth;
         }
 
-        SetTitleDepth(setValue);
+        SetTitleDepth(depth);
     }
 
     void SetTitleDepth(int depthValue)
