@@ -214,8 +214,7 @@ public class ChallengeResultsScreen : BaseScreen
 	
 	private void SetupLevelMedalTimes()
 	{
-		MedalTimes mt = ChallengeLevelManager.CurrentLevelInformation.medalTimes;
-		_LevelTimes.SetupTimes(mt);
+		_LevelTimes.SetupTimes(ChallengeLevelManager.CurrentLevelInformation.medalTimes);
 	}
 
 	public override void UpdateState ()
