@@ -115,8 +115,7 @@ public class ChallengeScoreController : SingletonBase<ChallengeScoreController>
             totalSeconds += levelScore.Value;
         }
 
-        TimeSpan totalTime = TimeSpan.FromSeconds(totalSeconds);
-        return totalTime;
+        return TimeSpan.FromSeconds(totalSeconds);
     }
 
     public float GetThisRunTotalSecondsInFloat()
@@ -230,14 +229,13 @@ public class ChallengeScoreController : SingletonBase<ChallengeScoreController>
 		// A missing key reads as 0, and the clamp turns negative values such as -1 into zero.
 		float time = PlayerPrefs.GetFloat(groupTitle);
 
-        TimeSpan timeSpan = TimeSpan.FromSeconds(Mathf.Clamp(time, 0, float.MaxValue));
-        return timeSpan;
+        return TimeSpan.FromSeconds(Mathf.Clamp(time, 0, float.MaxValue));
 	}
 
-    public float GetTimeFromLevel(int _levelSystemName)
+    public float GetTimeFromLevel(int _levelID)
     {
         // Throws KeyNotFoundException for a level with no stored time, unlike GetLevelScore.
-        return challengeModeTimes[_levelSystemName];
+        return challengeModeTimes[_levelID];
     }
 
 
