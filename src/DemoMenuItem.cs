@@ -66,9 +66,7 @@ public class DemoMenuItem : MonoBehaviour
 
 	public bool IsSelectable()
 	{
-		bool isSelectable = DemoManager.IsItemAllowedInCurrentGameType(AllowedGameVersions);
-
-		return isSelectable;
+		return DemoManager.IsItemAllowedInCurrentGameType(AllowedGameVersions);
 	}
 
 	public void SetLockIconState(bool isEnabled)
