@@ -68,14 +68,14 @@ public class HeartIcon : MonoBehaviour
 		{
 			if (isShowing)
 			{
-				Vector3 vector = originalScale * 5f;
-				float num = 0.5f;
+				Vector3 hiddenScale = originalScale * 5f;
+				float hideTime = 0.5f;
 				iTween.EaseType easeType = iTween.EaseType.easeInOutQuad;
 				// Ignores time scale so the animation still plays while time is slowed.
-				Hashtable args = iTween.Hash("scale", vector, "time", num, "ignoretimescale", true, "easetype", easeType, "oncomplete", "ScaleComplete");
-				Hashtable args2 = iTween.Hash("from", 1f, "to", 0f, "time", num, "ignoretimescale", true, "easetype", easeType, "onupdate", "AlphaChangeUpdate");
-				iTween.ScaleTo(base.gameObject, args);
-				iTween.ValueTo(base.gameObject, args2);
+				Hashtable scaleArgs = iTween.Hash("scale", hiddenScale, "time", hideTime, "ignoretimescale", true, "easetype", easeType, "oncomplete", "ScaleComplete");
+				Hashtable fadeArgs = iTween.Hash("from", 1f, "to", 0f, "time", hideTime, "ignoretimescale", true, "easetype", easeType, "onupdate", "AlphaChangeUpdate");
+				iTween.ScaleTo(base.gameObject, scaleArgs);
+				iTween.ValueTo(base.gameObject, fadeArgs);
 				isShowing = false;
 			}
 			else
