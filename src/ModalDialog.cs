@@ -33,8 +33,8 @@ public class ModalDialog : BaseOverlayScreen
 
         if (_ConfirmationText != null && descriptionKey != null)
         {
-            var text = Localization.Get(descriptionKey);
-            var psnText = GetPSNReplaceString(text);
+            var description = Localization.Get(descriptionKey);
+            var psnText = GetPSNReplaceString(description);
             _ConfirmationText.text = psnText;
         }
     }
