@@ -32,9 +32,9 @@ public class NarwhalsPodiumDummy : MonoBehaviour {
 				player.gameObject.SetActive(true);
 			}
 
-			PlayerColors playerSettings = PlayerSettingsContainer.GetPlayerSettings(settingIndex)._Color;
+			PlayerColors playerColor = PlayerSettingsContainer.GetPlayerSettings(settingIndex)._Color;
 			
-			player.ChangeColor(playerSettings);
+			player.ChangeColor(playerColor);
 
 			player.InitializeCostumes(settingIndex);
 		}
