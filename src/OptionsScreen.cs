@@ -172,7 +172,6 @@ public class OptionsScreen : BaseMenuScreen
 
         _CurrentlySelectedPanel.Value.Show();
 
-        var curOption = _CurrentlySelectedPanel.Value;
-        SelectedMenuItem = curOption.GetCurrentSelectedItem();
+        SelectedMenuItem = _CurrentlySelectedPanel.Value.GetCurrentSelectedItem();
     }
 }
