@@ -53,9 +53,9 @@ public class LeaderboardNavigation : MonoBehaviour
 		// are shown.
 		var playerControlType = PlayerControlManager.ActivePlayerControls[0].ControllerType;
 
-		foreach(var @switch in _NavigationButtons)
+		foreach(var navigationButton in _NavigationButtons)
 		{
-			@switch.SetSpriteType(playerControlType);
+			navigationButton.SetSpriteType(playerControlType);
 		}
 	}
 

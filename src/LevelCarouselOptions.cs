@@ -60,8 +60,8 @@ public class LevelCarouselOptions : CarouselOptionsContainer
 
 	private void OnItemGenerated(GameObject generatedItem, LevelMetaInformation levelInfo)
 	{
-		LevelSelectMenuItem levelSelect = generatedItem.GetComponent<LevelSelectMenuItem>();
-		levelSelect.SetLevelInfo(levelInfo);
+		LevelSelectMenuItem levelItem = generatedItem.GetComponent<LevelSelectMenuItem>();
+		levelItem.SetLevelInfo(levelInfo);
 
 		AddItemToOptionsContainer(generatedItem);
 	}
