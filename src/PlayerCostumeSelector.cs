@@ -64,8 +64,7 @@ public class PlayerCostumeSelector : PlayerSettingsItem
 				PlayerSettingsContainer.SetCostume(_PlayerIndex, costume, _CostumeType);
 				if (_CostumeLabel != null)
 				{
-					string costumeLabel = GetTitleKey(costume);
-					_CostumeLabel.text = Localization.Get(costumeLabel);
+					_CostumeLabel.text = Localization.Get(GetTitleKey(costume));
 				}
 			}
 		}
@@ -85,8 +84,7 @@ public class PlayerCostumeSelector : PlayerSettingsItem
 		}
 		char[] removableCharacters = new char[] { ' ', '[', ']' };
 		string title = StringFormatter.StripCharacters(costume.Title, removableCharacters);
-		string key = "Costume_" + costume.CostumeType + "_" + title;
-		return key;
+		return "Costume_" + costume.CostumeType + "_" + title;
 	}
 
 	protected override void OnHighlight ()
