@@ -56,13 +56,13 @@ public class PlayerResultsObject : BaseScorePodium {
 		int playerIndex = _PlayerNumber - 1;
 
 		SetDummyState(true);
-		PlayerColors playerSettings = PlayerSettingsContainer.GetPlayerSettings(playerIndex)._Color;
+		PlayerColors playerColors = PlayerSettingsContainer.GetPlayerSettings(playerIndex)._Color;
 		
-		_PlayerDummy.ChangeColor(playerSettings);
+		_PlayerDummy.ChangeColor(playerColors);
 
 		_PlayerDummy.InitializeCostumes(playerIndex);
 
-		SetTintColor(playerSettings.bodyColor);
+		SetTintColor(playerColors.bodyColor);
 		
 		base.SetupPlayerDummys ();
 	}
