@@ -23,7 +23,7 @@ public class RoundIcon : MonoBehaviour
     {
         if (_SpriteComponent == null)
         {
-            _SpriteComponent = GetComponent<UISprite>() as UISprite;
+            _SpriteComponent = GetComponent<UISprite>();
             _OriginalSprite = _SpriteComponent.spriteName;
         }
     }
