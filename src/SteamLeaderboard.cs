@@ -208,7 +208,7 @@ public class SteamLeaderboard : LeaderboardBase
 		for (int index = 0; index < leaderBoardResult.EntryCount; ++index)
 		{
 			SteamTypes.LeaderboardEntry leaderboardEntry = new SteamTypes.LeaderboardEntry();
-			stats.GetDownloadedLeaderboardEntry(handle, index, out leaderboardEntry, (int[])null);
+			stats.GetDownloadedLeaderboardEntry(handle, index, out leaderboardEntry, null);
 			HighScoreData currentScore = new HighScoreData();
 
 			// This converts back from milliseconds to seconds. For example, 12345 becomes 12.345.
