@@ -188,9 +188,9 @@ public class WiiUReadyUp : MonoBehaviour
 		_CheckmarkSprite.fillAmount = fillAmount;
 	}
 
-	private void SetWidgetState(UIWidget sprite, bool isActive)
+	private void SetWidgetState(UIWidget widget, bool isActive)
 	{
-		sprite.gameObject.SetActive(isActive);
+		widget.gameObject.SetActive(isActive);
 	}
 
 	private void OnGUI()
