@@ -39,20 +39,20 @@ public class ModalDialog : BaseOverlayScreen
         }
     }
 
-    private string GetPSNReplaceString(string temporaryKey)
+    private string GetPSNReplaceString(string text)
     {
         // Every "PSN" in the text gets a platform-specific replacement on PS4 and PS3.
         if (PlatformController.GetCurrentPlatform() == CustomRuntimePlatforms.PS4)
         {
-            return temporaryKey.Replace("PSN", "\"PSN\"");
+            return text.Replace("PSN", "\"PSN\"");
         }
         else if (PlatformController.GetCurrentPlatform() == CustomRuntimePlatforms.PS3)
         {
-            return temporaryKey.Replace("PSN", "PlayStation[sup]TM[/sup]Network");
+            return text.Replace("PSN", "PlayStation[sup]TM[/sup]Network");
         }
 
         // Steam or other platforms
-        return temporaryKey;
+        return text;
     }
 }
 
@@ -67,9 +67,9 @@ public class ModalDialogInfo
     /// <summary>
     /// The default title and description are passed through Localization as keys.
     /// </summary>
-    public ModalDialogInfo(ModalDialogType dialogWindow, Enum context, string title = "Title", string description = "Description")
+    public ModalDialogInfo(ModalDialogType dialogType, Enum context, string title = "Title", string description = "Description")
     {
-        DialogType = dialogWindow;
+        DialogType = dialogType;
         Context = context;
         Title = title;
         Description = description;
