@@ -32,9 +32,9 @@ public class NarwhalsPodiumDummy : MonoBehaviour {
 				player.gameObject.SetActive(true);
 			}
 
-			PlayerColors playerColor = PlayerSettingsContainer.GetPlayerSettings(settingIndex)._Color;
+			PlayerColors playerColors = PlayerSettingsContainer.GetPlayerSettings(settingIndex)._Color;
 			
-			player.ChangeColor(playerColor);
+			player.ChangeColor(playerColors);
 
 			player.InitializeCostumes(settingIndex);
 		}
