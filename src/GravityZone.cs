@@ -6,7 +6,7 @@ public class GravityZone : MonoBehaviour
 
 	private void OnTriggerStay(Collider other)
 	{
-		if ((bool)other.attachedRigidbody)
+		if (other.attachedRigidbody != null)
 		{
 			// Scaled by frame time, so the push per second matches gravityForce regardless of
 			// frame rate.

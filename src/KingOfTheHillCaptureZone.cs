@@ -104,7 +104,7 @@ public class KingOfTheHillCaptureZone : MonoBehaviour
         {
             // Root lookup lets several colliders of one player map to one entry, deduplicated by
             // pushedList.
-            global::Player player = c.transform.root.gameObject.GetComponent<global::Player>();
+            Player player = c.transform.root.gameObject.GetComponent<Player>();
             if (player == null) continue;
 
             GameObject playerRoot = c.transform.root.gameObject;
@@ -115,7 +115,7 @@ public class KingOfTheHillCaptureZone : MonoBehaviour
                 //add it to the pushed list
                 pushedList.Add(playerRoot);
                 //apply as force
-                Vector3 direction = Vector3.Normalize(playerRoot.GetComponent<global::Player>().GetPlayerPosition() - transform.position) * PushAmt;
+                Vector3 direction = Vector3.Normalize(playerRoot.GetComponent<Player>().GetPlayerPosition() - transform.position) * PushAmt;
                 //force set the velocities to zero
                 player.SetAllRigidbodyLinearVelocities(Vector3.zero);
                 //add the force to the rigid body          
