@@ -16,9 +16,9 @@ public class LevelMedalTimes : MonoBehaviour
 
 	public void SetupTimes(MedalTimes levelTimes)
 	{
-		_Platinum.text = StringFormatter.FormatGameTimeLessMillseconds( (float)levelTimes.platinum );
-		_Gold.text = StringFormatter.FormatGameTimeLessMillseconds( (float)levelTimes.gold );
-		_Silver.text = StringFormatter.FormatGameTimeLessMillseconds( (float)levelTimes.silver );
-		_Bronze.text = StringFormatter.FormatGameTimeLessMillseconds( (float)levelTimes.bronze );
+		_Platinum.text = StringFormatter.FormatGameTimeLessMillseconds( levelTimes.platinum );
+		_Gold.text = StringFormatter.FormatGameTimeLessMillseconds( levelTimes.gold );
+		_Silver.text = StringFormatter.FormatGameTimeLessMillseconds( levelTimes.silver );
+		_Bronze.text = StringFormatter.FormatGameTimeLessMillseconds( levelTimes.bronze );
 	}
 }
