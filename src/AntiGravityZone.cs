@@ -82,7 +82,7 @@ public class AntiGravityZone : MonoBehaviour
 			// Squared speed above 30 means about 5.5 units per second.
 			if (player.GetAverageVelocity().sqrMagnitude > 30f)
 			{
-				SingletonBase<EffectController>.Instance.SpawnAntiGravitySplash(other.transform.root.GetComponent<Player>(), exitAngle);
+				SingletonBase<EffectController>.Instance.SpawnAntiGravitySplash(player, exitAngle);
 			}
 		}
 	}
